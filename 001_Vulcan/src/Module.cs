@@ -1,0 +1,8 @@
+internal class Module
+{
+    [System.Runtime.CompilerServices.SpecialName]
+    public static void RunInitProcs()
+    {
+        VulcanVOConsoleClasses.Functions.InitProcs();
+    }
+}

@@ -1,0 +1,1232 @@
+using System;
+using System.Collections.Generic;
+using System.Windows.Forms;
+using Vulcan;
+using Vulcan.RDD;
+using Vulcan.VO;
+using System.IO;
+using System.Runtime.InteropServices;
+using System.Reflection;
+using System.Reflection.Emit;
+using Vulcan.Runtime;
+using Vulcan.Windows.Forms;
+using System.Drawing;
+using Vulcan.Internal;
+using Vulcan.IO;
+using Microsoft.Win32;
+using System.Security;
+#pragma warning disable 649
+
+
+namespace QuasaTecFuncs
+{
+	public unsafe sealed partial class Functions
+	{
+
+		#region  unsupported and obsolete functions
+		[Obsolete("'SendClass()' is not supported", true)]
+		[ClipperCallingConvention("o", "symMethod", "symClassName")]
+		public static __Usual SendClass(params __Usual[] a) 
+		{
+			__Usual ret = __Usual._NIL;
+			if (a != null && a.Length > 0)
+			{
+				__Usual o = a[0];
+				if (a.Length > 1)
+				{
+					__Usual m = a[1];
+					if (a.Length > 2)
+					{
+						__Usual ccn = a[2];		
+					}
+				}
+			}
+			return ret;
+		}
+
+		[Obsolete("'ToToJNum()' is not supported", true)]
+		public static string ToJNum(string s) 
+		{
+			string ret = s;
+			return ret;
+		}
+
+		[Obsolete("'CreateGCDump()' is not supported", true)]
+		public static uint CreateGCDump(void* pDump, uint nValType) 
+		{
+			uint ret = (uint) 0;
+			return ret;
+		}
+
+		[Obsolete("'CollectForced()' is not supported and has no effect")]
+		public static void CollectForced() 
+		{
+		}
+
+		[Obsolete("'Ansi2OemA()' is not supported, use Ansi2Oem() or Ansi2OemBuff() instead", true)]
+		public static string Ansi2OemA(string c) 
+		{
+			string ret = c;
+			return ret;
+		}
+		#endregion
+
+		#region ansi-unicode-related functions
+
+		public static string FGets2(void* pHandle, uint dwCount) 
+		{
+			string ret = FGets(pHandle, dwCount);
+			return ret;
+		}
+
+		public static bool MemoWrit(string cFile, string cContent)
+		{
+			bool ret = false;
+			var h = (IntPtr) FCreate(cFile);
+			// A handle of -1 means the create failed, and no write is tried.
+			if (h.ToInt32() != -1)
+			{
+				// Success means the number of units written equals the string length. The file is
+				// closed whether or not the write succeeded.
+				if (FWrite((void* )h, cContent) == cContent.Length)
+				{
+					ret = true;
+				}
+				FClose((void* )h);
+			}
+			return ret;
+
+		}
+
+		public static string Wide2Multi(string cStr) 
+		{
+			string ret = cStr;
+			return ret;
+		}
+		#endregion
+
+		#region system, file and memory related functions
+        public static bool File(string cFileSpec)
+		{
+			bool ret;
+			try
+			{
+				// An unsupported path format counts as the file not existing, not as an error.
+				ret = eh(cFileSpec);
+			}
+			catch (NotSupportedException )
+			{
+				ret = false;
+			}
+			return ret;
+		}
+
+		[SuppressUnmanagedCodeSecurity]
+		public static bool FFUnlock(void* pHandle, int lOffset, uint dwLength)
+		{
+			// The offset is passed as unsigned, so a negative offset maps to a high 32-bit
+			// position. The upper 32 bits of the offset and the length are always 0.
+			bool ret = UnlockFile((IntPtr) pHandle, (uint) lOffset, 0, dwLength, 0);
+			// On failure both the network-error flag and the file error are set. On success both
+			// are cleared.
+			if (!ret)
+			{
+				NetErr(true);
+				__SetFError();
+			}
+			else
+			{
+				NetErr(false);
+				FError((uint) 0);
+			}
+			return ret;
+		}
+
+		[CLSCompliant(false)]
+		public static ushort MemFree(void* p)
+		{
+			ushort ret;
+			MemBlockStart* m = null;
+			try
+			{
+				// 65535 is returned when the block is not recognized or when freeing it throws. 0
+				// is returned on success.
+				ret = ((ushort) 65535);
+				if (dv(p, ref m))
+				{
+					// The tracked allocation total is reduced before the free, using the size
+					// recorded in the block header.
+					bl -= m->dwSize;
+					Marshal.FreeHGlobal((IntPtr) m);
+					ret = ((ushort) 0);
+				}
+			}
+			catch 
+			{
+				ret = ((ushort) 65535);
+			}
+			return ret;
+		}
+
+		[Vulcan.Internal.CFUnavailable]
+		public static bool IsBiDi()
+		{
+			return SystemInformation.MidEastEnabled;
+		}		
+
+		#endregion
+
+		#region  data and time sensitive functions
+		public static string TString(__Usual nSeconds)
+		{
+			string para1;
+			if (nSeconds.IsNil)
+			{
+				// NIL formats as midnight, using the current AM/PM settings.
+				para1 = _TimeString(0, 0, 0, SetAMPM(), GetAMExt(), GetPMExt());
+			}
+			else if (nSeconds.IsFloat)
+			{
+				para1 = TString((__VOFloat) nSeconds);
+			}
+			else if (nSeconds.IsInteger)
+			{
+				para1 = TString((uint) nSeconds);
+			}
+			else
+			{
+				// Any other type, such as a string or date, gives an empty string.
+				para1 = "";
+			}
+			return para1;
+		}
+
+		public static string TString(__VOFloat nSeconds)
+		{
+			uint seconds;
+			// Rounds half to even, so 2.5 seconds becomes 2 and 3.5 becomes 4.
+			seconds = (uint) Math.Round((double) nSeconds, MidpointRounding.ToEven);
+			string para1 = TString(seconds);
+			return para1;
+		}
+
+		public static string TString(int nSeconds)
+		{
+			// A negative count wraps to a large unsigned value before the day modulo, so -1
+			// becomes 4294967295, which is 23:28:15 after the modulo.
+			string para1 = TString((uint) nSeconds);
+			return para1;
+		}
+
+		public static string TString(uint seconds)
+		{
+			string para1;
+
+			// Wraps to one day first, so 90061 seconds becomes 3661, which gives 01:01:01.
+			seconds = seconds % 86400;
+			uint hours = seconds / 3600;
+			seconds %= 3600;
+			uint minutes = seconds / 60;
+			seconds = seconds % 60;
+			para1 = _TimeString((int) hours, (int) minutes, (int) seconds, SetAMPM(), GetAMExt(), GetPMExt());
+			return para1;
+		}		
+
+		public static void InitSettings()
+		{
+			SetInternational("WINDOWS");
+		}
+
+		public static Vulcan.__Usual FieldPutArea(uint wa, Vulcan.__Symbol symField, Vulcan.__Usual uValue)
+		{
+			Vulcan.__Usual para1;
+			uint oldwa = VODBGetSelect();
+			Vulcan.__Usual uResult;
+			try
+			{
+				VODBSetSelect((int) wa);
+				uint position = FieldPosSym(symField);
+				if (position == 0)
+				{
+					VODBSetSelect((int) oldwa);
+					// Error 1009 reports a field name not found in the selected work area.
+					throw Error.VODBError((uint) 1, (uint) 1009, new Vulcan.__Array(symField));
+				}
+				uResult =  FieldPut(position,uValue);
+			}
+			finally
+			{
+				// The caller's work area is always restored, even if FieldPut throws.
+				VODBSetSelect((int) oldwa);
+			}
+			para1 = uResult;
+			return para1;
+		}
+
+		public static string GetAMExt()
+		{
+			string para1 = Vulcan.Runtime.State.AMExt;
+			return para1;
+		}
+
+		public static string GetPMExt()
+		{
+			string para1 = Vulcan.Runtime.State.PMExt;
+			return para1;
+		}
+
+		public static string SetPMExt(string c)
+		{
+			string para1;
+			string read = Vulcan.Runtime.State.PMExt;
+			if (c == null)
+			{
+				c = "";
+			}
+			Vulcan.Runtime.State.PMExt = c;
+			para1 = read;
+			return para1;
+		}
+
+		public static string GetDateFormat()
+		{
+			string para1 = Vulcan.Runtime.State.DateFormat;
+			return para1;
+		}
+
+		public static uint SetEpoch(uint uiEpoch)
+		{
+			uint para1;
+			uint read = Vulcan.Runtime.State.Epoch;
+			Vulcan.Runtime.State.Epoch = uiEpoch;
+			// Below 7800 the epoch is split into a two-digit pivot and the next century: 1950
+			// gives EpochYear 50 and EpochCent 2000. Values of 7800 or more change only Epoch.
+			if (uiEpoch < 7800)
+			{
+				Vulcan.Runtime.State.EpochYear = uiEpoch % 100;
+				Vulcan.Runtime.State.EpochCent = (uiEpoch / 100 + 1) * 100;
+			}
+			para1 = read;
+			return para1;
+		}
+
+		public static uint SetEpoch()
+		{
+			uint para1 = Vulcan.Runtime.State.Epoch;
+			return para1;
+		}
+
+		public static bool SetAMPM()
+		{
+			bool para1 = Vulcan.Runtime.State.AmPm;
+			return para1;
+		}
+
+		public static bool SetAMPM(bool l)
+		{
+			bool para1;
+			bool read = Vulcan.Runtime.State.AmPm;
+			Vulcan.Runtime.State.AmPm = l;
+			para1 = read;
+			return para1;
+		}
+
+		public static bool SetCentury()
+		{
+			bool para1 = Vulcan.Runtime.State.Century;
+			return para1;
+		}
+
+		public static bool SetCentury(bool lDisplayCentury)
+		{
+			bool para1;
+			bool read;
+			read = Vulcan.Runtime.State.Century;
+			// The date format is rewritten only when the setting actually changes, because
+			// applying "YY" to "YYYY" a second time would give "YYYYYYYY".
+			if (lDisplayCentury != read)
+			{
+				// The century flag itself is not assigned here, so the value returned next time
+				// depends on how the Century state follows DateFormat.
+				string s = Vulcan.Runtime.State.DateFormat;
+				if (lDisplayCentury)
+				{
+					s = s.Replace("YY", "YYYY");
+				}
+				else
+				{
+					s = s.Replace("YYYY", "YY");
+				}
+				SetDateFormat(s);
+			}
+			para1 = read;
+			return para1;
+		}
+
+		public static bool SetDateFormat(string newFormat)
+		{
+			bool para1 = false;
+			// A null or empty format, or one missing any of MM, DD or YY, is rejected with false
+			// and the current format is kept. The check is for presence only, not for order or
+			// repeats.
+			if (!string.IsNullOrEmpty(newFormat))
+			{
+				// Stored in upper case, so the "YY" and "YYYY" replacements in SetCentury match
+				// either case of input.
+				newFormat = newFormat.ToUpperInvariant();
+				int mm = newFormat.IndexOf("MM", StringComparison.Ordinal);
+				int dd = newFormat.IndexOf("DD", StringComparison.Ordinal);
+				int yy = newFormat.IndexOf("YY", StringComparison.Ordinal);
+				if (mm > -1 && dd > -1 && yy > -1)
+				{
+					para1 = true;
+					Vulcan.Runtime.State.DateFormat = newFormat;
+				}
+			}
+			return para1;
+		}
+
+		public static uint SetTimeSep(uint n)
+		{
+			uint para1;
+			uint read = Vulcan.Runtime.State.TimeSep;
+			Vulcan.Runtime.State.TimeSep = n;
+			para1 = read;
+			return para1;
+		}
+
+		public static uint GetTimeSep()
+		{
+			uint para1 = Vulcan.Runtime.State.TimeSep;
+			return para1;
+		}
+		#endregion
+
+		#region quasi-system defaults miscellaneous
+
+		public static uint SetCPU(uint nNewSetting)
+		{
+			uint para1;
+			uint read = SetCPU();
+			Vulcan.Runtime.State.CPU = nNewSetting;
+			para1 = read;
+			return para1;
+		}
+
+		public static uint LockTries()
+		{
+			uint para1 = Vulcan.Runtime.State.LockRetries;
+			return para1;
+		}
+
+		public static uint LockTries(uint value)
+		{
+			uint para1;
+			uint read = Vulcan.Runtime.State.LockRetries;
+			Vulcan.Runtime.State.LockRetries = value;
+			para1 = read;
+			return para1;
+		}
+
+		public static bool SetFixed()
+		{
+			bool para1 = Vulcan.Runtime.State.Fixed;
+			return para1;
+		}
+
+		public static bool SetFixed(bool l)
+		{
+			bool para1;
+			bool read = Vulcan.Runtime.State.Fixed;
+			Vulcan.Runtime.State.Fixed = l;
+			para1 = read;
+			return para1;
+		}
+
+		public static uint SetDecimal()
+		{
+			uint para1 = Vulcan.Runtime.State.Decimals;
+			return para1;
+		}
+
+		public static uint SetDecimal(uint n)
+		{
+			uint para1;
+			uint read = Vulcan.Runtime.State.Decimals;
+			Vulcan.Runtime.State.Decimals = n;
+			para1 = read;
+			return para1;
+		}
+
+		public static bool SetDeleted()
+		{
+			bool para1 = Vulcan.Runtime.State.Deleted;
+			return para1;
+		}
+
+		public static bool SetDeleted(bool d)
+		{
+			bool para1;
+				bool read = Vulcan.Runtime.State.Deleted;
+				Vulcan.Runtime.State.Deleted = d;
+				para1 = read;
+			return para1;
+		}
+
+		public static int SetDigit()
+		{
+			int para1 = Vulcan.Runtime.State.Digits;
+			return para1;
+		}
+
+		public static int SetDigit(int n)
+		{
+			int para1;
+			int read = Vulcan.Runtime.State.Digits;
+			// Digits are capped at 30. Smaller and negative values are stored unchanged.
+			Vulcan.Runtime.State.Digits = Math.Min(n, 30);
+			para1 = read;
+			return para1;
+		}
+
+		public static bool SetDigitFixed()
+		{
+			bool para1 = Vulcan.Runtime.State.DigitFixed;
+			return para1;
+		}
+
+		public static bool SetDigitFixed(bool l)
+		{
+			bool para1;
+			bool read = Vulcan.Runtime.State.DigitFixed;
+			Vulcan.Runtime.State.DigitFixed = l;
+			para1 = read;
+			return para1;
+		}
+
+		public static uint DOSError(uint nNewDosCode)
+		{
+			uint para1;
+			uint read = gDOSErrorCode;
+			gDOSErrorCode = nNewDosCode;
+			para1 = read;
+			return para1;
+		}
+
+		public static uint DOSError()
+		{
+			uint para1 = gDOSErrorCode;
+			return para1;
+		}
+
+		public static Vulcan.__VOFloat SetFloatDelta()
+		{
+			Vulcan.__VOFloat para1 = (Vulcan.__VOFloat) Vulcan.Runtime.State.FloatDelta;
+			return para1;
+		}
+
+		public static Vulcan.__VOFloat SetFloatDelta(Vulcan.__VOFloat n)
+		{
+			Vulcan.__VOFloat para1;
+			Vulcan.__VOFloat read = (Vulcan.__VOFloat) Vulcan.Runtime.State.FloatDelta;
+			Vulcan.Runtime.State.FloatDelta = (double) n;
+			para1 = read;
+			return para1;
+		}
+
+		public static bool SetExact()
+		{
+			bool para1 = Vulcan.Runtime.State.Exact;
+			return para1;
+		}
+
+		public static bool SetExact(bool l)
+		{
+			bool para1;
+			bool read = Vulcan.Runtime.State.Exact;
+			Vulcan.Runtime.State.Exact = l;
+			para1 = read;
+			return para1;
+		}
+
+		public static bool SetHPLock()
+		{
+			bool para1 = Vulcan.Runtime.State.HPLocking;
+			return para1;
+		}
+
+		public static bool SetHPLock(bool value)
+		{
+			bool para1;
+			bool read = Vulcan.Runtime.State.HPLocking;
+			Vulcan.Runtime.State.HPLocking = value;
+			para1 = read;
+			return para1;
+		}
+
+		public static bool SetScience()
+		{
+			bool para1 = Vulcan.Runtime.State.Science;
+			return para1;
+		}
+
+		public static bool SetScience(bool l)
+		{
+			bool para1;
+			bool read = Vulcan.Runtime.State.Science;
+			Vulcan.Runtime.State.Science = l;
+			para1 = read;
+			return para1;
+		}
+
+		public static bool SetSoftSeek()
+		{
+			bool para1 = Vulcan.Runtime.State.SoftSeek;
+			return para1;
+		}
+
+		public static bool SetSoftSeek(bool value)
+		{
+			bool para1;
+			__Usual read = Vulcan.Runtime.State.SoftSeek;
+			Vulcan.Runtime.State.SoftSeek = value;
+			para1 = (bool) read;
+			return para1;
+		}
+
+		public static bool SetUnique()
+		{
+			bool para1 = Vulcan.Runtime.State.Unique;
+			return para1;
+		}
+
+		public static bool SetUnique(bool value)
+		{
+			bool para1;
+			__Usual read = Vulcan.Runtime.State.Unique;
+			Vulcan.Runtime.State.Unique = value;
+			para1 = (bool) read;
+			return para1;
+		}
+
+		public static uint SetDecimalSep()
+		{
+			uint para1 = Vulcan.Runtime.State.DecimalSep;
+			return para1;
+		}
+
+		public static uint SetDecimalSep(uint sep)
+		{
+			uint para1;
+			uint read = Vulcan.Runtime.State.DecimalSep;
+			Vulcan.Runtime.State.DecimalSep = sep;
+			// Setting this to null makes the cached numeric-parse pattern get built again with the
+			// new separator.
+			_ValRegex = null;
+			para1 = read;
+			return para1;
+		}
+
+		public static uint SetThousandSep()
+		{
+			uint para1 = Vulcan.Runtime.State.ThousandSep;
+			return para1;
+		}
+
+		public static uint SetThousandSep(uint sep)
+		{			
+			uint para1;
+			uint read = Vulcan.Runtime.State.ThousandSep;
+			Vulcan.Runtime.State.ThousandSep = sep;
+			// Same as for the decimal separator: the cached parse pattern depends on this value.
+			_ValRegex = null;	
+			para1 = read;
+			return para1;
+		}
+
+		public static uint SetRddCodePage()
+		{
+			uint para1 = Vulcan.Runtime.State.RddCodePage;
+			return para1;
+		}
+
+		public static uint SetRddCodePage(uint d)
+		{
+			uint para1 = Vulcan.Runtime.State.RddCodePage;
+			Vulcan.Runtime.State.RddCodePage = d;
+			return para1;
+		}
+
+		#endregion
+
+		#region VFP 7.0 functions
+		public static Vulcan.__Symbol String2Symbol(string s)
+		{
+			Vulcan.__Symbol para1 = new Vulcan.__Symbol(s, true);
+			return para1;
+		}
+
+		public static Vulcan.__Array AReplicate(Vulcan.__Usual u, uint nSize)
+		{
+			Vulcan.__Array para1;
+			Vulcan.__Array ary = new Vulcan.__Array((int) nSize);
+			// The same value is added nSize times, so a reference value is shared by every
+			// element.
+			for (uint i = 1; i <= nSize; i++)
+			{
+				ary.Add(u);
+			}
+			para1 = ary;
+			return para1;
+		}
+		#endregion
+
+		#region VO 2.7 functions
+		public static void SetPath(string cPath)
+		{
+			Vulcan.Runtime.State.Path = cPath;
+		}
+
+		public static void SetDefault(string cPathSpec)
+		{
+			// A trailing directory separator is added so that file names can be appended directly
+			// to the default path. A null path throws here.
+			if (!cPathSpec.EndsWith(Path.DirectorySeparatorChar.ToString()) && !cPathSpec.EndsWith(Path.AltDirectorySeparatorChar.ToString()))
+			{
+				cPathSpec += Path.DirectorySeparatorChar;
+			}
+			Vulcan.Runtime.State.Default = cPathSpec;
+		}
+
+		public static string GetCurPath()
+		{
+			string para1 = Vulcan.Runtime.State.Path;
+			return para1;
+		}
+
+		public static void __pause(string entity, int line)
+		{
+			// Cancel ends the application, and OK continues.
+			if (MessageBox.Show(string.Format("{0}, Line {1}", entity, line), "pause()", MessageBoxButtons.OKCancel, MessageBoxIcon.Question) == DialogResult.Cancel)
+			{
+				_Quit();
+			}
+		}
+
+		public static ushort LoWord(uint dwValue)
+		{
+			ushort para1 = (ushort) (dwValue & 65535);
+			return para1;
+		}
+
+		public static uint HiDWord(ulong ldwValue)
+		{
+			uint para1 = (uint) (ldwValue >> 32);
+			return para1;
+		}
+
+		public static string SetInternational()
+		{
+			string para1;
+
+			para1 = Vulcan.Runtime.State.International;
+			return para1;
+		}
+
+		public static string SetInternational(string c)
+		{
+			string para1;
+
+			string cFormat = Vulcan.Runtime.State.International;
+			Vulcan.Runtime.State.International = c;
+			para1 = cFormat;
+			return para1;
+		}
+		#endregion
+
+		#region /VE OOP functions
+        public static Vulcan.__Array OOPTreeClass(string c)
+		{
+			Vulcan.__Array para1;
+			Type t = __FindClass(c);
+			Vulcan.__Array ret;
+			if (t != null)
+			{
+				ret = de(t);
+			}
+			else
+			{
+				ret = null;
+			}
+			para1 = ret;
+			return para1;
+		}
+
+		public static Vulcan.__Usual IVarGetSelf(object oObject, string sInstanceVar)
+		{
+			Vulcan.__Usual para1;
+			if (oObject == null)
+			{
+				throw Error.NullArgumentError("QUASATECFUNCS.FUNCTIONS:IVARGETSELF", "oObject", 1);
+			}
+			if (string.IsNullOrEmpty(sInstanceVar))
+			{
+				throw Error.NullArgumentError("QUASATECFUNCS.FUNCTIONS:IVARGETSELF", "sInstanceVar", 2);
+			}
+			para1 = dh(oObject, sInstanceVar, true);
+			return para1;
+		}
+
+		public static Vulcan.__Array ClassTree(object o)
+		{
+			Vulcan.__Array para1 = eb(o.GetType());
+			return para1;
+		}
+
+		internal static Vulcan.__Array de(Type t)
+		{
+			Vulcan.__Array para1;
+			if ((object) t == null)
+			{
+				para1 = new Vulcan.__Array();
+				return para1;
+			}
+			Vulcan.__Array ret = new Vulcan.__Array();
+			List<Type> types = new List<Type>();
+			// Walks up to System.Object, then lists from the root down, so the base classes come
+			// first in the result.
+			while (t != null)
+			{
+				types.Add(t);
+				t = t.BaseType;
+			}
+			for (int x = types.Count - 1; x >= 0; x--)
+			{
+				t = types[x];
+				Vulcan.__Array aI = new Vulcan.__Array();
+				Vulcan.__Array aM = new Vulcan.__Array();
+				ret.Add(new Vulcan.__Array((__Symbol) t.FullName, aI, aM));
+				MemberInfo[] miA = t.GetMembers(BindingFlags.NonPublic | BindingFlags.Instance | BindingFlags.Public);
+				for (int i = 1; i <= miA.Length; i++)
+				{
+					MemberInfo mi = miA[i - 1];
+					if (mi.MemberType == MemberTypes.Field)
+					{
+						// Only public fields are listed, but properties are listed whatever their
+						// access level. A name already taken, for example by a property, is not
+						// added again.
+						if (AScanExact(aI, mi.Name) == 0 && ((FieldInfo) mi).IsPublic)
+						{
+							aI.Add((__Symbol) mi.Name);
+						}
+					}
+					else if (mi.MemberType == MemberTypes.Property)
+					{
+						if (AScanExact(aI, mi.Name) == 0)
+						{
+							aI.Add((__Symbol) mi.Name);
+						}
+					}
+					else if (mi.MemberType == MemberTypes.Method)
+					{
+						// Property accessors and operators (special-name methods) are left out,
+						// and overloads are listed once.
+						if (AScanExact(aM, mi.Name) == 0 && !((MethodInfo) mi).IsSpecialName)
+						{
+							aM.Add((__Symbol) mi.Name);
+						}
+					}
+				}
+			}
+			para1 = ret;
+			return para1;
+		}
+
+		internal static bool df(Assembly asm, string funcname, Vulcan.__Array args, ref Vulcan.__Usual funcret)
+		{
+			bool para1 = false;
+			object[] attrs = asm.GetCustomAttributes(typeof(VulcanClassLibraryAttribute), false);
+			// Only assemblies with exactly one class-library attribute are searched. The function
+			// must be public, static, take a single __Usual[] parameter, and is matched ignoring
+			// case.
+			if (attrs.Length == 1)
+			{
+				string className = ((VulcanClassLibraryAttribute) attrs[0]).globalClassName;
+				Type t = asm.GetType(className);
+				MethodInfo mi = t.GetMethod(funcname, BindingFlags.IgnoreCase | BindingFlags.Static | BindingFlags.Public, null, CallingConventions.Standard, new Type[] { typeof(Vulcan.__Usual[]) }, null);
+				if (mi != null)
+				{
+					para1 = true;
+					// The __Array is copied into a plain array, because the target uses the params
+					// calling convention.
+					Vulcan.__Usual[] uArgs = new Vulcan.__Usual[args.Count];
+					for (int i = 1; i <= args.Count; i++)
+					{
+						uArgs[i - 1] = args.__GetElement(i - 1);
+					}
+					funcret = mi.Invoke(null, new object[] { uArgs });
+				}
+			}
+			return para1;
+		}
+
+		#endregion
+
+		#region /VO 2.0 functions
+		public static bool VODBFieldPut(uint nFieldPos, __Usual uValue)
+		{
+			bool para1 = false;
+			var db = ev("QUASATECFUNCS.FUNCTIONS:VODBFIELDPUT");
+			if (db != null)
+			{
+				object val = __Usual.ToObject(uValue);
+
+				// The lock serializes field writes on this work area against other threads.
+				lock (db)
+				{
+					// Field positions are 1-based for the caller, while PutValue takes a 0-based
+					// index.
+					para1 = db.PutValue(nFieldPos - 1, val);
+				}
+
+				if (!para1)
+				{
+					// Only subcode 1122 is raised as a runtime error. Any other failure just
+					// returns false.
+					if (Vulcan.Runtime.State.ErrInfo.SubCode == 1122)
+					{
+						DoError("VODBFIELDPUT");
+					}
+				}
+			}
+			return para1;
+		}
+	
+
+		public static bool VODBRelation(uint nRelation, ref string sRelation)
+		{
+			bool para1 = false;
+			var db = ev("QUASATECFUNCS.FUNCTIONS:VODBRELATION");
+			// Relation numbers are 1-based. A value of 0 is passed through as 0 rather than
+			// wrapping around as an unsigned value.
+			if (nRelation != 0)
+			{
+				nRelation--;
+			}
+			if (db != null)
+			{					
+				para1 = db.RelText(nRelation, ref sRelation);
+			}
+			return para1;
+		}
+
+		public static bool VODBBlobInfo(uint nOrdinal, uint nPos, ref __Usual ptrRet)
+		{
+			bool para1 = false;
+			object ptr = null;
+			var db = ev("QUASATECFUNCS.FUNCTIONS:VODBBLOBINFO");
+			if (db != null)
+			{
+				// A position below 1 is reported through the argument-error path with code 1017,
+				// and false is returned.
+				if (nPos < 1)
+				{
+					fm("QUASATECFUNCS.FUNCTIONS:VODBBLOBINFO", 1017, "nPos", 2, new Vulcan.__Array(new __Usual[] { nPos }));
+				}
+				else
+				{						
+					para1 = db.BlobInfo(nOrdinal, nPos, ref ptr);
+					ptrRet = ptr;			
+				}
+			}
+			return para1;
+		}
+
+        public static bool VODBOrdListRebuild()
+        {
+            bool para1 = false;
+            var db = ev("QUASATECFUNCS.FUNCTIONS:VODBORDLISTREBUILD");
+            if (db != null)
+            {
+                lock (db)
+                {
+                    para1 = db.OrderListRebuild();
+                }
+            }
+            return para1;
+        }
+
+		public static bool VODBGoTo(Vulcan.__Usual uRecID)
+		{
+			bool para1 = false;
+			var db = ev("QUASATECFUNCS.FUNCTIONS:VODBGOTO");
+			if (db != null)
+			{
+				// A NIL record id is reported as error 1003. A numeric value is treated as a
+				// record number, and anything else is looked up as a record id.
+				if (IsNil(uRecID))
+				{
+					fm("QUASATECFUNCS.FUNCTIONS:VODBGOTO", 1003, "uRecID", 1, new Vulcan.__Array(new __Usual[] { __Usual._NIL }));
+				}
+				else
+				{
+					lock (db)
+					{
+						if (IsNumeric(uRecID))
+						{
+							para1 = db.GoTo((uint) uRecID);
+						}
+						else
+						{
+							para1 = db.GoToId(__Usual.ToObject(uRecID));
+						}
+					}
+				}
+			}
+			return para1;
+		}
+
+		public static bool DBUnlockAll()
+		{
+			bool para1 = VODBUnlockAll();
+			return para1;
+		}
+		#endregion
+
+		#region VO 2.6 and WhatPort functions
+		public static Vulcan.__Usual CharOdd(string c)
+		{
+			Vulcan.__Usual para1 = eu(c, false);
+			return para1;
+		}
+
+		public static bool SetBeep(bool n)
+		{
+			bool para1;
+			bool read = Vulcan.Runtime.State.Bell;
+			Vulcan.Runtime.State.Bell = n;
+			para1 = read;
+			return para1;
+		}
+
+		public static bool SetBeep()
+		{
+			bool para1 = Vulcan.Runtime.State.Bell;
+			return para1;
+		}
+		#endregion
+
+		#region VO 2.5 functions
+		public static string SetColor()
+		{
+			string para1 = Vulcan.Runtime.State.Color;
+			return para1;
+		}
+
+		public static short Col()
+		{
+			short para1 = (short) Console.CursorLeft;
+			return para1;
+		}
+
+		public static void QQOut(Vulcan.__Usual o)
+		{
+			Console.Write(AsString(o));
+		}
+
+		public static void QQOut(params Vulcan.__Usual[] o)
+		{
+			int count = o.Length;
+			for (int i = 1; i <= count; i++)
+			{
+				QQOut(o[i - 1]);
+				if (i < count)
+				{
+					Console.Write(" ");
+				}
+			}
+		}
+
+		#endregion
+
+		#region VO 2.0 functions
+		public static uint QueryRTRegInt(string cSubKey, string cKeyName)
+		{
+			uint para1;
+			string sHive;
+			sHive = @"HKEY_CURRENT_USER\Software\ComputerAssociates\CA-Visual Objects Applications";
+			if ((!string.IsNullOrEmpty(cSubKey)))
+			{
+				sHive += @"\" + cSubKey;
+			}
+			// The per-user registry key is tried first. The machine-wide key is used only when the
+			// per-user value is missing.
+			object o = Registry.GetValue(sHive, cKeyName, null);
+			if ((o == null))
+			{
+				sHive = @"HKEY_LOCAL_MACHINE\Software\ComputerAssociates\CA-Visual Objects Applications";
+				if ((!string.IsNullOrEmpty(cSubKey)))
+				{
+					sHive += @"\" + cSubKey;
+				}
+				// Errors while reading the machine key are ignored and count as a missing value,
+				// which then gives 0. Errors from the per-user read are not caught.
+				try
+				{
+					o = Registry.GetValue(sHive, cKeyName, null);
+				}
+				catch 
+				{
+				}
+				if ((o == null))
+				{
+					o = 0;
+				}
+			}
+			// Convert.ToUInt32 throws if the stored value is a non-numeric string or is negative.
+			para1 = Convert.ToUInt32(o);
+			return para1;
+		}
+
+		[ClipperCallingConvention("xblob")]
+		public static Vulcan.__Usual BLOBRootPut(params Vulcan.__Usual[] a)
+		{
+			Vulcan.__Usual para1;
+			Vulcan.__Usual xblob = __Usual._NIL;
+			if (a != null && a.Length > 0)
+			{
+				xblob = a[0];
+			}
+			para1 = DBInfo(210, xblob);
+			return para1;
+		}
+
+		public static Vulcan.__Array ArrayProtect(Vulcan.__Array a)
+		{
+			Vulcan.__Array para1;
+			Vulcan.__Array ary = a;
+			ary.Lock(true);
+			para1 = ary;
+			return para1;
+		}
+
+		[ClipperCallingConvention("aArray", "startIndex", "nCount", "cbOrder")]
+        public static Vulcan.__Array ASort(params Vulcan.__Usual[] a)
+		{
+			Vulcan.__Array para1;
+            Vulcan.__Usual aArray = __Usual._NIL, o2 = __Usual._NIL, o3 = __Usual._NIL, o4 = __Usual._NIL;
+            if (a != null && a.Length > 0)
+            {
+                aArray = a[0];
+                if (a.Length > 1)
+                {
+                    o2 = a[1];
+                    if (a.Length > 2)
+                    {
+                        o3 = a[2];
+                        if (a.Length > 3)
+                        {
+                            o4 = a[3];
+                        }
+                    }
+                }
+            }
+                
+            Default(ref o2, 1);
+            // Default count runs from the start index to the end: with 10 elements and start 4 the
+            // count is 10 - 4 + 1 = 7. This reads ALen before the IsArray check below, so a
+            // non-array first argument fails in the cast rather than with the ASORT argument
+            // error.
+            Default(ref o3, (__Usual) ALen((Vulcan.__Array) aArray) - o2 + (__Usual) 1);
+            if (!aArray.IsArray)
+			{
+				throw  Error.ArgumentError("QUASATECFUNCS.FUNCTIONS:ASORT", "aArray", 1, new Vulcan.__Array(aArray));
+			}
+			// A custom order must be a codeblock taking exactly two parameters, since the comparer
+			// calls it with a pair of elements.
+			if (o4 != __Usual._NIL && (!o4.IsCodeBlock || ((Vulcan.Codeblock) o4).PCount() != 2))
+			{
+				throw  Error.ArgumentError("QUASATECFUNCS.FUNCTIONS:ASORT", "cbOrder", 4, new Vulcan.__Array(o4));
+			}
+			EnforceNumeric(ref o2);
+			EnforceNumeric(ref o3);
+			if (o4 == __Usual._NIL)
+			{
+				((Vulcan.__Array) aArray).Sort((int) o2, (int) o3, null);
+			}
+			else
+			{
+				((Vulcan.__Array) aArray).Sort((int) o2, (int) o3, new ArraySortComparer((Vulcan.Codeblock) o4));
+			}
+			para1 = (Vulcan.__Array) aArray;
+			return para1;
+		}
+
+        public static Vulcan.__Array ASize(Vulcan.__Array a, uint nSize)
+		{
+			Vulcan.__Array para1;
+			Vulcan.__Array ary = a;
+			ary.Resize((int) nSize);
+			para1 = ary;
+			return para1;
+		}
+
+		public static uint SetMath()
+		{
+			uint para1;
+			// A Math value of 0 means unset, so it is derived from the CPU setting: 386, 486 and
+			// 586 map to 387, 487 and 587, and any other CPU value is copied as is. Once derived,
+			// the value stays set.
+			if (Vulcan.Runtime.State.Math == ((Vulcan.__VOUnsigned) 0))
+			{
+				uint c = SetCPU();
+                if (c == ((Vulcan.__VOUnsigned)386))
+                {
+                    Vulcan.Runtime.State.Math = 387;
+                }
+                else if (c == ((Vulcan.__VOUnsigned)486))
+                {
+                    Vulcan.Runtime.State.Math = 487;
+                }
+                else if (((Vulcan.__VOUnsigned)c) == 586)
+                {
+                    Vulcan.Runtime.State.Math = 587;
+                }
+                else
+                {
+                    Vulcan.Runtime.State.Math = c;
+                }
+            }
+			para1 = Vulcan.Runtime.State.Math;
+			return para1;
+		}
+
+		public static uint SetMath(uint nNewSetting)
+		{
+			uint para1;
+			// The getter runs first, so the returned old value is the derived one even if Math was
+			// never set.
+			uint read = SetMath();
+			Vulcan.Runtime.State.Math = nNewSetting;
+			para1 = read;
+			return para1;
+		}
+
+		public static string SetCollation(string newCollation)
+		{
+			string para1;
+			string read = Vulcan.Runtime.State.Collation;
+			Vulcan.Runtime.State.Collation = newCollation;
+			para1 = read;
+			return para1;
+		}
+
+		public static string SetCollation()
+		{
+			string para1 = Vulcan.Runtime.State.Collation.ToString();
+			return para1;
+		}
+
+		#endregion
+    }
+}

@@ -1,0 +1,261 @@
+using System;
+using System.Runtime.CompilerServices;
+using System.Runtime.InteropServices;
+using System.Security;
+using Vulcan;
+using Vulcan.VO;
+using Vulcan.Internal;
+
+internal sealed class Module { [System.Runtime.CompilerServices.SpecialName] public static void RunInitProcs() { VulcanVOReportClasses.Functions.InitProcs(); } }
+namespace VulcanVOReportClasses
+{
+	[StructLayout(LayoutKind.Auto, CharSet = CharSet.Auto)]
+	[CompilerGlobalScope]
+	public sealed class Functions
+	{
+		
+		
+		private Functions()
+		{
+			
+			
+		}
+		
+		/// <summary>
+		/// All engine handles start at zero, which the getters below return until some code stores
+		/// a real handle.
+		/// </summary>
+		static Functions()
+		{
+			auxHandle1 = 0u;
+			wpHandle = 0u;
+			auxHandle2 = 0u;
+			auxHandle3 = 0u;
+			cqmHandle = 0u;
+		}
+		
+		/// <summary>
+		/// caretLoaded is never set here, so it stays false unless other code sets it.
+		/// </summary>
+		protected internal static bool caretLoaded;
+		protected internal static uint auxHandle1;
+		protected internal static uint wpHandle;
+		protected internal static uint auxHandle2;
+		protected internal static uint auxHandle3;
+		protected internal static uint cqmHandle;
+		
+		/// <summary>
+		/// The initializers fill their output structure and return the new handle; the terminators
+		/// take that handle back, so each handle must stay in use until its terminate call.
+		/// </summary>
+		[DllImport("caqr3dba.dll", CharSet = CharSet.Auto, ExactSpelling = true, SetLastError = true), SuppressUnmanagedCodeSecurity]
+		public static extern unsafe uint DbaInitialize([Out] CADBAINIT* lprDbaInit);
+		
+		[DllImport("caqr3dba.dll", CharSet = CharSet.Auto, ExactSpelling = true, SetLastError = true), SuppressUnmanagedCodeSecurity]
+		public static extern int DbaTerminate([In] uint hDbaHandle);
+		
+		
+		[DllImport("caqr3wrm.dll", CharSet = CharSet.Auto, ExactSpelling = true, SetLastError = true), SuppressUnmanagedCodeSecurity]
+		public static extern unsafe int WrmInitialize([In] uint hWpHandle, [In] CAWRMINIT* lprWrmInit);
+		
+		[DllImport("caqr3wrm.dll", CharSet = CharSet.Auto, ExactSpelling = true, SetLastError = true), SuppressUnmanagedCodeSecurity]
+		public static extern int WrmExecute([In] uint hWpHandle, [In, ActualType(typeof(__Psz))] IntPtr lpstrTopic, [In, ActualType(typeof(__Psz))] IntPtr lpstrCommand);
+		
+		[DllImport("caqr3wrm.dll", CharSet = CharSet.Auto, ExactSpelling = true, SetLastError = true), SuppressUnmanagedCodeSecurity]
+		public static extern unsafe uint WrmSetAdvise([In] uint hCaWpHndl, [In, ActualType(typeof(__Psz))] IntPtr lpstrTopic, [In, ActualType(typeof(__Psz))] IntPtr lpstrItem, [In] void* hNtfWindow, [In] ushort wNtfMessage, [In] uint dwUserData);
+		
+		[DllImport("caqr3wrm.dll", CharSet = CharSet.Auto, ExactSpelling = true, SetLastError = true), SuppressUnmanagedCodeSecurity]
+		public static extern uint WrmSetParameter([In] uint hCaWpHndl, [In] int i, [In, ActualType(typeof(__Psz))] IntPtr pval);
+		
+		[DllImport("caqr3wrm.dll", CharSet = CharSet.Auto, ExactSpelling = true, SetLastError = true), SuppressUnmanagedCodeSecurity]
+		public static extern int WrmMaximize([In] uint hWrmHandle);
+		
+		[DllImport("caqr3wrm.dll", CharSet = CharSet.Auto, ExactSpelling = true, SetLastError = true), SuppressUnmanagedCodeSecurity]
+		public static extern int WrmMinimize([In] uint hWrmHandle);
+		[DllImport("caqr3wrm.dll", CharSet = CharSet.Auto, ExactSpelling = true, SetLastError = true), SuppressUnmanagedCodeSecurity]
+		public static extern int WrmSize([In] uint hWrmHandle, [In] int x, [In] int y);
+		[DllImport("caqr3wrm.dll", CharSet = CharSet.Auto, ExactSpelling = true, SetLastError = true), SuppressUnmanagedCodeSecurity]
+		public static extern int WrmRestore([In] uint hWrmHandle);
+		
+		[DllImport("caqr3wrm.dll", CharSet = CharSet.Auto, ExactSpelling = true, SetLastError = true), SuppressUnmanagedCodeSecurity]
+		public static extern int WrmMove([In] uint hWrmHandle, [In] int x, [In] int y);
+		
+		[DllImport("caqr3wrm.dll", CharSet = CharSet.Auto, ExactSpelling = true, SetLastError = true), SuppressUnmanagedCodeSecurity]
+		public static extern int WrmShow([In] uint hWrmHandle, [In] bool bShow);
+		
+		[DllImport("caqr3cqm.dll", CharSet = CharSet.Auto, ExactSpelling = true, SetLastError = true), SuppressUnmanagedCodeSecurity]
+		public static extern unsafe int CqmConnect([In] uint hCqmHandle, [In] CACQMDBINIT* lpdb_init);
+		
+		[DllImport("caqr3wut.dll", CharSet = CharSet.Auto, ExactSpelling = true, SetLastError = true), SuppressUnmanagedCodeSecurity]
+		public static extern unsafe uint WpInitialize([In] CAWPINIT* lprWpInit);
+		
+		[DllImport("caqr3cqm.dll", CharSet = CharSet.Auto, ExactSpelling = true, SetLastError = true), SuppressUnmanagedCodeSecurity]
+		public static extern unsafe int CqmListDbDlg([In] uint hCqmHandle, [In] CACQMDBINIT* lpdb_init);
+		
+		[DllImport("caqr3cqm.dll", CharSet = CharSet.Auto, ExactSpelling = true, SetLastError = true), SuppressUnmanagedCodeSecurity]
+		public static extern unsafe int CqmSetDefaultDatabase([In] uint hCqmHandle, [In] void* hDbConn);
+		
+		[DllImport("caqr3wbm.dll", CharSet = CharSet.Auto, ExactSpelling = true, SetLastError = true), SuppressUnmanagedCodeSecurity]
+		public static extern unsafe int WbmInitialize([In] uint hWpHandle, [In] CAWBMINIT* lprWbmInit);
+		
+		[DllImport("caqr3cqm.dll", CharSet = CharSet.Auto, ExactSpelling = true, SetLastError = true), SuppressUnmanagedCodeSecurity]
+		public static extern unsafe int CqmDisconnect([In] uint hCqmHandle, [In] void* hDbConn);
+		
+		[DllImport("caqr3wut.dll", CharSet = CharSet.Auto, ExactSpelling = true, SetLastError = true), SuppressUnmanagedCodeSecurity]
+		public static extern unsafe int WpCheckMessage([In] uint hWpHandle, [In] void* hWnd, [In] uint hCqmHandle, [In] void* hAccel, [In] void* lpMsg);
+		
+		[DllImport("caqr3cqm.dll", CharSet = CharSet.Auto, ExactSpelling = true, SetLastError = true), SuppressUnmanagedCodeSecurity]
+		public static extern int CqmTerminate([In] uint hCqmHandle);
+		
+		[DllImport("caqr3wrm.dll", CharSet = CharSet.Auto, ExactSpelling = true, SetLastError = true), SuppressUnmanagedCodeSecurity]
+		public static extern unsafe int WrmCreateViewerWindow([In] uint hWpHandle, [In] CAWRMCREATEVWINIT* lprWrmVwInit);
+		
+		[DllImport("caqr3wqm.dll", CharSet = CharSet.Auto, ExactSpelling = true, SetLastError = true), SuppressUnmanagedCodeSecurity]
+		public static extern unsafe int WqmInitialize([In] uint hWpHandle, [In] CAWQMINIT* lprWqmInit);
+		
+		/// <summary>
+		/// Both arguments are passed straight to the engine as unsigned integers and the call
+		/// returns no status.
+		/// </summary>
+		[DllImport("caqr3wrm.dll", CharSet = CharSet.Auto, ExactSpelling = true, SetLastError = true), SuppressUnmanagedCodeSecurity]
+		public static extern void WrmCloseReportWindow([In] uint x, [In] uint y);
+		
+		[DllImport("caqr3wrm.dll", CharSet = CharSet.Auto, ExactSpelling = true, SetLastError = true), SuppressUnmanagedCodeSecurity]
+		public static extern int WrmTerminate([In] uint hWpHandle);
+		
+		[DllImport("caqr3wbm.dll", CharSet = CharSet.Auto, ExactSpelling = true, SetLastError = true), SuppressUnmanagedCodeSecurity]
+		public static extern int WbmTerminate([In] uint hWpHandle);
+		
+		[DllImport("caqr3wqm.dll", CharSet = CharSet.Auto, ExactSpelling = true, SetLastError = true), SuppressUnmanagedCodeSecurity]
+		public static extern int WqmTerminate([In] uint hWpHandle);
+		
+		[DllImport("caqr3wut.dll", CharSet = CharSet.Auto, ExactSpelling = true, SetLastError = true), SuppressUnmanagedCodeSecurity]
+		public static extern int WpTerminate([In] uint hWpHandle);
+		
+		[DllImport("caqr3rcc.dll", CharSet = CharSet.Auto, ExactSpelling = true, SetLastError = true), SuppressUnmanagedCodeSecurity]
+		public static extern unsafe uint RccInitialize([Out] CARCCINIT* lprRccInit);
+		
+		[DllImport("caqr3rcc.dll", CharSet = CharSet.Auto, ExactSpelling = true, SetLastError = true), SuppressUnmanagedCodeSecurity]
+		public static extern int RccTerminate([In] uint hRccHandle);
+		
+		[DllImport("caqr3cqm.dll", CharSet = CharSet.Auto, ExactSpelling = true, SetLastError = true), SuppressUnmanagedCodeSecurity]
+		public static extern unsafe uint CqmInitialize([Out] CACQMINIT* lprCqmInit);
+		
+		[DllImport("caqr3wrm.dll", CharSet = CharSet.Auto, ExactSpelling = true, SetLastError = true), SuppressUnmanagedCodeSecurity]
+		public static extern unsafe int WrmCreateDefinerWindow([In] uint hWpHandle, [In] CAWRMCREATEDEFINIT* lprWrmDefInit);
+		
+
+		
+		/// <summary>
+		/// These getters ignore their arguments and only return the stored value, so callers can
+		/// read the handles without knowing their type.
+		/// </summary>
+		[ClipperCallingConvention(new string[] { })]
+		public static uint RetWpHandle([Out] params __Usual[] i) { uint x = wpHandle; return x; }
+		[ClipperCallingConvention(new string[] { })]
+		public static uint RetCqmHandle([Out] params __Usual[] i) { uint x = cqmHandle; return x; }
+		[ClipperCallingConvention(new string[] { })]
+		public static bool IsCaretLoaded([Out] params __Usual[] i) { bool x = caretLoaded; return x; }
+		
+		/// <summary>
+		/// Left empty on purpose: Module.RunInitProcs calls it at startup, so any setup added here
+		/// runs before the handles are used.
+		/// </summary>
+		[SpecialName]
+		public static void InitProcs()
+		{
+		}
+	}
+}
+namespace Vulcan.VO
+{
+	[StructLayout(LayoutKind.Auto, CharSet = CharSet.Auto)]
+	public class DDEMC
+	{
+		public bool isModal;
+		public string cCmd;
+		
+		[ClipperCallingConvention(new string[] { "lModal", "cCommandString" })]
+		public DDEMC([In, Out] params __Usual[] i) 
+		{
+			// Arguments are positional: the first is the modal flag, the second the command
+			// string; either one left out stays a default usual.
+			__Usual l = default, c = default; if (i != null && i.Length > 0) { l = i[0]; if (i.Length > 1) { c = i[1]; } }
+			// This empty string is overwritten by the cast below, so it only matters if that cast
+			// throws.
+			this.cCmd = "";
+			// With no arguments given, these casts run on default usuals, so the result depends on
+			// how the runtime converts a nil usual to bool and string.
+			this.isModal = (bool) l;
+			this.cCmd = (string) c;
+		}
+	}
+	[StructLayout(LayoutKind.Auto, CharSet = CharSet.Auto)]
+	public class HiddenWndClass : ChildAppWindow
+	{
+		private object oParentWnd;
+		
+		[ClipperCallingConvention(new string[] { "oEvent" })]
+		public override __Usual Dispatch([Out] params __Usual[] i) 
+		{
+			// A missing or empty argument array passes a default usual on to both DataUpdate and
+			// base.Dispatch.
+			__Usual s = default; if (i != null && i.Length > 0) { s = i[0]; }
+			__Usual x;
+			// ParentWnd is cast to ReportQueue, so a parent of any other type throws here instead
+			// of yielding null; a nil parent gives null and skips the data update.
+			ReportQueue d = (ReportQueue) __Usual.ToObject(this.ParentWnd);
+			// The queue sees each event before the base dispatcher handles it, so DataUpdate runs
+			// even for events the base class consumes.
+			if ((d != null) != false) { d.DataUpdate(s); }
+			x = base.Dispatch(s);
+			return x;
+		}
+		public override __Usual ParentWnd
+		{
+			
+			get 
+			{
+				__Usual x=(__Usual) this.oParentWnd;
+				return x;
+			}
+			
+			set 
+			{
+				object x;
+				// Only the unwrapped object is stored, so the getter returns a fresh usual
+				// wrapping that same object.
+				this.oParentWnd=x=__Usual.ToObject(value);
+			}
+		}
+	}
+	[StructLayout(LayoutKind.Auto, CharSet = CharSet.Auto)]
+	public class RCError : Error
+	{
+		
+		[ClipperCallingConvention(new string[] { "var", "varnum" })]
+		public RCError([In, Out] params __Usual[] i) 
+		{
+			__Usual p = default, n = default; if (i != null && i.Length > 0) { p = i[0]; if (i.Length > 1) { n = i[1]; } }
+			base.SubSystem = "Report Class";
+			// ProcName(1) takes the caller one level up, so FuncSym names the routine that built
+			// this error, not this constructor.
+			base.FuncSym = QuasaTecFuncs.Functions.String2Symbol(QuasaTecFuncs.Functions.ProcName(1));
+			// The description comes from the runtime string table by numeric id rather than a
+			// literal.
+			base.Description = QuasaTecFuncs.Functions.__CavoStr((uint) 5521);
+			// Arg and ArgType are filled from the first argument when either argument is given, so
+			// passing only a number still records the first argument, even when it is nil.
+			if (!QuasaTecFuncs.Functions.IsNil(p) || !QuasaTecFuncs.Functions.IsNil(n)) { base.Arg = QuasaTecFuncs.Functions.AsString(p); base.ArgType = QuasaTecFuncs.Functions.UsualType(p); }
+			// ArgNum is set only when a second argument is given; otherwise it keeps the base
+			// Error default.
+			if ((QuasaTecFuncs.Functions.IsNil(n) ? 0 : 1) != 0) { base.ArgNum = (uint) n; }
+			// Args starts empty, so handlers that enumerate it see no arguments even when Arg is
+			// set.
+			base.Args = new __Array(new __Usual[]{});
+			// Tries starts at one, so an error handler that retries sees this as the first
+			// attempt.
+			base.Tries = (uint) 1;
+		}
+	}
+}
