@@ -14,6 +14,9 @@ namespace QuasaTec
         Debit = 32,
         ZeroBlank = 64,
         Paren = 128,
-        Upper = 256
+        Upper = 256,
+        ParenLeft = Paren,
+        ParenRight = 512,
+        YesNo = 1024
     }
 }

@@ -1,6 +1,5 @@
 using Vulcan;
 using Vulcan.Internal;
-using QuasaTec.Internal;
 
 
 namespace QuasaTec

@@ -17,7 +17,7 @@ namespace QuasaTecFuncs
 			RDDBase result;
 
 			// Get Work Area
-			uint nArea = fg(cAlias);
+			uint nArea = RDDBase.FindAlias(cAlias);
 			// fg returns 0 for an unknown alias, which gives null here.
 			result = nArea != 0?RDDBase.GetArea(nArea):null;
 			return result;

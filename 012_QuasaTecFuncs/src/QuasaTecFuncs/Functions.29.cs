@@ -15,7 +15,7 @@ namespace QuasaTecFuncs
 			// A PCount of -1 means the block is run now; any other block is returned unchanged.
 			if (macro.PCount() == -1)
 			{
-				result = macro.EvalBlock();
+				result = new __Usual(macro.EvalBlock());
 			}
 			else
 			{

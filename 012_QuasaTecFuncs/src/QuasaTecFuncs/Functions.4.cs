@@ -47,7 +47,7 @@ namespace QuasaTecFuncs
 			// Compile sets isBlock when the text is a codeblock literal; that block is returned
 			// unevaluated, and any other expression is run at once.
 			if (cb != null && !isBlock)
-				result = cb.EvalBlock();
+				result = new __Usual(cb.EvalBlock());
 			else
 				result = (Vulcan.__Usual)(Codeblock)cb;
 

@@ -96,7 +96,7 @@ namespace QuasaTecFuncs
 				// result adds one line.
 				while (retPos != 0)
 				{
-					retPos = cr( parceString, pos, nLineLen_, nTabSize_, lWrap_); 
+					retPos = MemoLineLength( parceString, pos, nLineLen_, nTabSize_, lWrap_); 
 
 					if (retPos != 0) 
 					{ 

@@ -7,6 +7,7 @@ using Vulcan;
 using Vulcan.Runtime;
 using Vulcan.RDD;
 using Vulcan.Internal;
+using QuasaTec;
 
 namespace QuasaTecFuncs
 {
@@ -656,7 +657,7 @@ namespace QuasaTecFuncs
 		
 		/// <include file="QuasaTecFuncs.xml" path="doc/StrInt/*" />
 		public static __Psz StrInt(int nNumber, uint nLength, uint nDecimals) {
-			return eg(Str3((__VOFloat)nNumber, nLength, nDecimals));
+			return StringToScratchPsz(Str3((__VOFloat)nNumber, nLength, nDecimals));
 		}
 		
 		/// <include file="QuasaTecFuncs.xml" path="doc/Floor/*" />
@@ -758,7 +759,7 @@ namespace QuasaTecFuncs
 
 		/// <include file="QuasaTecFuncs.xml" path="doc/String2Psz/*" />
 		public static __Psz String2Psz(string s) {
-			return new __Psz((string)null);
+			return new __Psz(s);
 		}
 
 		/// <include file="QuasaTecFuncs.xml" path="doc/SetIntl/*" />

@@ -71,7 +71,7 @@ namespace QuasaTecFuncs
 			// The default block is created on the first call and cached in bm.
 			if (bm == null)
 			{
-				bm = new z();
+				bm = new DefErrorBlock();
 			}
 			Codeblock block = bm;
 			return block;
@@ -109,9 +109,9 @@ namespace QuasaTecFuncs
 			RDDBase oRdd = ev("QUASATECFUNCS.FUNCTIONS:VODBEVAL");
 			if( (object)oRdd != null ){
 				DBEVALINFO dbEvalInfo = new DBEVALINFO();
-				dbEvalInfo.itmBlock = em(uBlock);
-				dbEvalInfo.dbsci.itmCobFor = em(uCobFor);
-				dbEvalInfo.dbsci.itmCobWhile = em(uCobWhile);
+				dbEvalInfo.itmBlock = AsCodeBlock(uBlock);
+				dbEvalInfo.dbsci.itmCobFor = AsCodeBlock(uCobFor);
+				dbEvalInfo.dbsci.itmCobWhile = AsCodeBlock(uCobWhile);
 				// A NIL nNext becomes 0.
 				dbEvalInfo.dbsci.lNext = !nNext.IsNil ? (int)nNext : 0;
 				dbEvalInfo.dbsci.itmRecID = __Usual.ToObject(nRecNo);
@@ -293,11 +293,11 @@ namespace QuasaTecFuncs
 			}
 			else if (nArea > RDDBase.MaxWorkareas)
 			{
-				fm("QUASATECFUNCS.FUNCTIONS:VODBALIASSYM", 1031u, "nArea", 1u, new __Array(new __Usual[] { (__Usual)nArea }));
+				_ErrInfo("QUASATECFUNCS.FUNCTIONS:VODBALIASSYM", 1031u, "nArea", 1u, new __Array(new __Usual[] { (__Usual)nArea }));
 			}
 			else if ((object)RDDBase.GetArea(nArea) == null)
 			{
-				fn("QUASATECFUNCS.FUNCTIONS:VODBALIASSYM");
+				_DbError("QUASATECFUNCS.FUNCTIONS:VODBALIASSYM");
 			}
 			else
 			{
@@ -347,7 +347,7 @@ namespace QuasaTecFuncs
 		/// <summary>Implements the DBFLEDIT functionality (see VO docs for details)</summary>
 		public static __Array __DBFLEDIT(__Array aStruct, __Array aNames, __Array aMatch) {
 			__Array retval;
-			aw locals = new aw();
+			FieldNameHolder locals = new FieldNameHolder();
 			locals.cName = "";
 			// With no names given, the structure array is returned as is.
 			if (Empty((__Usual)aNames))
@@ -373,7 +373,7 @@ namespace QuasaTecFuncs
 				}
 				aNames = aResult;
 				aResult = new __Array(new __Usual[0]);
-				bSeekNames = new g(locals);
+				bSeekNames = new FieldNameBlock(locals);
 				for (i = 1u; i <= nLenNames; i++)
 				{
 					locals.cName = (string)aNames.__GetElement((int)(i - 1u));
@@ -465,7 +465,7 @@ namespace QuasaTecFuncs
 				lock (oRdd)
 				{
 					bSupported = oRdd.OrderInfo((DBOrderInfo) nOrdinal, pInfo);
-					retval = pInfo.itmResult;
+					retval = new __Usual(pInfo.itmResult);
 				}
 				// For ordinal 24 a numeric result from the RDD is mapped to a different code;
 				// values not listed in the switch pass through unchanged.
@@ -512,7 +512,7 @@ namespace QuasaTecFuncs
 		internal static Codeblock __ErrorBlockNoWarning() {
 			if (bm == null)
 			{
-				bm = new aa();
+				bm = new DefErrorBlock2();
 			}
 			Codeblock block = bm;
 			return block;
@@ -536,7 +536,7 @@ namespace QuasaTecFuncs
 
 		public static __Array __TargetFields(string cAlias, __Array aNames, ref _JOINLIST pJoinList) {
 			__Array retval;
-			ax locals = new ax();
+			NameHolder locals = new NameHolder();
 			locals.cName = "";
 			__Array aSelect;
 			__Array aWork = DBStruct();
@@ -580,7 +580,7 @@ namespace QuasaTecFuncs
 					if (AScan(new __Usual[]
 					{
 						(__Usual) aNames,
-						(__Usual)(Codeblock) new j(locals)
+						(__Usual)(Codeblock) new NameBlock(locals)
 					}) != 0)
 					{
 						AAdd(adJoinFields, (__Usual)new __Array(new __Usual[]
@@ -620,11 +620,11 @@ namespace QuasaTecFuncs
 				if ((nNamePos = AScan(new __Usual[]
 				{
 					(__Usual) aWork,
-					(__Usual)(Codeblock) new k(locals)
+					(__Usual)(Codeblock) new ElementNameBlock(locals)
 				})) != 0 && AScan(new __Usual[]
 				{
 					(__Usual) aSelect,
-					(__Usual)(Codeblock) new q(locals)
+					(__Usual)(Codeblock) new ArrayNameBlock(locals)
 				}) == 0)
 				{
 					AAdd(adJoinFields, (__Usual)new __Array(new __Usual[]
@@ -739,7 +739,7 @@ namespace QuasaTecFuncs
 			bool lAppended = false;
 			// Installs a temporary error block and keeps the old one so it can be put back at the
 			// end of the method, whether or not an error occurred.
-			__Usual uErrorBlock = (__Usual)__ErrorBlockNoWarning((Codeblock) new ai());
+			__Usual uErrorBlock = (__Usual)__ErrorBlockNoWarning((Codeblock) new BreakBlock1());
 			try
 			{
 				Vulcan.Internal.CompilerServices.EnterBeginSequence();

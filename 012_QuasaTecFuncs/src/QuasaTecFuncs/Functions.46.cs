@@ -3,16 +3,14 @@ using System.Collections.Generic;
 using System.Windows.Forms;
 using Vulcan;
 using Vulcan.RDD;
-using Vulcan.VO;
 using System.IO;
 using System.Runtime.InteropServices;
 using System.Reflection;
 using System.Reflection.Emit;
 using Vulcan.Runtime;
-using Vulcan.Windows.Forms;
+using QuasaTec;
 using System.Drawing;
 using Vulcan.Internal;
-using Vulcan.IO;
 using Microsoft.Win32;
 using System.Security;
 #pragma warning disable 649
@@ -112,7 +110,7 @@ namespace QuasaTecFuncs
 			try
 			{
 				// An unsupported path format counts as the file not existing, not as an error.
-				ret = eh(cFileSpec);
+				ret = FindFileInPath(cFileSpec);
 			}
 			catch (NotSupportedException )
 			{
@@ -864,7 +862,7 @@ namespace QuasaTecFuncs
 					{
 						uArgs[i - 1] = args.__GetElement(i - 1);
 					}
-					funcret = mi.Invoke(null, new object[] { uArgs });
+					funcret = new Vulcan.__Usual(mi.Invoke(null, new object[] { uArgs }));
 				}
 			}
 			return para1;
@@ -931,12 +929,12 @@ namespace QuasaTecFuncs
 				// and false is returned.
 				if (nPos < 1)
 				{
-					fm("QUASATECFUNCS.FUNCTIONS:VODBBLOBINFO", 1017, "nPos", 2, new Vulcan.__Array(new __Usual[] { nPos }));
+					_ErrInfo("QUASATECFUNCS.FUNCTIONS:VODBBLOBINFO", 1017, "nPos", 2, new Vulcan.__Array(new __Usual[] { nPos }));
 				}
 				else
 				{						
 					para1 = db.BlobInfo(nOrdinal, nPos, ref ptr);
-					ptrRet = ptr;			
+					ptrRet = new Vulcan.__Usual(ptr);			
 				}
 			}
 			return para1;
@@ -966,7 +964,7 @@ namespace QuasaTecFuncs
 				// record number, and anything else is looked up as a record id.
 				if (IsNil(uRecID))
 				{
-					fm("QUASATECFUNCS.FUNCTIONS:VODBGOTO", 1003, "uRecID", 1, new Vulcan.__Array(new __Usual[] { __Usual._NIL }));
+					_ErrInfo("QUASATECFUNCS.FUNCTIONS:VODBGOTO", 1003, "uRecID", 1, new Vulcan.__Array(new __Usual[] { __Usual._NIL }));
 				}
 				else
 				{

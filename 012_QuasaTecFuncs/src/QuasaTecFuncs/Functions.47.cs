@@ -225,7 +225,7 @@ namespace QuasaTecFuncs {
 			System.Type rddType = RDDFindType(rddName);
 			bool lSuccess=false;
 			if (rddType == null) // error
-				GenError("QUASATECFUNCS.FUNCTIONS:VODBCREATE", 1015u, "rddName", 3u, new Vulcan.__Array(rddName));
+				_ErrInfo("QUASATECFUNCS.FUNCTIONS:VODBCREATE", 1015u, "rddName", 3u, new Vulcan.__Array(rddName));
 			else
 				lSuccess = VODBCreate(cName, aStru, rddType, lNew, cAlias, cDelim, lKeep, lJustOpen);
 			RetVal = lSuccess;
@@ -242,14 +242,14 @@ namespace QuasaTecFuncs {
 			uint wArea=0;
 			bool lSuccess=false;
 			if (String.IsNullOrEmpty(cName))
-				GenError("QUASATECFUNCS.FUNCTIONS:VODBCREATE", 1005u, "cName", 1u, new Vulcan.__Array(cName));
+				_ErrInfo("QUASATECFUNCS.FUNCTIONS:VODBCREATE", 1005u, "cName", 1u, new Vulcan.__Array(cName));
 			else if (aStru == null)
-				GenError("QUASATECFUNCS.FUNCTIONS:VODBCREATE", 1005u, "aStru", 2u);
+				_ErrInfo("QUASATECFUNCS.FUNCTIONS:VODBCREATE", 1005u, "aStru", 2u);
 			else{
 				// With lNew, failing to get a free area raises 1032. Without lNew, validation
 				// success is simply assumed here.
 				if (lNew && !(lSuccess = VODBSelect(0, ref wArea)))
-					GenError("QUASATECFUNCS.FUNCTIONS:VODBCREATE", 20u, 1032u);
+					_ErrInfo("QUASATECFUNCS.FUNCTIONS:VODBCREATE", 20u, 1032u);
 				else
 					lSuccess = true;
 			}
@@ -261,14 +261,14 @@ namespace QuasaTecFuncs {
 				RDD.RDDBase.CloseArea(wCurrentWA);
 			// With no alias given, one is derived from the file name. The alias is then checked
 			// for validity before any driver is created.
-			if (lSuccess && String.IsNullOrEmpty(cAlias) && !(lSuccess = GetAlias(cName, ref cAlias)))
-				GenError("QUASATECFUNCS.FUNCTIONS:VODBCREATE", 1010u, "cAlias", 5u, new Vulcan.__Array(cAlias));
+			if (lSuccess && String.IsNullOrEmpty(cAlias) && !(lSuccess = et(cName, ref cAlias)))
+				_ErrInfo("QUASATECFUNCS.FUNCTIONS:VODBCREATE", 1010u, "cAlias", 5u, new Vulcan.__Array(cAlias));
 			if (lSuccess && !(lSuccess = IsAlias(cAlias)))
-				GenError("QUASATECFUNCS.FUNCTIONS:VODBCREATE", 1011u, "cAlias", 5u, new Vulcan.__Array(cAlias));
+				_ErrInfo("QUASATECFUNCS.FUNCTIONS:VODBCREATE", 1011u, "cAlias", 5u, new Vulcan.__Array(cAlias));
 			if (lSuccess) {
-				RDD.RDDBase rdd = CreateRDDInstance(rddType);
+				RDD.RDDBase rdd = CreateRdd(rddType);
 				if (rdd == null) { // error
-					GenError("QUASATECFUNCS.FUNCTIONS:VODBCREATE", 1030u, "rddType", 3u, new Vulcan.__Array((__Usual)(object)rddType));
+					_ErrInfo("QUASATECFUNCS.FUNCTIONS:VODBCREATE", 1030u, "rddType", 3u, new Vulcan.__Array((__Usual)(object)rddType));
 					lSuccess = false;
 				}
 				else {		// create db
@@ -281,7 +281,7 @@ namespace QuasaTecFuncs {
 						rdd.Info(RDD.DBInfo.DBI_SETDELIMITER, ref RddDataObject);
 					}
 					if (lSuccess) {
-						lSuccess = rdd.CreateFields(ToFieldInfoArray(aStru));
+						lSuccess = rdd.CreateFields(_A2DStruct(aStru));
 						RDD.DBOPENINFO dboi = new RDD.DBOPENINFO();
 
 						// For "data\cust.dbf", sName becomes "data\cust" and sExt becomes ".dbf".
@@ -330,7 +330,7 @@ namespace QuasaTecFuncs {
 			object oValue = null;
 
 			RDD.RDDBase rddx;
-			rddx = RDDNext("QUASATECFUNCS.FUNCTIONS:VODBRECORDINFO");
+			rddx = ev("QUASATECFUNCS.FUNCTIONS:VODBRECORDINFO");
 			if (rddx != null) {
 				if (IsNil(uRecID)) {
 					rddx.Recno(ref oRecno);
@@ -911,7 +911,7 @@ namespace QuasaTecFuncs {
 			bool deleted = false;
 			
 			RDD.RDDBase rddx;
-			rddx = RDDNext("QUASATECFUNCS.FUNCTIONS:VODBDELETED");
+			rddx = ev("QUASATECFUNCS.FUNCTIONS:VODBDELETED");
 			if (rddx != null)
 				rddx.Deleted(ref deleted);
 			RetVal = deleted;
@@ -919,7 +919,7 @@ namespace QuasaTecFuncs {
 		}
 
 		public static string CharEven(string c) {
-			string RetVal = EvenCodeBlock(c,true);
+			string RetVal = eu(c,true);
 			return RetVal;
 		}
 

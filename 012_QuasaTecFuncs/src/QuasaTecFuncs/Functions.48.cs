@@ -15,6 +15,7 @@ namespace QuasaTecFuncs
 	using Vulcan.RDD;
 	using Vulcan.Internal;
 	using Vulcan.Runtime;
+	using QuasaTec;
 	using System.Security;
 
 	public sealed partial class Functions {
@@ -116,7 +117,7 @@ namespace QuasaTecFuncs
 			cFileAttributes = "";
             cFileFullName = aryEntries[i - 1];
             fileInfo = new FileInfo(cFileFullName);
-            dFileDate = fileInfo.LastWriteTime;
+            dFileDate = (__VODate)fileInfo.LastWriteTime;
             cFileTime = Functions.ConTime((uint)fileInfo.LastWriteTime.Hour, (uint)fileInfo.LastWriteTime.Minute, (uint)fileInfo.LastWriteTime.Second);
             // Read-only and archive files always pass. Hidden or system files pass only when the
             // matching bit is in dwAttributes. Once one check fails, later checks cannot restore
@@ -171,7 +172,7 @@ namespace QuasaTecFuncs
         }
       }
       // The sort runs on every path, including the volume-label and empty results.
-      RetVal = ASort(new __Usual[] { aReturn, 1, aReturn.Length, (Codeblock)new DirectorySortBlock() });
+      RetVal = ASort(new __Usual[] { aReturn, 1, aReturn.Length, (Codeblock)new FirstElementLessBlock() });
       return RetVal;
     }
     /// <summary>
@@ -209,7 +210,7 @@ namespace QuasaTecFuncs
           }
           if (lReturn) {
             cDirAttributes = cDirAttributes + "D";
-            dDirDate = dirInfo.LastWriteTime;
+            dDirDate = (__VODate)dirInfo.LastWriteTime;
             cDirTime = Functions.ConTime((uint)dirInfo.LastWriteTime.Hour, (uint)dirInfo.LastWriteTime.Minute, (uint)dirInfo.LastWriteTime.Second);
             AAdd(aReturn, new __Array(new __Usual[] { ((cName == null) ? dirInfo.Name : cName), 0, dDirDate, cDirTime, cDirAttributes }));
           }
@@ -383,7 +384,7 @@ namespace QuasaTecFuncs
       bool RetVal;
 
       try {
-        File.Copy(cSource, cTarget, lOverWrite);
+        System.IO.File.Copy(cSource, cTarget, lOverWrite);
         RetVal = true;
       } catch (Exception) {
         RetVal = false;
@@ -413,13 +414,13 @@ namespace QuasaTecFuncs
       __Symbol RetVal;
 
       switch (uValue.UsualType) {
-        case UsualType.STRING:
+        case Vulcan.UsualType.STRING:
           RetVal = new __Symbol((string)uValue, true);
           break;
-        case UsualType.PSZ:
+        case Vulcan.UsualType.PSZ:
           RetVal = new __Symbol(Psz2String((__Psz)uValue), true);
           break;
-        case UsualType.SYMBOL:
+        case Vulcan.UsualType.SYMBOL:
           RetVal = (__Symbol)uValue;
           break;
         default:
@@ -432,7 +433,7 @@ namespace QuasaTecFuncs
       return RetVal;
     }
     internal static void __SetFError() {
-      Functions.FError((uint)Marshal.GetLastWin32Error());
+      Functions.FError(_lastWin32Error);
     }
 
     /// <summary>
@@ -470,7 +471,7 @@ namespace QuasaTecFuncs
     public static bool FErase(string cFile) {
       bool RetVal;
       try {
-        File.Delete(cFile);
+        System.IO.File.Delete(cFile);
         RetVal = true;
       } catch (Exception) {
         RetVal = false;
@@ -744,7 +745,7 @@ namespace QuasaTecFuncs
 		// The caller's SetAnsi state is saved here so it can be reset after the target may have
 		// forced ANSI on.
 		bool lAnsi = SetAnsi();
-      uErrorArray = __ErrorBlockNoWarning((Codeblock)new ErrorBreakBlock());
+      uErrorArray = __ErrorBlockNoWarning((Codeblock)new BreakBlock1());
       try {
         num2 = VODBGetSelect();
         // The field list is checked against the current structure. An empty result raises an error

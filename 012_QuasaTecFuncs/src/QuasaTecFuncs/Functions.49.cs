@@ -184,7 +184,7 @@ namespace QuasaTecFuncs
 		internal static bool eq(string cAlias)
 		{
 			// True only when fg returns 0 for the alias.
-			bool result = fg(cAlias) == 0u;
+			bool result = Vulcan.RDD.RDDBase.FindAlias(cAlias) == 0u;
 			return result;
 		}
 		public static string AsHexString(__Usual u) {
@@ -298,7 +298,7 @@ namespace QuasaTecFuncs
 		}
 		public static bool InList(__Usual u, params __Usual[] args)
 		{
-			bool result = dy(u, args, false);
+			bool result = IsInList(u, args, false);
 			return result;
 		}
 		public static string MBAllTrim(string cString)
@@ -351,15 +351,13 @@ namespace QuasaTecFuncs
 
 		public static bool DBCloseAll()
 		{
-			VODBCloseAll();
-			// This always returns false, whatever VODBCloseAll does.
-			bool result = false;
+			bool result = VODBCloseAll();
 			return result;
 		}
 
 		public static bool InListExact(__Usual u, params __Usual[] args)
 		{
-			bool result = dy(u, args, true);
+			bool result = IsInList(u, args, true);
 			return result;
 		}
 		public static string LToC(bool value)
@@ -1132,7 +1130,7 @@ namespace QuasaTecFuncs
 		{
 			bool result;
 			__Usual nArea = a != null && a.Length > 0 ? a[0] : __Usual._NIL;
-			uint newArea = (uint)ei(nArea);
+			uint newArea = (uint)SelectWorkArea(nArea);
 			// Zero from the area lookup means the selection failed. The error info is filled in
 			// before DoError raises the error.
 			if (newArea == 0)
@@ -1335,7 +1333,7 @@ namespace QuasaTecFuncs
             {
                 // When no work area is open, fn is called with the function name, and the null
                 // work area is still returned if fn returns.
-                fn(sFuncName);
+                _DbError(sFuncName);
             }
             result = wa;
             return result;

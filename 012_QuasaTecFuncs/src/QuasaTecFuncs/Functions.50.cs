@@ -87,7 +87,7 @@ namespace QuasaTecFuncs
                 // Whatever is open in the target area is closed before the new RDD is created, so
                 // a failed open below still leaves that area empty.
                 RDDBase.CloseArea(State.CurrentWorkarea);
-                pNew = _GetRDD(rddType) ;
+                pNew = CreateRdd(rddType) ;
                 if ((pNew == null))
                 {
                     _ErrInfo("QUASATECFUNCS.FUNCTIONS:VODBUSEAREA", 1030, "rddType", 3, new __Array(new __Usual[]{(__Usual)(object)rddType}) ) ;
@@ -136,7 +136,7 @@ namespace QuasaTecFuncs
         public static bool VODBZap(){
             bool RETURN=false;
             RDDBase pRDD ;
-            pRDD = _ALGetRDDPtr("QUASATECFUNCS.FUNCTIONS:VODBZAP") ;
+            pRDD = ev("QUASATECFUNCS.FUNCTIONS:VODBZAP") ;
             if ((pRDD != null))
             {
                 // Locks the RDD so other threads using the same instance cannot run while records
@@ -183,9 +183,9 @@ RETURN = pRDD.Zap() ;
             i = 1;
             // The same object o receives both field counts, so u is read before the second call
             // overwrites o.
-            src.Info( DBInfo.DBI_FCOUNT, ref o); 
+            src.Info( Vulcan.RDD.DBInfo.DBI_FCOUNT, ref o); 
             uint u = Convert.ToUInt32(o);
-            dst.Info( DBInfo.DBI_FCOUNT, ref o); 
+            dst.Info( Vulcan.RDD.DBInfo.DBI_FCOUNT, ref o); 
             uint v = Convert.ToUInt32(o);
 
             ok = dbti.uiItemCount == u && u == v ;

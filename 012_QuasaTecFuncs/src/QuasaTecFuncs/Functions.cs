@@ -3,6 +3,7 @@ using System.Runtime.InteropServices;
 using System.Runtime.CompilerServices;
 using Vulcan;
 using Vulcan.Internal;
+using QuasaTec;
 
 
 namespace QuasaTecFuncs
@@ -46,7 +47,7 @@ namespace QuasaTecFuncs
 			thousSep = (char)Vulcan.Runtime.State.ThousandSep;
 			// cf parses the picture and sets the function flags in oTrans; format receives the
 			// template part of the picture.
-			format = cf(cPicture, ref oTrans);
+			format = ParsePictureFunc(cPicture, ref oTrans);
 			isGer = (oTrans & TransformFunc.British) == TransformFunc.British;
 
 			// A date function flag replaces the template with the current date format, with every

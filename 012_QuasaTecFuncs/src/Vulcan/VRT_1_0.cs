@@ -24,6 +24,8 @@ namespace Vulcan {
       protected Codeblock(int pCount) {
          paramCount = pCount;
       }
+      protected Codeblock() : this(0) {
+      }
       [DebuggerStepThrough]
       protected static __Usual _BlockArg(__Usual[] args, int index) {
          return (index >= args.Length ? __Usual._NIL : (__Usual)args[index + 1 - 1]);
@@ -61,6 +63,11 @@ namespace Vulcan {
    public class _Codeblock : Codeblock {
       protected ICodeblock   iInnerBlock;
       protected string       cMacro;
+
+      public _Codeblock(ICodeblock innerBlock, string macroText) : base(innerBlock.PCount()) {
+         iInnerBlock = innerBlock;
+         cMacro = macroText;
+      }
 
       public override __Usual Eval(params __Usual[] args) {
 			return (__Usual)this.iInnerBlock.EvalBlock(__Usual.ToObjectArray(args));

@@ -60,7 +60,7 @@ namespace Vulcan
         /// Each __Usual in elements is copied into the list as it stands, without being wrapped
         /// again.
         /// </summary>
-        public __Array(__Usual[] elements)
+        public __Array(params __Usual[] elements)
         {
             this._array = new ArrayList(elements);
         }

@@ -6,10 +6,10 @@ using System.IO;
 using System.Reflection;
 using System.Runtime.InteropServices;
 
-using Sytarix.Runtime;
+using Vulcan.Runtime;
 
 
-namespace Sytarix.RDD
+namespace Vulcan.RDD
 {
 	public abstract class RDDBase : IDisposable
 	{

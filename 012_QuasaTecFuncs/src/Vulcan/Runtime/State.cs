@@ -6,7 +6,7 @@ using QuasaTec;
 
 namespace Vulcan.Runtime
 {
-    internal class State
+    public partial class State
     {
         #region Variables
         static internal bool __set_FIXED;
