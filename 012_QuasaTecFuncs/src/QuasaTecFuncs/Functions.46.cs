@@ -344,8 +344,7 @@ namespace QuasaTecFuncs
 			// applying "YY" to "YYYY" a second time would give "YYYYYYYY".
 			if (lDisplayCentury != read)
 			{
-				// The century flag itself is not assigned here, so the value returned next time
-				// depends on how the Century state follows DateFormat.
+				Vulcan.Runtime.State.Century = lDisplayCentury;
 				string s = Vulcan.Runtime.State.DateFormat;
 				if (lDisplayCentury)
 				{
@@ -803,7 +802,7 @@ namespace QuasaTecFuncs
 				t = types[x];
 				Vulcan.__Array aI = new Vulcan.__Array();
 				Vulcan.__Array aM = new Vulcan.__Array();
-				ret.Add(new Vulcan.__Array((__Symbol) t.FullName, aI, aM));
+				ret.Add((__Usual)new Vulcan.__Array((__Symbol) t.FullName, aI, aM));
 				MemberInfo[] miA = t.GetMembers(BindingFlags.NonPublic | BindingFlags.Instance | BindingFlags.Public);
 				for (int i = 1; i <= miA.Length; i++)
 				{

@@ -626,10 +626,12 @@ namespace QuasaTecFuncs
     public static uint AtLine(string cSearch, string cTarget) {
       uint RetVal;
 
-      // Counts the lines before the first match. With no match, At returns 0, so 0 - 1 wraps to
-      // uint.MaxValue and Left keeps the whole target.
+      // The line of the first match: the lines up to its first character; 0 when there is no
+      // match.
       uint num1 = At(cSearch, cTarget);
-      cTarget = Left(cTarget, num1 - 1);
+      if (num1 == 0)
+        return 0;
+      cTarget = Left(cTarget, num1);
       RetVal = MemLines(cTarget);
       return RetVal;
     }

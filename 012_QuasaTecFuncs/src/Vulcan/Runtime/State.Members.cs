@@ -19,7 +19,8 @@ namespace Vulcan.Runtime
         public static uint DecimalSep { get { return __set_DECIMALSEP; } set { __set_DECIMALSEP = value; } }
         public static uint ThousandSep { get { return __set_THOUSANDSEP; } set { __set_THOUSANDSEP = value; } }
         public static uint TimeSep { get { return __set_TIMESEP; } set { __set_TIMESEP = value; } }
-        public static bool Century { get { return __set_CENTURY; } set { __set_CENTURY = value; } }
+        /// <summary>True when the date format shows the century (YYYY).</summary>
+        public static bool Century { get { return __set_DATEFORMAT.IndexOf("YYYY", StringComparison.Ordinal) >= 0; } set { __set_CENTURY = value; } }
         public static uint Epoch { get { return __set_EPOCH; } set { __set_EPOCH = value; } }
         public static uint EpochYear { get { return uiEpochYear; } set { uiEpochYear = value; } }
         public static uint EpochCent { get { return uiEpochCent; } set { uiEpochCent = value; } }
@@ -29,7 +30,23 @@ namespace Vulcan.Runtime
         public static string Color { get { return __set_COLOR; } set { __set_COLOR = value; } }
         public static bool Bell { get { return __set_BELL; } set { __set_BELL = value; } }
         public static int Digits { get { return __set_DIGIT; } set { __set_DIGIT = value; } }
-        public static string International { get { return __set_INTL; } set { __set_INTL = value; } }
+        /// <summary>
+        /// The international mode. Setting it fills the separators and AM/PM texts that are not
+        /// set yet with fixed defaults (',' '.' ':' "AM" "PM"), whatever the machine's culture.
+        /// </summary>
+        public static string International
+        {
+            get { return __set_INTL; }
+            set
+            {
+                __set_INTL = value;
+                if (__set_DECIMALSEP == 0) __set_DECIMALSEP = '.';
+                if (__set_THOUSANDSEP == 0) __set_THOUSANDSEP = ',';
+                if (__set_TIMESEP == 0) __set_TIMESEP = ':';
+                if (String.IsNullOrEmpty(__set_AMEXT)) __set_AMEXT = "AM";
+                if (String.IsNullOrEmpty(__set_PMEXT)) __set_PMEXT = "PM";
+            }
+        }
         public static bool Science { get { return __set_SCIENCE; } set { __set_SCIENCE = value; } }
         public static double FloatDelta { get { return __set_FLOATDELTA; } set { __set_FLOATDELTA = value; } }
         public static bool DigitFixed { get { return __set_DIGITFIXED; } set { __set_DIGITFIXED = value; } }
