@@ -436,6 +436,7 @@ namespace cyleTix.SelneTor
                 Exception e;
                 e=exception1;
                 cErrMsg=e.Message;
+                oConn=null;
             }
             return (string)(cErrMsg);
         }

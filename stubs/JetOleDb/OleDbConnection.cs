@@ -39,8 +39,9 @@ namespace System.Data.OleDb
             }
             SqliteConnectionStringBuilder oBuilder = new SqliteConnectionStringBuilder();
             oBuilder.DataSource = cFile;
-            oSqlite = new SqliteConnection(oBuilder.ToString());
-            oSqlite.Open();
+            SqliteConnection oOpen = new SqliteConnection(oBuilder.ToString());
+            oOpen.Open();
+            oSqlite = oOpen;
             if (lNew)
             {
                 using (SqliteTransaction oTrans = oSqlite.BeginTransaction())
