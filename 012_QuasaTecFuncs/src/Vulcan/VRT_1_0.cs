@@ -70,7 +70,7 @@ namespace Vulcan {
       }
 
       public override __Usual Eval(params __Usual[] args) {
-			return (__Usual)this.iInnerBlock.EvalBlock(__Usual.ToObjectArray(args));
+			return new __Usual(this.iInnerBlock.EvalBlock(__Usual.ToObjectArray(args)));
 		}
       public override string ToString() {
 			return this.cMacro;

@@ -54,7 +54,17 @@ namespace Vulcan.Runtime
         public ICodeblock Compile(string macro, bool voCompatibleSyntax, System.Reflection.Module module, ref bool isCodeblock)
         {
             // The compiler gets the macro text before whitespace is stripped.
-            ICodeblock cb = (ICodeblock)mi.Invoke(oMc, new object[] { macro, voCompatibleSyntax, module });
+            ICodeblock cb;
+            try
+            {
+                cb = (ICodeblock)mi.Invoke(oMc, new object[] { macro, voCompatibleSyntax, module });
+            }
+            catch (TargetInvocationException e) when (e.InnerException != null)
+            {
+                // the compiler's own exception (MacroCompilerException) reaches the caller
+                System.Runtime.ExceptionServices.ExceptionDispatchInfo.Capture(e.InnerException).Throw();
+                throw;
+            }
 
             // Tabs and spaces are removed only to test the prefix, so "{ |x| x }" is still seen as
             // a code block.
