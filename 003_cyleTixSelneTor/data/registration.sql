@@ -54,6 +54,9 @@ CREATE TABLE Registration (
     PaymentBy TEXT
 );
 
--- Event 20 is the one 004_TestCYTEBEX registers for.
+-- Event 20 is the one 004_TestCYTEBEX registers for; its EventUrl names 006's event page
+-- (frmHerdingWithSytelio.aspx). Event 19 is closed, so the events list shows no Open link for it.
 INSERT INTO Events (EventID, EventTitle, EventDate, EventStartTime, EventLocation, EventDescription, EventCost, EventOpen, EventUrl)
-VALUES (20, 'Herding Seminar', '2008-10-18 00:00:00', '8:00am', 'Springfield', 'Herding with Pat Example', 125.00, 1, 'HerdingWithSytelio');
+VALUES (20, 'Herding Seminar', '2008-10-18 00:00:00', '8:00am', 'Springfield', 'Herding with Pat Example', 125.00, 1, 'frmHerdingWithSytelio');
+INSERT INTO Events (EventID, EventTitle, EventDate, EventStartTime, EventLocation, EventDescription, EventCost, EventOpen, EventUrl)
+VALUES (19, 'Herding Clinic', '2008-06-14 00:00:00', '9:00am', 'Springfield', 'Herding with Pat Example', 95.00, 0, 'frmHerdingWithSytelio');

@@ -9,7 +9,7 @@
 //   folder when JET_DATA_DIR is not set. Provider, User Id and Password are ignored.
 //   When the file does not exist it is created as an SQLite database and filled from the schema
 //   script of the same base name with extension .sql (registration.mdb -> registration.sql), found
-//   in that same folder or else in the program's base folder.
+//   in that same folder, else in the program's base folder or its private bin folder (a web site's bin/).
 using System;
 using System.IO;
 using Mono.Data.Sqlite;
@@ -94,7 +94,7 @@ namespace System.Data.OleDb
         private static string SchemaFile(string cFile)
         {
             string cName = Path.ChangeExtension(Path.GetFileName(cFile), ".sql");
-            foreach (string cDir in new string[] { Path.GetDirectoryName(cFile), AppDomain.CurrentDomain.BaseDirectory })
+            foreach (string cDir in new string[] { Path.GetDirectoryName(cFile), AppDomain.CurrentDomain.BaseDirectory, Path.Combine(AppDomain.CurrentDomain.BaseDirectory, AppDomain.CurrentDomain.RelativeSearchPath ?? "") })
             {
                 string cPath = Path.Combine(cDir, cName);
                 if (File.Exists(cPath))
