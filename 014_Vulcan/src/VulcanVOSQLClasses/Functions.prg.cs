@@ -54,6 +54,12 @@ namespace VulcanVOSQLClasses
         {
         }
 
+        // The library's init procedure runs before any of its functions or tables is used.
+        static Functions()
+        {
+            InitProc();
+        }
+
         /// <summary>
         /// A missing argument yields the default __Usual, so omitted Clipper-style parameters act
         /// as not passed.
@@ -70,7 +76,7 @@ namespace VulcanVOSQLClasses
 
         private static __Usual ToUsual(object value)
         {
-            __Usual result = value;
+            __Usual result = new __Usual(value);
             return result;
         }
 

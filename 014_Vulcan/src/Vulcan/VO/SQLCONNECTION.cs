@@ -4,7 +4,6 @@ using Vulcan;
 using Vulcan.Internal;
 using QuasaTecFuncs;
 using VulcanVOWin32APILibrary;
-using VulcanVOSystemClasses;
 
 
 namespace Vulcan.VO
@@ -459,7 +458,7 @@ namespace Vulcan.VO
 					this.oErrInfo = new SQLErrorInfo(new Vulcan.__Usual((object)this), (Vulcan.__Usual)new Vulcan.__Symbol("CONNECT"), (Vulcan.__Usual)(IntPtr)hEnv, (Vulcan.__Usual)(IntPtr)hDbc, (Vulcan.__Usual)IntPtr.Zero);
 					oErrInfo.ReturnCode = (Vulcan.__Usual)SQLRetCode;
 					lConnFlag = false;
-					if (VulcanVOSQLClasses.Functions.u)
+					if (VulcanVOSQLClasses.Functions.lConnectErrorMsg)
 					{
 						oErrInfo.ShowErrorMsg();
 					}

@@ -18,11 +18,11 @@ namespace Vulcan.VO
 		private bool lErrorFlag;
 		private int nRetCode;
 
-		public override Vulcan.__Usual ErrorFlag
+		public virtual Vulcan.__Usual ErrorFlag
 		{
 			set
 			{
-				if (QuasaTecFuncs.Functions.IsLogic((Vulcan.__Usual)lErrorFlag))
+				if (QuasaTecFuncs.Functions.IsLogic(value))
 				{
 					lErrorFlag = (bool)value;
 				}
@@ -33,7 +33,7 @@ namespace Vulcan.VO
 			}
 		}
 
-		public override Vulcan.__Usual ErrorMessage
+		public virtual Vulcan.__Usual ErrorMessage
 		{
 			set
 			{
@@ -48,16 +48,16 @@ namespace Vulcan.VO
 			}
 		}
 
-		public override Vulcan.__Usual ErrorMessageLen
+		public virtual Vulcan.__Usual ErrorMessageLen
 		{
 			get { return (Vulcan.__Usual)nErrorMsgLen; }
 		}
 
-		public override Vulcan.__Usual NativeError
+		public virtual Vulcan.__Usual NativeError
 		{
 			set
 			{
-				if (QuasaTecFuncs.Functions.IsNumeric((Vulcan.__Usual)nNativeError))
+				if (QuasaTecFuncs.Functions.IsNumeric(value))
 				{
 					nNativeError = (int)value;
 				}
@@ -69,7 +69,7 @@ namespace Vulcan.VO
 		}
 
 		[ClipperCallingConvention(new string[] { })]
-		public override unsafe Vulcan.__Usual ShowErrorMsg(params Vulcan.__Usual[] args)
+		public virtual unsafe Vulcan.__Usual ShowErrorMsg(params Vulcan.__Usual[] args)
 		{
 			string cWindowTitle;
 			Vulcan.__Psz pszMess, pszTitle;
@@ -96,7 +96,7 @@ namespace Vulcan.VO
 			return Vulcan.__Usual._NIL;
 		}
 
-		public override Vulcan.__Usual ReturnCode
+		public virtual Vulcan.__Usual ReturnCode
 		{
 			get
 			{
@@ -111,7 +111,7 @@ namespace Vulcan.VO
 			}
 		}
 
-		public override Vulcan.__Usual SQLState
+		public virtual Vulcan.__Usual SQLState
 		{
 			get
 			{
@@ -119,7 +119,7 @@ namespace Vulcan.VO
 			}
 			set
 			{
-				if (QuasaTecFuncs.Functions.IsString((Vulcan.__Usual)cSQLState))
+				if (QuasaTecFuncs.Functions.IsString(value))
 				{
 					cSQLState = (string)value;
 				}
@@ -128,14 +128,14 @@ namespace Vulcan.VO
 
 
 		[ClipperCallingConvention(new string[] { })]
-		public override Vulcan.__Usual Throw(params Vulcan.__Usual[] args)
+		public new Vulcan.__Usual Throw(params Vulcan.__Usual[] args)
 		{
 			Vulcan.Codeblock cbErrHandler;
 			cbErrHandler = QuasaTecFuncs.Functions.ErrorBlock();
 			return QuasaTecFuncs.Functions.Eval(cbErrHandler, new Vulcan.__Usual((object)this));
 		}
 
-		public override Vulcan.__Usual ErrorList
+		public virtual Vulcan.__Usual ErrorList
 		{
 			get
 			{
@@ -147,7 +147,7 @@ namespace Vulcan.VO
 				{
 					oSelf = (SQLStatement)(object)MethodSelf;
 					oErrInfo = this;
-					while (oErrInfo != null && (QuasaTecFuncs.Functions.Val((string)oErrInfo.SQLState) != (Vulcan.__Usual)0 || oErrInfo.NativeError != (Vulcan.__Usual)0))
+					while (oErrInfo != null && ((string)oErrInfo.SQLState != "00000" || oErrInfo.NativeError != (Vulcan.__Usual)0))
 					{
 						QuasaTecFuncs.Functions.AAdd(aErrLog, (Vulcan.__Usual)new Vulcan.__Array(new Vulcan.__Usual[] { oErrInfo.NativeError, oErrInfo.SQLState, oErrInfo.ErrorMessage }));
 						oErrInfo = new SQLErrorInfo(new Vulcan.__Usual((object)oSelf), (Vulcan.__Usual)FuncSym,
