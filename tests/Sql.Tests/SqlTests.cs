@@ -22,6 +22,7 @@ public unsafe class SqlTests
     {
         SqlExample.Program.SetUpDataSources(cDir);
         SQL.SQLConnectErrorMsg(false);
+        AppDomain.CurrentDomain.DomainUnload += (s, e) => Directory.Delete(cDir, true);
     }
 
     static __Usual U(object o) => new __Usual(o);
