@@ -96,13 +96,12 @@ internal class FF {
 
          sFileName = Path.GetFileName(sFile);
          // Store all files in array
-         DirectoryInfo di = new DirectoryInfo(sDir);
-         aFiles = di.GetFiles(sFileName);
+         aFiles = Array.ConvertAll(Functions._FindEntries(sDir, sFileName, false), s => new FileInfo(s));
 
          // Directories are listed only when the Directory bit is asked for, and they are appended
          // after all files.
          if ((wAttr & (uint) FileAttributes.Directory) != 0) {
-            DirectoryInfo[] aFolders = di.GetDirectories(sFileName); 
+            DirectoryInfo[] aFolders = Array.ConvertAll(Functions._FindEntries(sDir, sFileName, true), s => new DirectoryInfo(s));
             if (aFolders.Length > 0) {
                // Merge the arrays ...
                ArrayList allMyFiles = new ArrayList();
@@ -145,6 +144,8 @@ internal class FF {
 
    // Move cursor to next matching file (of any)
    public static bool FNext() {
+      if (aFiles == null)  // no search, or past its last file
+         return false;
 
       while (++curFile <= aFiles.Length) {
          if (__CheckAttribs())

@@ -597,7 +597,7 @@ namespace QuasaTecFuncs
 			hfTo = FCreate((System.String)cFile);
 			// A failed create is raised as a DBCMD error naming DBCOPY. The OS error and the path
 			// come from the failing create.
-			if (hfTo == (void*)0xFFFFFFFFu)
+			if (hfTo == (void*)F_ERROR)
 			{
 				Error oError = new Error(1u);
 				oError.SubSystem = "DBCMD";

@@ -418,12 +418,8 @@ namespace QuasaTecFuncs {
 			string dir="";
 
 			dir = IO.Directory.GetCurrentDirectory();
-			// Removes the drive, e.g. "C:\xxx" to "xxx"
-			int iPos = dir.IndexOf(IO.Path.VolumeSeparatorChar);
-			// Skip two characters to drop both the volume separator and the following directory
-			// separator: "C:\xxx" has the colon at 1, so Substring(3) gives "xxx".
-			if (iPos >= 0)
-				dir = dir.Substring(iPos + 2);
+			// Removes the root with its drive, e.g. "C:\xxx" to "xxx" and "/home/xxx" to "home/xxx".
+			dir = dir.Substring(IO.Path.GetPathRoot(dir).Length);
 			RetVal = dir;
 			return RetVal;
 		}
@@ -530,7 +526,7 @@ namespace QuasaTecFuncs {
 							cFNameFull = Environment.GetEnvironmentVariable("PATH");
 							if (cFNameFull != null) {
 								cFNameFull = cFNameFull.Replace("\"", "");
-								pathArray = cFNameFull.Split(new char[] { ';' }, StringSplitOptions.RemoveEmptyEntries);
+								pathArray = cFNameFull.Split(new char[] { IO.Path.PathSeparator }, StringSplitOptions.RemoveEmptyEntries);
 								j = pathArray.Length;
 							}
 						}
@@ -556,7 +552,7 @@ namespace QuasaTecFuncs {
 			else {
 				// A rooted wildcard spec is matched only in its own directory.
 				if (IO.Path.IsPathRooted(cFileSpec)) {
-					string[] fNames = IO.Directory.GetFiles(IO.Path.GetDirectoryName(cFileSpec),IO.Path.GetFileName(cFileSpec));
+					string[] fNames = _FindEntries(IO.Path.GetDirectoryName(cFileSpec),IO.Path.GetFileName(cFileSpec), false);
 					lSuccess = fNames.Length > 0;
 					if (lSuccess)
 						Runtime.State.FPathName = fNames[0];
@@ -567,7 +563,7 @@ namespace QuasaTecFuncs {
 					// A relative wildcard spec is tried in the current directory first, then in
 					// State.Default, then along the search path.
 					cFNameFull = IO.Path.Combine(Environment.CurrentDirectory, cFileSpec);
-					string[] fNames = IO.Directory.GetFiles(IO.Path.GetDirectoryName(cFNameFull),IO.Path.GetFileName(cFNameFull));
+					string[] fNames = _FindEntries(IO.Path.GetDirectoryName(cFNameFull),IO.Path.GetFileName(cFNameFull), false);
 					lSuccess = fNames.Length > 0;
 					if (lSuccess)
 						Runtime.State.FPathName = fNames[0];
@@ -575,7 +571,7 @@ namespace QuasaTecFuncs {
 						Runtime.State.FPathName = cFNameFull;
 					if (!lSuccess && !String.IsNullOrEmpty(State.Default)) {
 						cFNameFull = IO.Path.Combine(State.Default, cFileSpec);
-						fNames = IO.Directory.GetFiles(IO.Path.GetDirectoryName(cFNameFull),IO.Path.GetFileName(cFNameFull));
+						fNames = _FindEntries(IO.Path.GetDirectoryName(cFNameFull),IO.Path.GetFileName(cFNameFull), false);
 						lSuccess = fNames.Length > 0;
  						if (lSuccess)
 							Runtime.State.FPathName = fNames[0];
@@ -589,7 +585,7 @@ namespace QuasaTecFuncs {
 
 							if (cFNameFull != null) {
 								cFNameFull = cFNameFull.Replace("\"", "");
-								pathArray = cFNameFull.Split(new char[] { ';' }, StringSplitOptions.RemoveEmptyEntries);
+								pathArray = cFNameFull.Split(new char[] { IO.Path.PathSeparator }, StringSplitOptions.RemoveEmptyEntries);
 								j = pathArray.Length;
 							}
 						}
@@ -597,7 +593,7 @@ namespace QuasaTecFuncs {
 							Runtime.State.FPathName = IO.Path.Combine(pathArray[0], cFileSpec);
 						for (int i=1; i <= j; i += 1){
 							cFNameFull = IO.Path.Combine(pathArray[i-1], cFileSpec);
-							fNames = IO.Directory.GetFiles(IO.Path.GetDirectoryName(cFNameFull),IO.Path.GetFileName(cFNameFull));
+							fNames = _FindEntries(IO.Path.GetDirectoryName(cFNameFull),IO.Path.GetFileName(cFNameFull), false);
 							lSuccess = fNames.Length > 0;
 							if (lSuccess) {
 								Runtime.State.FPathName = fNames[0];
@@ -658,8 +654,11 @@ namespace QuasaTecFuncs {
 			bool success=false;
 			try {
 				IO.File.Move(cSource, cTarget);
+				FError(0);
 				success = true;
-			} catch  {}
+			} catch (Exception ex) {
+				_SetFError(ex);
+			}
 			RetVal = success;
 			return RetVal;
 		}

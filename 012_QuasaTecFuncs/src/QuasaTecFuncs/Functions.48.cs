@@ -79,7 +79,7 @@ namespace QuasaTecFuncs
       } else {
         // A trailing backslash means "everything in this folder", so "C:\Data\" becomes
         // "C:\Data\*.*".
-        if (cFileSpec.EndsWith("\\")) {
+        if (cFileSpec.EndsWith("\\") || cFileSpec.EndsWith(Path.DirectorySeparatorChar.ToString())) {
           cFileSpec = cFileSpec + "*.*";
         } else if (cFileSpec.Length == 2 && cFileSpec[1] == ':' && Char.IsLetter(cFileSpec, 0)) {
           string cCurrDir = Environment.CurrentDirectory;
@@ -108,7 +108,7 @@ namespace QuasaTecFuncs
         try {
           // An invalid folder or pattern makes GetFiles throw. That is treated as no matching
           // files.
-          aryEntries = System.IO.Directory.GetFiles(cDirectory, cName);
+          aryEntries = _FindEntries(cDirectory, cName, false);
         } catch (Exception) {
           aryEntries = null;
         }
@@ -160,7 +160,7 @@ namespace QuasaTecFuncs
           }
           // get the real subdirectories, if any.
           try {
-            aryEntries = System.IO.Directory.GetDirectories(Path.GetDirectoryName(cFileSpec), Path.GetFileName(cFileSpec));
+            aryEntries = _FindEntries(cDirectory, cName, true);
           } catch (Exception) {
             aryEntries = null;
           }
@@ -270,15 +270,28 @@ namespace QuasaTecFuncs
     }
 
     public static long DiskSpace(uint nDrive) {
-      // Drive 1 maps to 'a', so 3 maps to "c". The value returned is the total drive size, not the
-      // free space.
+      // Drive 1 maps to 'a', so 3 maps to "c".
       long RetVal = DiskSpace(((char)(('a' + nDrive) - 1)).ToString());
       return RetVal;
     }
 
+    /// <summary>
+    /// The free bytes on a drive. Where there are no drive letters (a drive name DriveInfo does not
+    /// know), it is the drive that holds the path given, or the current folder.
+    /// </summary>
     public static long DiskSpace(string cDrive) {
-      DriveInfo driveInfo = new DriveInfo(cDrive);
-      long RetVal = driveInfo.TotalSize;
+      DriveInfo driveInfo = null;
+      try {
+        driveInfo = new DriveInfo(cDrive);
+      } catch (ArgumentException) {
+        string cPath = (System.IO.Directory.Exists(cDrive) ? Path.GetFullPath(cDrive) : System.IO.Directory.GetCurrentDirectory()) + Path.DirectorySeparatorChar;
+        foreach (DriveInfo d in DriveInfo.GetDrives()) {
+          string cRoot = d.RootDirectory.FullName.TrimEnd(Path.DirectorySeparatorChar) + Path.DirectorySeparatorChar;
+          if (cPath.StartsWith(cRoot, StringComparison.Ordinal) && (driveInfo == null || cRoot.Length > driveInfo.RootDirectory.FullName.Length))
+            driveInfo = d;
+        }
+      }
+      long RetVal = driveInfo.AvailableFreeSpace;
       return RetVal;
     }
 
@@ -385,8 +398,10 @@ namespace QuasaTecFuncs
 
       try {
         System.IO.File.Copy(cSource, cTarget, lOverWrite);
+        FError(0);
         RetVal = true;
-      } catch (Exception) {
+      } catch (Exception ex) {
+        _SetFError(ex);
         RetVal = false;
       }
       return RetVal;
@@ -434,6 +449,7 @@ namespace QuasaTecFuncs
     }
     internal static void __SetFError() {
       Functions.FError(_lastWin32Error);
+      Functions.DOSError(_lastWin32Error);
     }
 
     /// <summary>
@@ -471,9 +487,13 @@ namespace QuasaTecFuncs
     public static bool FErase(string cFile) {
       bool RetVal;
       try {
+        if (!System.IO.File.Exists(cFile))
+          throw new FileNotFoundException(null, cFile);
         System.IO.File.Delete(cFile);
+        FError(0);
         RetVal = true;
-      } catch (Exception) {
+      } catch (Exception ex) {
+        _SetFError(ex);
         RetVal = false;
       }
       return RetVal;
@@ -807,9 +827,9 @@ namespace QuasaTecFuncs
     }
 
     public static unsafe uint FWriteLine(void* pHandle, string c, uint dwCount) {
-      // dwCount + 2 counts the CR/LF. If dwCount is less than c.Length, the write stops partway
-      // through c and the line break is lost.
-      uint RetVal = Functions.FWrite(pHandle, c + '\r' + '\n', dwCount + 2);
+      // At most dwCount characters of c, then CR/LF.
+      string cLine = (dwCount < c.Length ? c.Substring(0, (int)dwCount) : c) + "\r\n";
+      uint RetVal = Functions.FWrite(pHandle, cLine, (uint)cLine.Length);
       return RetVal;
     }
 
@@ -1014,9 +1034,9 @@ namespace QuasaTecFuncs
       string RetVal;
       uint num1;
       string cFullPath = "";
-      // Keeps everything up to and including the last backslash, so "C:\a\b.txt" gives "C:\a\". A
-      // name with no folder is returned as is.
-      num1 = RAt("\\", cFile);
+      // Keeps everything up to and including the last backslash (or slash), so "C:\a\b.txt" gives
+      // "C:\a\". A name with no folder is returned as is.
+      num1 = Math.Max(RAt("\\", cFile), RAt("/", cFile));
       if (num1 == 0) {
         cFullPath = cFile;
       } else {

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.IO;
 using System.Runtime.InteropServices;
 using System.Text;
+using System.Text.RegularExpressions;
 using Vulcan;
 using Vulcan.Runtime;
 using QuasaTec;
@@ -24,37 +25,91 @@ namespace QuasaTecFuncs
 
 	/// <summary>
 	/// The file layer under FCreate/FOpen/FRead/FWrite/FSeek/FClose. A file handle is a number
-	/// that stands for an open FileStream; the kernel32 calls the functions make (CloseHandle,
-	/// SetFilePointer, ...) work on that table. Errors are kept as the Windows error numbers the
-	/// functions report through FError() (2 file not found, 3 path not found, 5 access denied,
-	/// 6 invalid handle, 32 sharing violation).
+	/// that stands for an open stream (a FileStream for a file); the kernel32 calls the functions
+	/// make (CloseHandle, SetFilePointer, ...) work on that table. Errors are kept as the Windows error numbers the
+	/// functions report through FError() and DOSError() (2 file not found, 3 path not found,
+	/// 5 access denied, 6 invalid handle, 32 sharing violation, 80 file exists).
+	/// Handles are 32-bit numbers as in a 32-bit process: a pointer holding 0xFFFFFFFF and one
+	/// holding -1 are the same (F_ERROR). The standard input, output and error are in the table
+	/// under the numbers GetStdHandle is asked for (STD_INPUT_HANDLE -10, STD_OUTPUT_HANDLE -11,
+	/// STD_ERROR_HANDLE -12), so that number is the handle of each.
 	/// </summary>
 	public sealed unsafe partial class Functions
 	{
-		private static readonly Dictionary<long, FileStream> _files = new Dictionary<long, FileStream>();
-		private static long _nextFileHandle = 0x100;
+		private static readonly Dictionary<int, Stream> _files = new Dictionary<int, Stream> {
+			{ -10, System.Console.OpenStandardInput() }, { -11, System.Console.OpenStandardOutput() }, { -12, System.Console.OpenStandardError() } };
+		private static readonly Dictionary<int, FileShare> _shares = new Dictionary<int, FileShare>();
+		private static int _nextFileHandle = 0x100;
 		internal static uint _lastWin32Error;
 
-		/// <summary>The value of a failed FCreate/FOpen.</summary>
-		internal static readonly IntPtr F_ERROR = (IntPtr)0xFFFFFFFFL;
+		/// <summary>The value of a failed FCreate/FOpen: INVALID_HANDLE_VALUE.</summary>
+		internal static readonly IntPtr F_ERROR = (IntPtr)(-1);
 
-		private static FileStream _FileOf(IntPtr h)
+		private static int _Key(IntPtr h)
 		{
-			FileStream fs;
+			return unchecked((int)h.ToInt64());
+		}
+
+		private static Stream _FileOf(IntPtr h)
+		{
+			Stream fs;
 			lock (_files)
-				_files.TryGetValue(h.ToInt64(), out fs);
+				_files.TryGetValue(_Key(h), out fs);
 			if (fs == null)
 				_lastWin32Error = 6;
 			return fs;
 		}
 
+		/// <summary>
+		/// The Windows error number of a failed file call: the one the exception carries
+		/// (HRESULT 0x8007xxxx), else one for its kind.
+		/// </summary>
 		private static uint _Win32ErrorOf(Exception ex)
 		{
+			if (((uint)ex.HResult & 0xFFFF0000u) == 0x80070000u) return (uint)ex.HResult & 0xFFFFu;
 			if (ex is FileNotFoundException) return 2;
 			if (ex is DirectoryNotFoundException) return 3;
-			if (ex is UnauthorizedAccessException) return 5;
-			if (ex is IOException) return System.IO.File.Exists(ex.Message) ? 80u : 32u;
+			if (ex is UnauthorizedAccessException || ex is NotSupportedException) return 5;
 			return 31;
+		}
+
+		/// <summary>
+		/// CreateFile's share check against the files this process has open: the new access must be
+		/// shared by every handle of the file, and the new share must allow their access. A clash is
+		/// a sharing violation (32).
+		/// </summary>
+		private static void _CheckShare(string cFullPath, FileAccess access, FileShare share)
+		{
+			foreach (KeyValuePair<int, FileShare> e in _shares)
+			{
+				FileStream other = (FileStream)_files[e.Key];
+				if (other.Name == cFullPath && (((access & FileAccess.Read) != 0 && (e.Value & FileShare.Read) == 0) || ((access & FileAccess.Write) != 0 && (e.Value & FileShare.Write) == 0)
+					|| (other.CanRead && (share & FileShare.Read) == 0) || (other.CanWrite && (share & FileShare.Write) == 0)))
+					throw new IOException("Sharing violation on path " + cFullPath, unchecked((int)0x80070020));
+			}
+		}
+
+		/// <summary>Reports a failed file call through FError() and DOSError().</summary>
+		private static void _SetFError(Exception ex)
+		{
+			_lastWin32Error = _Win32ErrorOf(ex);
+			__SetFError();
+		}
+
+		/// <summary>
+		/// The files (lFolders false) or folders in cDir whose names match cMask, full paths in
+		/// name order. As on Windows the case is ignored, '?' is one character, '*' any run, and
+		/// a trailing ".*" also matches names without an extension ("*.*" matches all).
+		/// </summary>
+		internal static string[] _FindEntries(string cDir, string cMask, bool lFolders)
+		{
+			string cPattern = "^" + Regex.Escape(cMask).Replace(@"\*", ".*").Replace(@"\?", ".") + "$";
+			if (cPattern.EndsWith(@"\..*$"))
+				cPattern = cPattern.Substring(0, cPattern.Length - 5) + @"(\..*)?$";
+			Regex rx = new Regex(cPattern, RegexOptions.IgnoreCase | RegexOptions.CultureInvariant);
+			string[] aNames = Array.FindAll(lFolders ? System.IO.Directory.GetDirectories(cDir) : System.IO.Directory.GetFiles(cDir), s => rx.IsMatch(Path.GetFileName(s)));
+			Array.Sort(aNames, StringComparer.OrdinalIgnoreCase);
+			return aNames;
 		}
 
 		/// <summary>Creates (or empties) a file and opens it for reading and writing.</summary>
@@ -75,27 +130,29 @@ namespace QuasaTecFuncs
 			FileMode fileMode = mode.dwCreate == 2u ? FileMode.Create : FileMode.Open;
 			FileShare share = mode.dwShare == 3u ? FileShare.ReadWrite : mode.dwShare == 1u ? FileShare.Read : mode.dwShare == 2u ? FileShare.Write : FileShare.None;
 			string cPath = cFile;
-			if (fileMode == FileMode.Open && !System.IO.File.Exists(cPath) && FindFileInPath(cFile))
-				cPath = State.FPathName;
 			try
 			{
-				FileStream fs = new FileStream(cPath, fileMode, access, share);
-				if (fileMode == FileMode.Create && (mode.dwAttributes & FC.FA_READONLY) != 0)
-					System.IO.File.SetAttributes(cPath, System.IO.File.GetAttributes(cPath) | FileAttributes.ReadOnly);
+				// An existing file is opened where it is; else it is looked for along SetDefault/SetPath.
+				if (fileMode == FileMode.Open && !System.IO.File.Exists(cPath) && FindFileInPath(cFile))
+					cPath = State.FPathName;
 				State.FPathName = Path.GetFullPath(cPath);
-				long h;
+				int h;
 				lock (_files)
 				{
+					_CheckShare(State.FPathName, access, share);
+					FileStream fs = new FileStream(cPath, fileMode, access, share);
+					if (fileMode == FileMode.Create && (mode.dwAttributes & FC.FA_READONLY) != 0)
+						System.IO.File.SetAttributes(cPath, System.IO.File.GetAttributes(cPath) | FileAttributes.ReadOnly);
 					h = _nextFileHandle++;
 					_files[h] = fs;
+					_shares[h] = share;
 				}
 				FError(0);
 				return (void*)(IntPtr)h;
 			}
 			catch (Exception ex)
 			{
-				_lastWin32Error = _Win32ErrorOf(ex);
-				__SetFError();
+				_SetFError(ex);
 				return (void*)F_ERROR;
 			}
 		}
@@ -152,7 +209,7 @@ namespace QuasaTecFuncs
 		/// </summary>
 		public static string FReadLine(void* pHandle, uint dwCount)
 		{
-			FileStream fs = _FileOf((IntPtr)pHandle);
+			Stream fs = _FileOf((IntPtr)pHandle);
 			if (fs == null)
 			{
 				__SetFError();
@@ -171,7 +228,7 @@ namespace QuasaTecFuncs
 					if (b == '\r')
 					{
 						int next = fs.ReadByte();
-						if (next >= 0 && next != '\n')
+						if (next >= 0 && next != '\n' && fs.CanSeek)
 							fs.Seek(-1, SeekOrigin.Current);
 						break;
 					}
@@ -183,15 +240,14 @@ namespace QuasaTecFuncs
 			}
 			catch (Exception ex)
 			{
-				_lastWin32Error = _Win32ErrorOf(ex);
-				__SetFError();
+				_SetFError(ex);
 			}
 			return _AnsiEncoding.GetString(line.ToArray());
 		}
 
 		private static uint _Read(IntPtr h, byte[] buffer, uint dwCount)
 		{
-			FileStream fs = _FileOf(h);
+			Stream fs = _FileOf(h);
 			if (fs == null)
 			{
 				__SetFError();
@@ -207,15 +263,14 @@ namespace QuasaTecFuncs
 			}
 			catch (Exception ex)
 			{
-				_lastWin32Error = _Win32ErrorOf(ex);
-				__SetFError();
+				_SetFError(ex);
 				return 0;
 			}
 		}
 
 		private static uint _Write(IntPtr h, byte[] buffer, uint dwCount)
 		{
-			FileStream fs = _FileOf(h);
+			Stream fs = _FileOf(h);
 			if (fs == null)
 			{
 				__SetFError();
@@ -229,8 +284,7 @@ namespace QuasaTecFuncs
 			}
 			catch (Exception ex)
 			{
-				_lastWin32Error = _Win32ErrorOf(ex);
-				__SetFError();
+				_SetFError(ex);
 				return 0;
 			}
 		}
@@ -238,11 +292,14 @@ namespace QuasaTecFuncs
 		#region The kernel32 calls of the file functions, on the handle table
 		internal static bool CloseHandle(IntPtr h)
 		{
-			FileStream fs;
+			Stream fs;
 			lock (_files)
 			{
-				if (_files.TryGetValue(h.ToInt64(), out fs))
-					_files.Remove(h.ToInt64());
+				if (_files.TryGetValue(_Key(h), out fs))
+				{
+					_files.Remove(_Key(h));
+					_shares.Remove(_Key(h));
+				}
 			}
 			if (fs == null)
 			{
@@ -255,17 +312,20 @@ namespace QuasaTecFuncs
 
 		internal static bool FlushFileBuffers(IntPtr h)
 		{
-			FileStream fs = _FileOf(h);
+			Stream fs = _FileOf(h);
 			if (fs == null)
 				return false;
-			fs.Flush(true);
+			if (fs is FileStream)
+				((FileStream)fs).Flush(true);
+			else
+				fs.Flush();
 			return true;
 		}
 
 		/// <summary>Moves the file pointer (0 start, 1 current, 2 end); 0xFFFFFFFF on error.</summary>
 		internal static uint SetFilePointer(IntPtr h, int lDistance, IntPtr pDistanceHigh, uint dwMoveMethod)
 		{
-			FileStream fs = _FileOf(h);
+			Stream fs = _FileOf(h);
 			if (fs == null)
 				return UInt32.MaxValue;
 			try
@@ -282,7 +342,7 @@ namespace QuasaTecFuncs
 		/// <summary>Cuts or extends the file at the file pointer.</summary>
 		internal static bool SetEndOfFile(IntPtr h)
 		{
-			FileStream fs = _FileOf(h);
+			Stream fs = _FileOf(h);
 			if (fs == null)
 				return false;
 			try
@@ -299,7 +359,7 @@ namespace QuasaTecFuncs
 
 		internal static bool UnlockFile(IntPtr h, uint dwOffsetLow, uint dwOffsetHigh, uint dwLengthLow, uint dwLengthHigh)
 		{
-			FileStream fs = _FileOf(h);
+			FileStream fs = _FileOf(h) as FileStream;
 			if (fs == null)
 				return false;
 			try
