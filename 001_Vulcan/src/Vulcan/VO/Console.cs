@@ -1,7 +1,7 @@
 namespace Vulcan.VO
 {
     [System.Runtime.InteropServices.StructLayout(System.Runtime.InteropServices.LayoutKind.Auto, CharSet = System.Runtime.InteropServices.CharSet.Auto)]
-    public class Console
+    public partial class Console
     {
         protected unsafe void* hConOut;
 
@@ -29,7 +29,7 @@ namespace Vulcan.VO
         public virtual Vulcan.__Usual Destroy(params Vulcan.__Usual[] arguments)
         {
             VulcanVOWin32APILibrary.Functions.FreeConsole();
-            return this;
+            return new Vulcan.__Usual(this);
         }
 
         public virtual unsafe Vulcan.__Usual TextAttribute
@@ -71,7 +71,7 @@ namespace Vulcan.VO
             }
             bool result = default(bool);
             // Skips the write when the handle equals INVALID_HANDLE_VALUE, which is -1.
-            if ((((nint)(this.hConOut) == unchecked((nint)0xFFFFFFFFL)) == false))
+            if ((((nint)(this.hConOut) == (nint)(-1)) == false))
             {
                 // Counts UTF-16 characters rather than bytes. A missing or non-string argument
                 // fails at this cast.
@@ -106,7 +106,7 @@ namespace Vulcan.VO
                 sMsg = arguments[0];
             }
             bool result = default(bool);
-            if ((((nint)(this.hConErr) == unchecked((nint)0xFFFFFFFFL)) == false))
+            if ((((nint)(this.hConErr) == (nint)(-1)) == false))
             {
                 uint iWritten = (uint)((string)Vulcan.__Usual.ToObject(sMsg)).Length;
                 result = (QuasaTecFuncs.Functions.FWrite(this.hConErr, ((string)Vulcan.__Usual.ToObject(sMsg)), iWritten) == iWritten);
