@@ -49,7 +49,7 @@ namespace Vulcan.VO
 		private const int SQL_ACCESS_MODE = 101;
 		private const uint SQL_MODE_READ_WRITE = 0;
 		private const uint SQL_MODE_READ_ONLY = 1;
-		private const int SQL_TXN_ISOLATION_OPTION = 72;
+		private const int SQL_TXN_ISOLATION = 108;
 		private const uint SQL_TXN_READ_UNCOMMITTED = 1;
 		private const uint SQL_TXN_READ_COMMITTED = 2;
 		private const uint SQL_TXN_REPEATABLE_READ = 4;
@@ -296,7 +296,7 @@ namespace Vulcan.VO
 				// error, and the stored value stays as it was.
 				if (QuasaTecFuncs.Functions.IsNumeric(value) && (value == (Vulcan.__Usual)SQL_TXN_READ_UNCOMMITTED || value == (Vulcan.__Usual)SQL_TXN_READ_COMMITTED || value == (Vulcan.__Usual)SQL_TXN_REPEATABLE_READ || value == (Vulcan.__Usual)SQL_TXN_SERIALIZABLE || value == (Vulcan.__Usual)SQL_TXN_VERSIONING))
 				{
-					this.SetConnectOption((Vulcan.__Usual)SQL_TXN_ISOLATION_OPTION, value);
+					this.SetConnectOption((Vulcan.__Usual)SQL_TXN_ISOLATION, value);
 					nIsolationOption = (int)value;
 				}
 			}
