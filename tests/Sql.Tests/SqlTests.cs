@@ -1,5 +1,4 @@
 using System;
-using System.IO;
 using System.Runtime.InteropServices;
 using System.Windows.Forms;
 using Vulcan;
@@ -8,22 +7,21 @@ using Xunit;
 using RT = QuasaTecFuncs.Functions;
 using SQL = VulcanVOSQLClasses.Functions;
 
-// The SQL classes against SQLite data sources set up by the example (QtSql, BadDb, the default one).
+// The SQL classes against PostgreSQL through the data sources that 014_Vulcan/example/setup-db.sh
+// writes: QtSql (role qtsql, password qtsql) and Default (with the user and password in it).
 public unsafe class SqlTests
 {
     [DllImport("libodbc.so.2")] static extern short SQLExecDirect(void* hStmt, string cSql, int nLen);
     [DllImport("libodbc.so.2")] static extern short SQLFetch(void* hStmt);
-    [DllImport("libodbc.so.2")] static extern short SQLGetData(void* hStmt, ushort nCol, short nType, int* pValue, IntPtr nMax, IntPtr* pInd);
+    [DllImport("libodbc.so.2")] static extern short SQLGetData(void* hStmt, ushort nCol, short nType, byte* pValue, IntPtr nMax, IntPtr* pInd);
     [DllImport("libodbc.so.2")] static extern short SQLGetConnectOption(void* hDbc, ushort nOption, ulong* pValue);
-
-    static readonly string cDir = Path.Combine(Path.GetTempPath(), "sqltests-" + Guid.NewGuid().ToString("N"));
 
     static SqlTests()
     {
-        SqlExample.Program.SetUpDataSources(cDir);
         SQL.SQLConnectErrorMsg(false);
-        AppDomain.CurrentDomain.DomainUnload += (s, e) => Directory.Delete(cDir, true);
     }
+
+    static SQLConnection Open() => new SQLConnection("QtSql", "qtsql", "qtsql");
 
     static __Usual U(object o) => new __Usual(o);
 
@@ -32,43 +30,44 @@ public unsafe class SqlTests
         return new SQLErrorInfo(U(oOwner), new __Symbol("TEST"), oConn.EnvHandle, oConn.ConnHandle, hStmt);
     }
 
-    // Runs cSql on a statement of oConn; the first column of the first row, 0 without one.
-    static int Exec(SQLConnection oConn, string cSql)
+    // Runs cSql on a statement of oConn; the first column of the first row as text, null without one.
+    static string Exec(SQLConnection oConn, string cSql)
     {
         SQLStatement oStmt = new SQLStatement(cSql, U(oConn));
         void* h = (void*)oStmt.StatementHandle;
-        int n = 0;
+        byte* pValue = stackalloc byte[64];
         IntPtr nInd;
+        string cValue = null;
         Assert.True(SQLExecDirect(h, cSql, -3) >= 0);
-        if (SQLFetch(h) == 0)
-            SQLGetData(h, 1, 4, &n, (IntPtr)4, &nInd);
+        if (SQLFetch(h) == 0 && SQLGetData(h, 1, 1, pValue, (IntPtr)64, &nInd) >= 0)
+            cValue = Marshal.PtrToStringAnsi((IntPtr)pValue);
         oStmt.FreeStmt(1);
-        return n;
+        return cValue;
     }
 
     [Fact]
     public void Connect_to_the_data_source()
     {
-        SQLConnection oConn = new SQLConnection("QtSql", "", "");
+        SQLConnection oConn = Open();
         Assert.True((bool)oConn.Connected);
-        Assert.Equal("DSN=QtSql", (string)oConn.ConnectString);
+        Assert.Equal("DSN=QtSql;UID=qtsql;PWD=qtsql", (string)oConn.ConnectString);
         Assert.True(oConn.ErrInfo.IsNil);
         Assert.Equal("\"", (string)oConn.IdentifierQuoteChar);
-        Assert.Equal(1, Exec(oConn, "SELECT 1"));
+        Assert.Equal("qtsql qtsql", Exec(oConn, "SELECT current_user || ' ' || current_database()"));
         oConn.__Free();
     }
 
     [Fact]
-    public void A_bad_data_source_gives_the_drivers_error_and_the_message_box_when_asked()
+    public void A_bad_password_gives_the_drivers_error_and_the_message_box_when_asked()
     {
-        SQLConnection oConn = new SQLConnection("BadDb", "", "");
+        SQLConnection oConn = new SQLConnection("QtSql", "qtsql", "wrong");
         Assert.False((bool)oConn.Connected);
         SQLErrorInfo oErr = (SQLErrorInfo)__Usual.ToObject(oConn.ErrInfo);
-        Assert.Equal("S1000", (string)oErr.SQLState);
-        Assert.Equal("[unixODBC][SQLite]connect failed", (string)oErr.ErrorMessage);
-        Assert.Equal(14, (int)oErr.NativeError);
+        Assert.Equal("08001", (string)oErr.SQLState);
+        Assert.Contains("FATAL:  password authentication failed for user \"qtsql\"", (string)oErr.ErrorMessage);
+        Assert.Equal(101, (int)oErr.NativeError);
         Assert.Equal(-1, (int)oErr.ReturnCode);
-        Assert.Equal("S1000", ((HyperLabel)__Usual.ToObject(oConn.Status)).Caption);
+        Assert.Equal("08001", ((HyperLabel)__Usual.ToObject(oConn.Status)).Caption);
 
         string cTitle = null;
         Timer oTimer = new Timer { Interval = 300 };
@@ -77,31 +76,33 @@ public unsafe class SqlTests
         SQL.SQLConnectErrorMsg(true);
         try
         {
-            Assert.False((bool)oConn.Connect("BadDb"));
+            Assert.False((bool)oConn.Connect("QtSql", "qtsql", "wrong"));
         }
         finally
         {
             SQL.SQLConnectErrorMsg(false);
             oTimer.Stop();
         }
-        Assert.Equal("CONNECT  NativeError: 14  SQLState: S1000", cTitle);
+        Assert.Equal("CONNECT  NativeError: 101  SQLState: 08001", cTitle);
         oConn.__Free();
     }
 
     [Fact]
     public void Transactions_roll_back_and_commit()
     {
-        SQLConnection oConn = new SQLConnection("QtSql", "", "");
-        SQLConnection oOther = new SQLConnection("QtSql", "", "");
-        Exec(oConn, "CREATE TABLE IF NOT EXISTS tx (n INTEGER)");
+        SQLConnection oConn = Open();
+        SQLConnection oOther = Open();
+        Exec(oConn, "DROP TABLE IF EXISTS tx");
+        Exec(oConn, "CREATE TABLE tx (n INTEGER)");
         Assert.True((bool)oConn.BeginTransaction());
         Exec(oConn, "INSERT INTO tx VALUES (1)");
         Assert.True((bool)oConn.Rollback());
-        Assert.Equal(0, Exec(oConn, "SELECT COUNT(*) FROM tx"));
+        Assert.Equal("0", Exec(oConn, "SELECT COUNT(*) FROM tx"));
         Exec(oConn, "INSERT INTO tx VALUES (2)");
+        Assert.Equal("0", Exec(oOther, "SELECT COUNT(*) FROM tx"));
         Assert.True((bool)oConn.Commit());
         Assert.True((bool)oConn.EndTransaction());
-        Assert.Equal(1, Exec(oOther, "SELECT COUNT(*) FROM tx"));
+        Assert.Equal("1", Exec(oOther, "SELECT COUNT(*) FROM tx"));
         oConn.__Free();
         oOther.__Free();
     }
@@ -109,21 +110,21 @@ public unsafe class SqlTests
     [Fact]
     public void Connect_options_reach_the_driver()
     {
-        SQLConnection oConn = new SQLConnection();
+        SQLConnection oConn = Open();
+        Assert.Equal("read committed", Exec(oConn, "SHOW transaction_isolation"));
+        oConn.IsolationOption = 8;
+        // The driver takes the access mode without error (and keeps no read-only state of its own).
+        oConn.AccessMode = 1;
+        Assert.True(oConn.ErrInfo.IsNil);
+        Assert.Equal("serializable", Exec(oConn, "SHOW transaction_isolation"));
+        oConn.__Free();
+        // The cursor library is chosen before connecting, and only then.
+        oConn = new SQLConnection();
         oConn.ODBCCursors = 1;
-        Assert.True((bool)oConn.Connect("QtSql"));
+        Assert.True((bool)oConn.Connect("QtSql", "qtsql", "qtsql"));
         ulong nValue = 0;
         SQLGetConnectOption((void*)oConn.ConnHandle, 110, &nValue);
         Assert.Equal(1ul, nValue);
-        // SQLite has neither a read-only mode nor other isolation levels, and its driver says so.
-        oConn.AccessMode = 1;
-        SQLErrorInfo oInfo = NextError(oConn, oConn, IntPtr.Zero);
-        Assert.Equal("01S02 [SQLite]option value changed", (string)oInfo.SQLState + " " + (string)oInfo.ErrorMessage);
-        oConn.IsolationOption = 1;
-        oInfo = NextError(oConn, oConn, IntPtr.Zero);
-        Assert.Equal("01S02 [SQLite]option value changed", (string)oInfo.SQLState + " " + (string)oInfo.ErrorMessage);
-        Assert.Equal(1, (int)oConn.IsolationOption);
-        // The cursor library can only be chosen before connecting.
         oConn.ODBCCursors = 2;
         Assert.False((bool)oConn.ScrollCsr);
         Assert.Equal("08002", (string)((SQLErrorInfo)__Usual.ToObject(oConn.ErrInfo)).SQLState);
@@ -133,18 +134,18 @@ public unsafe class SqlTests
     [Fact]
     public void SQLGetMyConnection_shares_a_connection_until_SQLDropMyConnection_releases_it()
     {
-        SQLConnection oMine = (SQLConnection)__Usual.ToObject(SQL.SQLGetMyConnection("QtSql", "", ""));
+        SQLConnection oMine = (SQLConnection)__Usual.ToObject(SQL.SQLGetMyConnection("QtSql", "qtsql", "qtsql"));
         Assert.True((bool)oMine.Connected);
-        Assert.Same(oMine, __Usual.ToObject(SQL.SQLGetMyConnection("QtSql", "", "")));
-        SQLConnection oOther = (SQLConnection)__Usual.ToObject(SQL.SQLGetMyConnection("QtSql", "someone", ""));
+        Assert.Same(oMine, __Usual.ToObject(SQL.SQLGetMyConnection("QtSql", "qtsql", "qtsql")));
+        SQLConnection oOther = (SQLConnection)__Usual.ToObject(SQL.SQLGetMyConnection("Default", "", ""));
         Assert.NotSame(oMine, oOther);
-        Assert.True((bool)SQL.SQLDropMyConnection("QtSql", "", ""));
+        Assert.True((bool)SQL.SQLDropMyConnection("QtSql", "qtsql", "qtsql"));
         Assert.True((bool)oMine.Connected);
-        Assert.True((bool)SQL.SQLDropMyConnection("QtSql", "", ""));
+        Assert.True((bool)SQL.SQLDropMyConnection("QtSql", "qtsql", "qtsql"));
         Assert.False((bool)oMine.Connected);
-        Assert.False((bool)SQL.SQLDropMyConnection("QtSql", "", ""));
+        Assert.False((bool)SQL.SQLDropMyConnection("QtSql", "qtsql", "qtsql"));
         Assert.True((bool)oOther.Connected);
-        Assert.True((bool)SQL.SQLDropMyConnection("QtSql", "someone", ""));
+        Assert.True((bool)SQL.SQLDropMyConnection("Default", "", ""));
     }
 
     [Fact]
@@ -152,15 +153,14 @@ public unsafe class SqlTests
     {
         SQLConnection oOpen = SQL.SQLOpenConnection();
         Assert.True((bool)oOpen.Connected);
-        Assert.StartsWith("DSN=DEFAULT;Database=" + Path.Combine(cDir, "default.db") + ";", (string)oOpen.ConnectString);
-        Assert.Equal("DEFAULT", (string)oOpen.DataSource);
+        Assert.StartsWith("DSN=DEFAULT;DATABASE=qtsql;SERVER=127.0.0.1;", (string)oOpen.ConnectString);
+        Assert.Equal("DEFAULT qtsql", (string)oOpen.DataSource + " " + (string)oOpen.UserID);
         oOpen.__Free();
 
         SQLConnection oConn = new SQLConnection();
-        string cDatabase = Path.Combine(cDir, "driver.db");
-        Assert.True((bool)oConn.DriverConnect(__Usual._NIL, __Usual._NIL, "DRIVER=SQLite3;Database=" + cDatabase));
-        Assert.Contains(";Database=" + cDatabase + ";", (string)oConn.ConnectString);
-        Assert.True(File.Exists(cDatabase));
+        Assert.True((bool)oConn.DriverConnect(__Usual._NIL, __Usual._NIL, "DSN=QtSql;UID=qtsql;PWD=qtsql"));
+        Assert.Contains(";UID=qtsql;PWD=qtsql;", (string)oConn.ConnectString);
+        Assert.Equal("qtsql", Exec(oConn, "SELECT current_user"));
         // The process's default connection: set, then reconnected by its own string when needed.
         Assert.Same(oConn, SQL.SQLSetConnection(U(oConn)));
         oConn.Disconnect();
@@ -172,8 +172,8 @@ public unsafe class SqlTests
     [Fact]
     public void Reconnect_and_disconnect()
     {
-        SQLConnection oConn = new SQLConnection("QtSql", "", "");
-        Assert.False((bool)oConn.Connect("QtSql"));
+        SQLConnection oConn = Open();
+        Assert.False((bool)oConn.Connect("QtSql", "qtsql", "qtsql"));
         Assert.Equal("Internal error", (string)((SQLErrorInfo)__Usual.ToObject(oConn.ErrInfo)).SQLState);
         Assert.Throws<SQLErrorInfo>(() => oConn.DataSource = "Other");
         Assert.True((bool)oConn.Reconnect());
@@ -194,7 +194,7 @@ public unsafe class SqlTests
     [Fact]
     public void ErrorList_lists_a_statements_errors_and_the_setters_take_only_their_kind()
     {
-        SQLConnection oConn = new SQLConnection("QtSql", "", "");
+        SQLConnection oConn = Open();
         SQLStatement oStmt = new SQLStatement("", U(oConn));
         Assert.False((bool)oStmt.FreeStmt(99));
         SQLErrorInfo oErr = NextError(oStmt, oConn, oStmt.StatementHandle);
