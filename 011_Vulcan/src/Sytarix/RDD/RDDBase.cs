@@ -163,7 +163,7 @@ namespace Vulcan.RDD
                 {
                     if (workareas[i] != null)
                     {
-                        fResult = fResult && workareas[i].Close();
+                        fResult = workareas[i].Close() && fResult;
                         workareas[i] = null;
                         aliases[i] = null;
                     }
@@ -600,6 +600,7 @@ namespace Vulcan.RDD
                         lpitm = ((Char)(Int32)m_fields[uiPos].fieldType).ToString();
                         break;
                     case DBFieldInfo.DBS_STRUCT:
+                    case DBFieldInfo.DBS_DBSTRUCT:
                         lpitm = m_fields[uiPos];
                         break;
                     case DBFieldInfo.DBS_ALIAS:
@@ -781,8 +782,8 @@ namespace Vulcan.RDD
             // Right now, we want to indicate that fields can be added and existing
             // db files can be opened.
             this.m_uiFieldProps = 0x0004;
-            // Fresh arrays replace any fields added before. Only the slot arrays are rebuilt here,
-            // and m_uiFieldCount keeps its value.
+            // Fresh arrays replace any fields added before, so the count starts again at 0.
+            this.m_uiFieldCount = 0;
             this.m_fields = new DBFFIELD[uiCount];
             this.m_fieldOffsets = new UInt32[uiCount];
             return true;
@@ -846,7 +847,7 @@ namespace Vulcan.RDD
                     lpitm = false;
                     break;
                 case DBInfo.DBI_ISANSI:
-                    lpitm = true;
+                    lpitm = this.m_fAnsi;
                     break;
                 case DBInfo.DBI_LOCKCOUNT:
                     lpitm = 0;
@@ -905,16 +906,7 @@ namespace Vulcan.RDD
                     lpitm = this.m_dbsi.itmCobFor;
                     break;
                 case DBInfo.DBI_DB_VERSION:
-                    Object[] o = Assembly.GetExecutingAssembly().GetCustomAttributes(typeof(AssemblyVersionAttribute), false);
-                    if (o.Length > 0)
-                    {
-                        lpitm = ((AssemblyVersionAttribute)o[0]).Version;
-                    }
-                    else
-                    {
-                        lpitm = null;
-						fResult = Unsupported();
-                    }
+                    lpitm = Assembly.GetExecutingAssembly().GetName().Version.ToString();
                     break;
                 case DBInfo.DBI_VO_MACRO_SYNTAX:
                     Boolean fOldMacroSyntax = m_voCompatibleMacroSyntax;
@@ -961,10 +953,10 @@ namespace Vulcan.RDD
         ///<summary> C++-DLL : return the name of this RDD driver.</summary>
         public virtual Boolean SysName(ref String name)
         {
-            // Every PostError overload calls SysName, and this base version reports through
-            // Unsupported(), which calls PostError again. A derived driver has to override SysName
-            // without posting an error, or any error report recurses without end.
-            return Unsupported();
+            // Every PostError overload calls SysName, so it must not post an error itself: the
+            // name of the driver class is the name of the driver.
+            name = this.GetType().Name;
+            return true;
         }
 
         /// <summary>C++-DLL : With this method, the evaluation of a Codeblock is done in the RDD instead of in the runtime.</summary>
