@@ -291,7 +291,7 @@ namespace QuasaTecFuncs
 			{
 				nArea = State.CurrentWorkarea;
 			}
-			else if (nArea > RDDBase.MaxWorkareas)
+			if (nArea > RDDBase.MaxWorkareas)
 			{
 				_ErrInfo("QUASATECFUNCS.FUNCTIONS:VODBALIASSYM", 1031u, "nArea", 1u, new __Array(new __Usual[] { (__Usual)nArea }));
 			}
@@ -301,8 +301,7 @@ namespace QuasaTecFuncs
 			}
 			else
 			{
-				// The alias is read from the current work area, not from nArea.
-				cAlias = RDDBase.GetAlias(State.CurrentWorkarea);
+				cAlias = RDDBase.GetAlias(nArea);
 			}
 			retval = (__Symbol) cAlias;
 			return retval;

@@ -933,7 +933,7 @@ namespace QuasaTecFuncs
 				}
 				else
 				{						
-					para1 = db.BlobInfo(nOrdinal, nPos, ref ptr);
+					para1 = db.BlobInfo(nPos, nOrdinal, ref ptr);
 					ptrRet = new Vulcan.__Usual(ptr);			
 				}
 			}

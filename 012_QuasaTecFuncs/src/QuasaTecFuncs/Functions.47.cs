@@ -172,7 +172,7 @@ namespace QuasaTecFuncs {
 			try {
 				wPos = Select((string)symAlias);
 				if (wPos == 0)
-					throw Vulcan.Error.VODBError(1u, 1010u, new Vulcan.__Array(symField));
+					throw Vulcan.Error.VODBError(1u, 1010u, new Vulcan.__Array(symAlias));
 				VODBSetSelect((int)wPos);
 				wPos = FieldPosSym(symField);
 				if (wPos == 0) {
@@ -208,7 +208,8 @@ namespace QuasaTecFuncs {
 			bool RetVal;
 			for (i= 1 ; i <= ((uint)rddList.atomRddName.Length) ; i++) {
 				sRDD = RegisteredRDD.Find((__Symbol)rddList.atomRddName[(int)i-1]);
-				sRDD.Load();
+				if (sRDD != null)
+					sRDD.Load();
 			}
 			if (sRDD != null)
 				RetVal0 = VODBCreate(cName, aStru, sRDD.RddType, lNew, cAlias, cDelim, lKeep, lJustOpen);
@@ -334,12 +335,12 @@ namespace QuasaTecFuncs {
 			if (rddx != null) {
 				if (IsNil(uRecID)) {
 					rddx.Recno(ref oRecno);
-					uRecID = (__Usual)oRecno;
+					uRecID = new __Usual(oRecno);
 				}
 				if (!IsNil(uValue))
 					oValue = __Usual.ToObject(uValue);
 				lSuccess = rddx.RecInfo(__Usual.ToObject(uRecID), (RDD.DBRecordInfo)nOrdinal, ref oValue);
-				uValue = (__Usual)oValue;
+				uValue = new __Usual(oValue);
 			}
 			RetVal = lSuccess;
 			return RetVal;
