@@ -27,9 +27,9 @@ namespace QuasaTecFuncs
 
 		static RegisteredRDD()
 		{
-			Add("DBF", "Vulcan.RDD.DBFNTX");
-			Add("CAVODBF", "Vulcan.RDD.DBFNTX");
-			Add("DBFNTX", "Vulcan.RDD.DBFNTX");
+			Add("DBF", "Vulcan.RDD.DBF");
+			Add("CAVODBF", "Vulcan.RDD.DBF");
+			Add("DBFNTX", "Vulcan.RDD.DBF");
 		}
 
 		/// <summary>Registers a driver class, by its full name, under a name (upper case).</summary>

@@ -12,22 +12,36 @@ namespace Vulcan.RDD
         EG_ZERODIV = 5,
         EG_SYNTAX = 7,
         EG_NOVAR = 14,
+        EG_CREATE = 20,
         EG_OPEN = 21,
         EG_UNSUPPORTED = 30,
         EG_CORRUPTION = 32,
-        EG_DATATYPE = 33
+        EG_DATATYPE = 33,
+        EG_DATAWIDTH = 34,
+        EG_SHARED = 37,
+        EG_UNLOCKED = 38,
+        EG_READONLY = 39,
+        EG_APPENDLOCK = 40
     }
 
     /// <summary>Driver error subcodes.</summary>
     public enum SubCodes
     {
+        EDB_OPEN = 1001,
+        EDB_CREATE = 1004,
         EDB_FIELDNAME = 1009,
         EDB_BADALIAS = 1010,
         EDB_EXPRESSION = 1025,
         EDB_NOFIELDS = 1026,
         EDB_WRONGFIELDNAME = 1027,
         EDB_DRIVERLOAD = 1028,
-        ERDD_UNSUPPORTED = 1029
+        ERDD_UNSUPPORTED = 1029,
+        EDB_DATATYPE = 1020,
+        EDB_DATAWIDTH = 1021,
+        EDB_UNLOCKED = 1022,
+        EDB_SHARED = 1023,
+        EDB_APPENDLOCK = 1024,
+        EDB_READONLY = 1040
     }
 
     /// <summary>Ordinals of RDDBase.Info (DBInfo()).</summary>
