@@ -295,32 +295,61 @@ namespace QuasaTecFuncs
 
 		#region Tables
 		/// <summary>
-		/// DBCreate(cName, aStruct, cDriver, lNew, cAlias, cDelim, lKeep): creates a table.
+		/// DBCreate(cName, aStruct, cDriver, lNew, cAlias, cDelim, lJustOpen): creates (or with
+		/// lJustOpen opens) a table. With lNew given it stays open, in a new area for TRUE and in
+		/// the current one for FALSE; without lNew it is created in a free area and closed again.
 		/// </summary>
-		[ClipperCallingConvention("cName", "aStruct", "cDriver", "lNew", "cAlias", "cDelim", "lKeep")]
+		[ClipperCallingConvention("cName", "aStruct", "cDriver", "lNew", "cAlias", "cDelim", "lJustOpen")]
 		public static bool DBCreate(params __Usual[] a)
 		{
 			__Usual cName = __GetFParam__(1, a), aStruct = __GetFParam__(2, a), cDriver = __GetFParam__(3, a);
-			__Usual lNew = __GetFParam__(4, a), cAlias = __GetFParam__(5, a), cDelim = __GetFParam__(6, a), lKeep = __GetFParam__(7, a);
+			__Usual lNew = __GetFParam__(4, a), cAlias = __GetFParam__(5, a), cDelim = __GetFParam__(6, a), lJustOpen = __GetFParam__(7, a);
 			string cRdd = cDriver.IsString ? (string)cDriver : RDDSetDefault();
-			bool lOk = VODBCreate((string)cName, (__Array)aStruct, cRdd, lNew.IsLogic && (bool)lNew, cAlias.IsString ? (string)cAlias : "",
-				cDelim.IsString ? (string)cDelim : "", lKeep.IsLogic && (bool)lKeep, false);
+			bool lOk = VODBCreate((string)cName, (__Array)aStruct, cRdd, lNew.IsNil || (bool)lNew, cAlias.IsString ? (string)cAlias : "",
+				cDelim.IsString ? (string)cDelim : "", !lNew.IsNil, lJustOpen.IsLogic && (bool)lJustOpen);
 			if (!lOk)
 				DoError("DBCREATE");
 			return lOk;
 		}
 
-		/// <summary>Creates an empty table of the structure-extended kind (field_name, field_type, field_len, field_dec) and keeps it open.</summary>
-		[ClipperCallingConvention("cName", "cDriver")]
+		/// <summary>
+		/// _DBCreate(cFile1, cFile2, cDriver, lNew, cAlias): creates cFile1 from the structure-extended
+		/// table cFile2 (field_name, field_type, field_len, field_dec), or without cFile2 as an empty
+		/// table of that kind, and keeps it open (lNew: in a new area).
+		/// </summary>
+		[ClipperCallingConvention("cFile1", "cFile2", "cDriver", "lNew", "cAlias")]
 		public static bool _DBCreate(params __Usual[] a)
 		{
+			__Usual cFile2 = __GetFParam__(2, a), cDriver = __GetFParam__(3, a), lNew = __GetFParam__(4, a);
 			__Array aStruct = new __Array(
 				(__Usual)new __Array((__Usual)"FIELD_NAME", (__Usual)"C", (__Usual)10, (__Usual)0),
 				(__Usual)new __Array((__Usual)"FIELD_TYPE", (__Usual)"C", (__Usual)1, (__Usual)0),
 				(__Usual)new __Array((__Usual)"FIELD_LEN", (__Usual)"N", (__Usual)3, (__Usual)0),
 				(__Usual)new __Array((__Usual)"FIELD_DEC", (__Usual)"N", (__Usual)3, (__Usual)0));
-			__Usual cDriver = __GetFParam__(2, a);
-			return DBCreate(__GetFParam__(1, a), aStruct, cDriver, true, __Usual._NIL, __Usual._NIL, true);
+			if (cFile2.IsString && ((string)cFile2).Length > 0)
+			{
+				uint nOld = VODBGetSelect();
+				if (!VODBUseArea(true, cDriver.IsString ? (string)cDriver : RDDSetDefault(), (string)cFile2, "", false, true))
+					return (bool)DoError("_DBCREATE");
+				aStruct = new __Array();
+				RDDBase rdd = RDDBase.CurrentWorkarea;
+				bool lEof = false;
+				for (rdd.GoTop(); rdd.Eof(ref lEof) && !lEof; rdd.Skip(1))
+				{
+					// Character fields longer than 255 keep the high byte of the length in field_dec.
+					string cType = ((string)FieldGet(2)).Trim().ToUpperInvariant();
+					int nLen = (int)FieldGet(3), nDec = (int)FieldGet(4);
+					if (cType == "C")
+					{
+						nLen += nDec * 256;
+						nDec = 0;
+					}
+					aStruct.Add((__Usual)new __Array(FieldGet(1), (__Usual)cType, (__Usual)nLen, (__Usual)nDec));
+				}
+				VODBCloseArea();
+				VODBSetSelect((int)nOld);
+			}
+			return DBCreate(__GetFParam__(1, a), aStruct, cDriver, lNew.IsLogic && (bool)lNew, __GetFParam__(5, a));
 		}
 
 		public static bool DBAppend()
@@ -484,7 +513,8 @@ namespace QuasaTecFuncs
 			info.uiItemCount = names.uiFieldCount;
 			info.lpaSource = src;
 			info.lpaDest = dst;
-			info.uiFlags = _CheckTransItems(info, names, src, dst) ? DBTRANSINFO.DBTF_PUTREC : 0;
+			object oCanPut = null;
+			info.uiFlags = _CheckTransItems(info, names, src, dst) && dst.Info(Vulcan.RDD.DBInfo.DBI_CANPUTREC, ref oCanPut) && true.Equals(oCanPut) ? DBTRANSINFO.DBTF_PUTREC : 0;
 			info.dbsci.itmCobFor = cbFor.IsCodeBlock ? (ICodeblock)(Codeblock)cbFor : null;
 			info.dbsci.itmCobWhile = cbWhile.IsCodeBlock ? (ICodeblock)(Codeblock)cbWhile : null;
 			info.dbsci.lNext = nNext.IsNumeric ? (int)nNext : 0;
