@@ -50,25 +50,42 @@ namespace Macro.Tests
         }
 
         [Fact]
-        public void TextFilterReadsFieldsOfItsArea()
+        public void TextFilterSelectsRecordsOfATable()
         {
-            Row people = new Row(1, "NAME", "al  ", "AGE", 42);
-            RDDBase.SetArea(1, "PEOPLE", people);
+            string dir = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "macro" + Guid.NewGuid().ToString("N"));
+            System.IO.Directory.CreateDirectory(dir);
             uint save = State.CurrentWorkarea;
             try
             {
-                Assert.True(people.Compile("Upper(NAME) = 'AL' .AND. AGE > 30"));
-                State.CurrentWorkarea = 2;
-                Assert.True(people.EvalBlock((ICodeblock)people.m_valResult));
-                Assert.Equal(true, people.m_valResult);
+                string file = System.IO.Path.Combine(dir, "people");
+                Assert.True(F.DBCreate(file, new __Array((__Usual)new __Array((__Usual)"NAME", "C", 10, 0), new __Array((__Usual)"AGE", "N", 3, 0))));
+                Assert.True(F.VODBUseArea(true, "DBFNTX", file, "PEOPLE", false, false));
+                string[] names = { "al", "bo", "Al", "cy" };
+                int[] ages = { 42, 50, 20, 35 };
+                for (int i = 0; i < names.Length; i++)
+                {
+                    Assert.True(F.DBAppend());
+                    F.FieldPut(1, names[i]);
+                    F.FieldPut(2, ages[i]);
+                }
+                RDDBase area = RDDBase.CurrentWorkarea;
+                Assert.True(area.Compile("Upper(NAME) = 'AL' .AND. AGE > 30 .OR. AGE = 35"));
+                Assert.True(area.SetFilter(new DBFILTERINFO { itmCobExpr = (ICodeblock)area.m_valResult, abFilterText = "..." }));
+                var seen = new System.Collections.Generic.List<int>();
+                bool eof = false;
+                for (area.GoTop(); area.Eof(ref eof) && !eof; area.Skip(1))
+                    seen.Add((int)F.FieldGet(2));
+                Assert.Equal(new[] { 42, 35 }, seen);
+                area.GoTop();
                 Assert.Equal(43, (int)F.Evaluate("People->AGE + 1"));
-                Assert.False(people.Compile("AGE >"));
+                Assert.False(area.Compile("AGE >"));
                 Assert.Equal(2003, ((MacroCompilerException)State.ErrInfo.InnerExcept).ErrorNumber);
             }
             finally
             {
+                F.VODBCloseAll();
                 State.CurrentWorkarea = save;
-                RDDBase.SetArea(1, null, null);
+                System.IO.Directory.Delete(dir, true);
             }
         }
 
@@ -127,20 +144,6 @@ namespace Macro.Tests
         {
             bool isBlock = false;
             return Assert.Throws<MacroCompilerException>(() => State.MacroCompiler.Compile(macro, true, null, ref isBlock)).ErrorNumber;
-        }
-
-        /// <summary>A one-record workarea over fixed values.</summary>
-        private sealed class Row : RDDBase
-        {
-            private readonly object[] nv;
-            public Row(uint area, params object[] namesAndValues) { m_uiArea = area; nv = namesAndValues; }
-            public override bool SysName(ref string name) { name = "ROW"; return true; }
-            public override bool FieldIndex(string fieldName, ref uint pos)
-            {
-                pos = (uint)(Array.IndexOf(nv, fieldName.ToUpperInvariant()) / 2 + 1);
-                return pos > 0;
-            }
-            public override bool GetValue(uint index, ref object value) { value = nv[index * 2 + 1]; return true; }
         }
     }
 
