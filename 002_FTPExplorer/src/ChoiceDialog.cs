@@ -5,6 +5,7 @@ using QuasaTecFuncs;
 using VulcanVOWin32APILibrary;
 using static QuasaTecFuncs.Functions;
 using static VulcanVOWin32APILibrary.Functions;
+using FTP_Explorer;
 
 public class ChoiceDialog : _ChoiceDialog
 {
@@ -46,6 +47,17 @@ public class ChoiceDialog : _ChoiceDialog
     protected int _nY;
 
     protected string _cFilter;
+
+    [ClipperCallingConvention(new string[] { "oOwner", "aChoices", "nSelected" })]
+    public ChoiceDialog(params __Usual[] args) : base(args.Length > 0 ? args[0] : default(__Usual))
+    {
+        // The grid starts with every choice and the given one (1-based, 0 for none) selected.
+        _aChoices = args.Length > 1 ? (__Array)args[1] : new __Array(new __Usual[0]);
+        _nSelected = args.Length > 2 ? (uint)args[2] : 0u;
+        _cFilter = "";
+        oDCGrid.FillUsing(_aChoices);
+        oDCGrid.CurrentItemNo = _nSelected;
+    }
 
     public virtual __Usual Selected
     {
@@ -110,10 +122,6 @@ public class ChoiceDialog : _ChoiceDialog
         if (__Usual.__InexactNotEquals(oDialog.Result, (__Usual)1))
         {
             return default(__Usual);
-        }
-        if (System.Diagnostics.Debugger.IsAttached)
-        {
-            System.Diagnostics.Debugger.Break();
         }
         cFilter = (string)oDialog.Input;
         this._aLimited = new __Array(new __Usual[0]);

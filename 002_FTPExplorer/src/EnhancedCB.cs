@@ -8,6 +8,10 @@ using static VulcanVOWin32APILibrary.Functions;
 
 public class EnhancedCB : CheckBox
 {
+    public EnhancedCB(params __Usual[] args) : base(args)
+    {
+    }
+
     /// <summary>
     /// Handle that receives message 40 to move focus; wParam 0 moves forward and 1 moves back.
     /// </summary>

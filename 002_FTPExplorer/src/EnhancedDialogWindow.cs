@@ -7,6 +7,11 @@ using GUI = VulcanVOGUIClasses.Functions;
 
 	public class EnhancedDialogWindow : DialogWindow
 	{
+		public EnhancedDialogWindow(params __Usual[] args) : base(args)
+		{
+		}
+
+
 		private const int SM_CXSCREEN = 0;
 		private const int SM_CYSCREEN = 1;
 		private const uint GW_CHILD = 5;

@@ -8,6 +8,10 @@ using static VulcanVOWin32APILibrary.Functions;
 
 public class EnhancedLB : ListBox
 {
+    public EnhancedLB(params __Usual[] args) : base(args)
+    {
+    }
+
     protected unsafe void* _nHandle;
 
     protected __Array _aSetKey;

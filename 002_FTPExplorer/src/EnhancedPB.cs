@@ -3,6 +3,11 @@ using Vulcan.Internal;
 
 public class EnhancedPB : Vulcan.VO.PushButton
 {
+    public EnhancedPB(params __Usual[] args) : base(args)
+    {
+    }
+
+
     private const int GWL_STYLE = -16;
     private const int WM_KEYUP = 257;
     private const int VK_SNAPSHOT = 44;

@@ -14,6 +14,11 @@ public class FTPEx : CFtp
 	protected bool lWindows;
 	protected string cStatus;
 	protected bool lPassive;
+	// FTPEx(oOwner, cCaption, nPort): the owner is told the status of each step.
+	public FTPEx(params __Usual[] a) : base(a.Length > 1 ? a[1] : __Usual.NIL, a.Length > 2 ? a[2] : __Usual.NIL)
+	{
+		this.oOwner = a.Length > 0 ? __Usual.ToObject(a[0]) : null;
+	}
 	public virtual __Usual Passive
 	{
 	get
@@ -26,11 +31,11 @@ public class FTPEx : CFtp
 		// Non-logic values are ignored and the previous mode is kept.
 		if (uValue.IsLogic)
 		{
-			this.lPassive = uValue;
+			this.lPassive = (bool)uValue;
 		}
 	}
 	}
-	public virtual __Usual ConnectRemoteEx(params __Usual[] a)
+	public virtual unsafe __Usual ConnectRemoteEx(params __Usual[] a)
 	{	__Usual cIP = a.Length > 0 ? a[0] :	__Usual.NIL, cID = a.Length > 1 ? a[1] :
 	__Usual.NIL, cPw = a.Length > 2 ? a[2] :	__Usual.NIL;
 		QuasaTecFuncs.Functions.Default(ref cID, "");

@@ -3,6 +3,7 @@ using Vulcan.VO;
 using Vulcan.Internal;
 using RT = QuasaTecFuncs.Functions;
 using Win32 = VulcanVOWin32APILibrary.Functions;
+using FTP_Explorer;
 #pragma warning disable RCS1138, RCS1163
 
 public partial class FTPWindow : _FTPWindow

@@ -3,6 +3,10 @@ using Vulcan.VO;
 using QuasaTecFuncs;
 public class FileListView : Vulcan.VO.ListView
 {
+    public FileListView(params Vulcan.__Usual[] a) : base(a)
+    {
+    }
+
     protected Vulcan.__Symbol symColumnName;
     protected bool fAscending;
     protected int _nSelected;

@@ -1,6 +1,7 @@
 #pragma warning disable 1591
 using Vulcan;
 using Vulcan.Internal;
+using RT = QuasaTecFuncs.Functions;
 
 /// <summary>
 /// Modal dialog that keeps the typed value for the caller after it closes.
@@ -9,6 +10,22 @@ public class InputDialog : _InputDialog
 {
 	protected __Usual uInput;
 	protected bool lOption;
+
+	[ClipperCallingConvention(new string[] { "oOwner", "cPrompt", "uValue", "cPicture" })]
+	public InputDialog(params __Usual[] args) : base(args.Length > 0 ? args[0] : default(__Usual))
+	{
+		// The prompt above the edit, which starts with the value and takes the picture.
+		if (args.Length > 1 && RT.IsString(args[1]))
+		{
+			oDCSC_InputText.Caption = args[1];
+		}
+		if (args.Length > 3 && RT.IsString(args[3]))
+		{
+			oDCInputText.Picture = args[3];
+		}
+		uInput = args.Length > 2 ? args[2] : default(__Usual);
+		oDCInputText.Value = uInput;
+	}
 
 	public virtual __Usual Input
 	{

@@ -12,6 +12,14 @@ public class NewDirDialog : _NewDirDialog
 	protected string cNewDir;
 	protected __Array aFiles;
 
+	[ClipperCallingConvention(new string[] { "oOwner", "aFiles" })]
+	public NewDirDialog(params __Usual[] args) : base(args.Length > 0 ? args[0] : default(__Usual))
+	{
+		// aFiles holds the entries of the folder the new one goes into, the name first.
+		aFiles = args.Length > 1 ? (__Array)args[1] : new __Array(new __Usual[0]);
+		cNewDir = "";
+	}
+
 	public virtual __Usual NewDir
 	{
 		get { return cNewDir; }

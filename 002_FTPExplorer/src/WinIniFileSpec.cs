@@ -4,6 +4,7 @@ using System.Collections.Generic;
 using Vulcan;
 using Vulcan.Internal;
 using static Vulcan.Internal.CompilerServices;
+using FTP_Explorer;
 using RT = QuasaTecFuncs.Functions;
 using Win32 = VulcanVOWin32APILibrary.Functions;
 

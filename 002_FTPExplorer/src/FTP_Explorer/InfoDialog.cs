@@ -8,6 +8,11 @@ namespace FTP_Explorer
 	/// </summary>
 	public class InfoDialog : _InfoDialog
 	{
+		[ClipperCallingConvention(new string[] { "oOwner" })]
+		public InfoDialog(params __Usual[] args) : base(args)
+		{
+		}
+
 		[ClipperCallingConvention(new string[] { })]
 		public virtual __Usual OkButton(params __Usual[] args)
 		{

@@ -9,6 +9,11 @@ namespace FTP_Explorer
 {
 	public class IniFileSpec : Vulcan.VO.FileSpec
 	{
+		[ClipperCallingConvention(new string[] { "cFileName" })]
+		public IniFileSpec(params __Usual[] args) : base(args)
+		{
+		}
+
 		private static __Usual Arg(__Usual[] args, int index)
 		{
 			return args != null && args.Length > index ? args[index] : default(__Usual);

@@ -341,6 +341,13 @@ namespace Vulcan
             return (__Usual)this._array[index];
         }
 
+        /// <summary>The element at the 0-based index, as __GetElement and __SetElement take it.</summary>
+        public __Usual this[int index]
+        {
+            get { return this.__GetElement(index); }
+            set { this.__SetElement(value, index); }
+        }
+
         /// <summary>
         /// Unlike the setter, a NIL element along the path returns NIL rather than throwing; only a
         /// non-NIL, non-array element is an error.

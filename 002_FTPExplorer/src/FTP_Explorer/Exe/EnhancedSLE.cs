@@ -12,6 +12,10 @@ namespace FTP_Explorer.Exe
 {
     public class EnhancedSLE : SingleLineEdit
     {
+        public EnhancedSLE(params __Usual[] args) : base(args)
+        {
+        }
+
 
         protected unsafe void* _nHandle;
         protected __Array _aSetKey;

@@ -36,7 +36,7 @@ namespace FTP_Explorer.Exe
 
 
 
-        public static unsafe void* nPLangHandle;
+        public static IntPtr nPLangHandle;
 
 
         [DllImport("WININET", EntryPoint = "InternetGetLastResponseInfoA", ExactSpelling = true, CharSet = CharSet.Auto, SetLastError = true)]
