@@ -200,7 +200,7 @@ public partial class FTPWindow : _FTPWindow
 		nItem = (uint)oDCLocalBox.CurrentItemNo;
 		if (!RT.IsString(cDirectory) || ((string)cDirectory).Length == 0)
 		{
-			cDirectory = RT.CurDrive() + ":\\" + RT.CurDir();
+			cDirectory = System.IO.Directory.GetCurrentDirectory();
 		}
 
 		// Going up from a drive root lists the drives instead of the folders.
@@ -220,11 +220,11 @@ public partial class FTPWindow : _FTPWindow
 		}
 
 		RT.DirChange((string)cDirectory);
-		cDirectory = RT.CurDrive() + ":\\" + RT.CurDir();
+		cDirectory = System.IO.Directory.GetCurrentDirectory();
 		LocalDir = cDirectory;
-		if (RT.Right((string)cDirectory, 1) != "\\")
+		if (RT.Right((string)cDirectory, 1) != cPathSep)
 		{
-			cDirectory = (string)cDirectory + "\\";
+			cDirectory = (string)cDirectory + cPathSep;
 		}
 
 		// The "D" attribute makes the listing include folders as well as files.
@@ -357,7 +357,7 @@ public partial class FTPWindow : _FTPWindow
 		cNewDir = (string)GetDirName(_aLocal);
 		if (cNewDir.Length != 0)
 		{
-			if (Win32.CreateDirectory((string)oDCLocalDir.TextValue + "\\" + cNewDir, null))
+			if (Win32.CreateDirectory(_cLocalDir + cPathSep + cNewDir, null))
 			{
 				__FillLocalBox();
 			}
@@ -392,7 +392,7 @@ public partial class FTPWindow : _FTPWindow
 		if (nItem > 0)
 		{
 			cItem = (string)oDCLocalBox.GetItemValue(nItem);
-			if (RT.At2("[", cItem) != 0)
+			if (__IsFolder(cItem))
 			{
 				if (!(bool)lDir)
 				{
@@ -442,7 +442,7 @@ public partial class FTPWindow : _FTPWindow
 		for (i = 1; i <= nLen; i++)
 		{
 			cItem = (string)RT.__InternalSend(aSelected.__GetElement((int)i - 1), "GetValue", new __Usual[] { new __Symbol("NAME") });
-			if (RT.At2("[", cItem) != 0)
+			if (__IsFolder(cItem))
 			{
 				if ((bool)lDir)
 				{
@@ -493,7 +493,7 @@ public partial class FTPWindow : _FTPWindow
 		if (nItem > 0)
 		{
 			cItem = (string)oDCFileBox.GetItemValue(nItem);
-			if (RT.At2("[", cItem) != 0)
+			if (__IsFolder(cItem))
 			{
 				if (!(bool)lDir)
 				{
@@ -543,7 +543,7 @@ public partial class FTPWindow : _FTPWindow
 		for (i = 1; i <= nLen; i++)
 		{
 			cItem = (string)RT.__InternalSend(aSelected.__GetElement((int)i - 1), "GetValue", new __Usual[] { new __Symbol("NAME") });
-			if (RT.At2("[", cItem) != 0)
+			if (__IsFolder(cItem))
 			{
 				if ((bool)lDir)
 				{
@@ -582,7 +582,7 @@ public partial class FTPWindow : _FTPWindow
 		// count replaces %1.
 		if (nCount == 1)
 		{
-			cFile = RT.AllTrim((string)oDCLocalDir.TextValue) + "\\" + (string)aFiles.__GetElement(new int[] { 0, 0 });
+			cFile = _cLocalDir + cPathSep + (string)aFiles.__GetElement(new int[] { 0, 0 });
 			if (!RT.Empty(cFile))
 			{
 				if (FTP_Explorer.Exe.Functions.YesNoBox(this, RT.LoadResString("Datei löschen", 1003, FTP_Explorer.Exe.Functions.nPLangHandle), RT.StrTran(RT.LoadResString("Soll die Datei %1 wirklich gelöscht werden?", 1074, FTP_Explorer.Exe.Functions.nPLangHandle), "%1", cFile)))
@@ -600,7 +600,7 @@ public partial class FTPWindow : _FTPWindow
 			{
 				for (i = 1; i <= nCount; i++)
 				{
-					cFile = RT.AllTrim((string)oDCLocalDir.TextValue) + "\\" + (string)aFiles.__GetElement(new int[] { (int)i - 1, 0 });
+					cFile = _cLocalDir + cPathSep + (string)aFiles.__GetElement(new int[] { (int)i - 1, 0 });
 					if (!RT.Empty(cFile))
 					{
 						if (!RT.FErase(cFile))
@@ -1158,9 +1158,9 @@ public partial class FTPWindow : _FTPWindow
 				cItem = (string)CurrentLocalFile(false);
 				if (cItem.Length != 0)
 				{
-					if (FTP_Explorer.Exe.Functions.NoYesBox(this, RT.LoadResString("Datei ausführen", 1078, FTP_Explorer.Exe.Functions.nPLangHandle), RT.StrTran(RT.LoadResString("Die Datei %1 wirklich ausführen?", 1079, FTP_Explorer.Exe.Functions.nPLangHandle), "%1", _cLocalDir + "\\" + cItem)))
+					if (FTP_Explorer.Exe.Functions.NoYesBox(this, RT.LoadResString("Datei ausführen", 1078, FTP_Explorer.Exe.Functions.nPLangHandle), RT.StrTran(RT.LoadResString("Die Datei %1 wirklich ausführen?", 1079, FTP_Explorer.Exe.Functions.nPLangHandle), "%1", _cLocalDir + cPathSep + cItem)))
 					{
-						FTP_Explorer.Exe.Functions.DocumentExecute(this, _cLocalDir + "\\" + cItem, "open", default(__Usual), _cLocalDir);
+						FTP_Explorer.Exe.Functions.DocumentExecute(this, _cLocalDir + cPathSep + cItem, "open", default(__Usual), _cLocalDir);
 					}
 				}
 			}
@@ -1225,7 +1225,7 @@ public partial class FTPWindow : _FTPWindow
 		oDCFTPServer.Value = oIni.GetString(cSection, "SERVER", "");
 		oDCFTPProxy.Value = oIni.GetString(cSection, "PROXY", "");
 		oDCUsePassive.Value = oIni.GetLogic(cSection, "USEPASSIVE", false);
-		oDCItalian.Value = oIni.GetLogic(cSection, "ITALIAN", false);
+		oDCItalian.Value = oIni.GetLogic("FTP", "ITALIAN", false);
 
 		if (!RT.Empty(cLocalDir = (string)oDCLocalDir.Value))
 		{
@@ -1294,7 +1294,7 @@ public partial class FTPWindow : _FTPWindow
 		if (cDirectory.Length != 0)
 		{
 			cDirectory = RT.SubStr3(cDirectory, 2, (uint)(cDirectory.Length - 2));
-			if (Win32.RemoveDirectory((string)oDCLocalDir.TextValue + "\\" + cDirectory))
+			if (Win32.RemoveDirectory(_cLocalDir + cPathSep + cDirectory))
 			{
 				__FillLocalBox();
 			}
@@ -1391,6 +1391,7 @@ public partial class FTPWindow : _FTPWindow
 			nDelta = GetCoord(oDCFTPBar.Origin, "Y") - GetCoord(oDCSC_LocalDir.Origin, "Y");
 			// The bar is widened before nWidth is halved, because it alone spans both panes.
 			oDCFTPBar.Size = new Dimension(nWidth, GetCoord(oDCFTPBar.Size, "Height"));
+			oDCFTPBar.Origin = new Point(GetCoord(oDCFTPBar.Origin, "X"), n);
 			// iSize is the X origin of every right-hand (server) control: half the full window
 			// width plus 2, e.g. width 800 gives 402.
 			iSize = (int)RT.Integer(RT.IVarGet(__Usual.ToObject(oDimension), "Width") / (__Usual)2) + 2;
@@ -1581,6 +1582,12 @@ public partial class FTPWindow : _FTPWindow
 		return nRet;
 	}
 
+	// Folder entries are the names in brackets that __GetDir makes
+	private static bool __IsFolder(string cItem)
+	{
+		return cItem.Length > 1 && cItem[0] == '[' && cItem[cItem.Length - 1] == ']';
+	}
+
 	private static int GetCoord(__Usual oValue, string cName)
 	{
 		return (int)RT.IVarGet(__Usual.ToObject(oValue), cName);
@@ -1589,13 +1596,17 @@ public partial class FTPWindow : _FTPWindow
 	// Sorts directory entries by their upper-cased name
 	private sealed class NameOrderBlock : Codeblock
 	{
+		public NameOrderBlock() : base(2)
+		{
+		}
+
 		public override __Usual Eval(params __Usual[] args)
 		{
 			string cName1 = RT.Upper((string)((__Array)__Usual.ToObject(args[0])).__GetElement(0));
 			string cName2 = RT.Upper((string)((__Array)__Usual.ToObject(args[1])).__GetElement(0));
-			// Returns true when the first name sorts after the second, which is the order test the
+			// Returns true when the first name sorts before the second, which is the order test the
 			// sort expects.
-			return RT.__StringCompare(cName1, cName2) > 0;
+			return RT.__StringCompare(cName1, cName2) < 0;
 		}
 
 		public override int PCount()
@@ -1607,6 +1618,10 @@ public partial class FTPWindow : _FTPWindow
 	// Finds the entry of the parent directory
 	private sealed class ParentDirBlock : Codeblock
 	{
+		public ParentDirBlock() : base(1)
+		{
+		}
+
 		public override __Usual Eval(params __Usual[] args)
 		{
 			return ((__Array)__Usual.ToObject(args[0])).__GetElement(0) == "[..]";
@@ -1623,7 +1638,7 @@ public partial class FTPWindow : _FTPWindow
 	{
 		private readonly string _cFile;
 
-		public FileNameBlock(string cFile)
+		public FileNameBlock(string cFile) : base(1)
 		{
 			_cFile = cFile;
 		}

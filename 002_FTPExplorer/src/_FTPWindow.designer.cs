@@ -103,10 +103,10 @@ public class _FTPWindow : EnhancedDialogWindow
         oDCFileBox.HyperLabel = new HyperLabel(new __Symbol("FileBox"), "File Box");
         foreach (FileListView oList in new FileListView[] { oDCLocalBox, oDCFileBox })
         {
-            oList.AddColumn(new ListViewColumn(170, new HyperLabel(new __Symbol("Name"), "Name")));
+            oList.AddColumn(new ListViewColumn(150, new HyperLabel(new __Symbol("Name"), "Name")));
             oList.AddColumn(new ListViewColumn(70, new HyperLabel(new __Symbol("Size"), "Size")));
-            oList.AddColumn(new ListViewColumn(70, new HyperLabel(new __Symbol("Date"), "Date")));
-            oList.AddColumn(new ListViewColumn(60, new HyperLabel(new __Symbol("Time"), "Time")));
+            oList.AddColumn(new ListViewColumn(80, new HyperLabel(new __Symbol("Date"), "Date")));
+            oList.AddColumn(new ListViewColumn(70, new HyperLabel(new __Symbol("Time"), "Time")));
             oList.AddColumn(new ListViewColumn(40, new HyperLabel(new __Symbol("Attr"), "Attr")));
             oList.SortRoutineName = new __Symbol("MYSORT");
         }

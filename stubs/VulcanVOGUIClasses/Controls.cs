@@ -34,8 +34,15 @@ namespace Vulcan.VO
 				oOwner.__Form.Controls.Add(oCtl);
 				oOwner.aControls.Add(this);
 			}
-			Win32.SetWindowLong(oCtl.Handle, GWL_ID, (int)__Args.Get(a, 1));
-			Win32.SetWindowLong(oCtl.Handle, GWL_STYLE, WS_CHILD | WS_VISIBLE | (RT.IsNumeric(__Args.Get(a, 4)) ? (int)__Args.Get(a, 4) : 0));
+			// the id and style go to the window when it is made (a list view made before its
+			// columns are added would show no header here)
+			int nId = (int)__Args.Get(a, 1);
+			int nStyle = WS_CHILD | WS_VISIBLE | (RT.IsNumeric(__Args.Get(a, 4)) ? (int)__Args.Get(a, 4) : 0);
+			oCtl.HandleCreated += (s, e) =>
+			{
+				Win32.SetWindowLong(oCtl.Handle, GWL_ID, nId);
+				Win32.SetWindowLong(oCtl.Handle, GWL_STYLE, nStyle | (oCtl.Enabled ? 0 : 0x08000000));
+			};
 			if (__Usual.ToObject(__Args.Get(a, 3)) is Dimension)
 				Size = __Args.Get(a, 3);
 			if (__Usual.ToObject(__Args.Get(a, 2)) is Point)
@@ -635,7 +642,8 @@ namespace Vulcan.VO
 			WF.ListViewItem oItem = __List.Items[nItem - 1];
 			oItem.Selected = !RT.IsLogic(__Args.Get(a, 1)) || (bool)__Args.Get(a, 1);
 			oItem.Focused = true;
-			oItem.EnsureVisible();
+			if (__List.Visible)
+				oItem.EnsureVisible();
 			return true;
 		}
 

@@ -54,7 +54,7 @@ namespace Vulcan.VO
 		private bool lClosed;
 		internal bool lCounted;
 
-		/// <summary>Window(oOwner): the form is made at once, with its handle.</summary>
+		/// <summary>Window(oOwner); the form gets its handle when first shown or asked for it.</summary>
 		public Window(params __Usual[] a)
 		{
 			oParent = __Args.Get(a, 0);
@@ -62,7 +62,6 @@ namespace Vulcan.VO
 			oForm.StartPosition = WF.FormStartPosition.Manual;
 			oForm.KeyPreview = true;
 			oForm.Tag = this;
-			IntPtr hWnd = oForm.Handle;
 		}
 
 		internal WF.Form __Form

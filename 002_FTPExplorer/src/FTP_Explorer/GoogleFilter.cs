@@ -152,7 +152,7 @@ namespace FTP_Explorer
 			{
 				_cFilter = RT.SubStr3(_cFilter, 2, (uint)(_cFilter.Length - 2));
 			}
-			else if (RT.InStr(" ", _cFilter))
+			else if (RT.InStr(" ", _cFilter) || RT.Left(_cFilter, 1) == "+" || RT.Left(_cFilter, 1) == "-")
 			{
 				aTWords = FTP_Explorer.Exe.Functions.String2Array(_cFilter, " ");
 				i = RT.ALen(aTWords);

@@ -205,6 +205,12 @@ namespace FTP_Explorer.Exe
                         }));
                     }
                 }
+                // A file system without drive letters has its root in their place.
+                if (QuasaTecFuncs.Functions.ALen(aDrives) == 0u)
+                {
+                    QuasaTecFuncs.Functions.AAdd(aDrives, (__Usual)new __Array(new __Usual[] { (__Usual)("[" + System.IO.Path.DirectorySeparatorChar + "]"),
+                        (__Usual)LoadResString("<Laufwerk>", 1070, (__Usual)nPLangHandle), (__Usual)__VODate.NullDate(), (__Usual)"", (__Usual)"" }));
+                }
                 return (__Usual)aDrives;
             }
             finally
