@@ -331,6 +331,17 @@ namespace Vulcan.VO
 			protected override void OnSizeChanged(EventArgs e)
 			{
 				base.OnSizeChanged(e);
+				__Sized();
+			}
+
+			protected override void OnClientSizeChanged(EventArgs e)
+			{
+				base.OnClientSizeChanged(e);
+				__Sized();
+			}
+
+			private void __Sized()
+			{
 				if (lInSizing)
 					return;
 				lInSizing = true;

@@ -47,7 +47,7 @@ namespace FTP_Explorer.Exe
             get
             {
                 // With no edit picture the field reports character type "C".
-                return (__Usual) (!Empty((__Usual)(object)oEditString)?(__Usual)(oEditString.Type):(__Usual)"C");
+                return (__Usual) (!Empty((__Usual)oEditString)?(__Usual)(oEditString.Type):(__Usual)"C");
             }
         }
         public virtual __Usual Unique

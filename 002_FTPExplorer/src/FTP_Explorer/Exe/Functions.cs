@@ -127,7 +127,7 @@ namespace FTP_Explorer.Exe
         public static bool NoYesBox(Vulcan.VO.Window oWindow, string cCaption, string cMessage)
         {
             // Anfrage auf Bestätigung mit Rückgabe von TRUE wenn bestätigt. Default NEIN
-            InfoBox oBox = new InfoBox((__Usual)(object)oWindow, cCaption, cMessage);
+            InfoBox oBox = new InfoBox((__Usual)oWindow, cCaption, cMessage);
             // Yes/No buttons, question icon, second button is default
             oBox.TYPE = (__Usual)(4 | 32 | 256);
             // 6 = Yes
@@ -140,7 +140,7 @@ namespace FTP_Explorer.Exe
         public static bool YesNoBox(Vulcan.VO.Window oWindow, string cCaption, string cMessage)
         {
             // Anfrage auf Bestätigung mit Rückgabe von TRUE wenn bestätigt. Default JA
-            InfoBox oBox = new InfoBox((__Usual)(object)oWindow, cCaption, cMessage);
+            InfoBox oBox = new InfoBox((__Usual)oWindow, cCaption, cMessage);
             // Yes/No buttons, question icon, first button is default
             oBox.TYPE = (__Usual)(4 | 32);
             // 6 = Yes
@@ -153,7 +153,7 @@ namespace FTP_Explorer.Exe
         public static unsafe __Usual ErrBox(Vulcan.VO.Window oWindow, string cMessage)
         {
             // Standard Fehlermeldungsfenster
-            InfoBox oBox = new InfoBox((__Usual)(object)oWindow, LoadResString("Fehler", 1028, (__Usual)nPLangHandle), cMessage);
+            InfoBox oBox = new InfoBox((__Usual)oWindow, LoadResString("Fehler", 1028, (__Usual)nPLangHandle), cMessage);
             // OK button, stop icon
             oBox.TYPE = (__Usual)16;
             oBox.Show();
@@ -165,7 +165,7 @@ namespace FTP_Explorer.Exe
         public static unsafe __Usual WarnBox(Vulcan.VO.Window oWindow, string cMessage)
         {
             // Standard Warnungsfenster
-            InfoBox oBox = new InfoBox((__Usual)(object)oWindow, LoadResString("Warnung", 1038, (__Usual)nPLangHandle), cMessage);
+            InfoBox oBox = new InfoBox((__Usual)oWindow, LoadResString("Warnung", 1038, (__Usual)nPLangHandle), cMessage);
             // OK button, stop icon
             oBox.TYPE = (__Usual)16;
             oBox.Show();
@@ -376,7 +376,7 @@ namespace FTP_Explorer.Exe
             __Usual oWindow = default(__Usual);
             if (args != null && args.Length > 0) oWindow = args[0];
             // A non-object, or an object equal to null, counts as destroyed.
-            return !IsObject(oWindow) || !__Usual.__InexactNotEquals(oWindow, (__Usual)(object)null);
+            return !IsObject(oWindow) || !__Usual.__InexactNotEquals(oWindow, default(__Usual));
         }
 
         //make sure the window is on topmost position or to be display over parenet
@@ -387,13 +387,13 @@ namespace FTP_Explorer.Exe
             // Windows without a real owner are placed against the screen height, and the others
             // against the owner's canvas height. With a height of 768 and a window 200 high, the y
             // origin is 568.
-            if (oWindow.Owner == (__Usual)(object)null || ClassName(__Usual.ToObject(oWindow.Owner)) == new __Symbol("APP"))
+            if (oWindow.Owner == default(__Usual) || ClassName(__Usual.ToObject(oWindow.Owner)) == new __Symbol("APP"))
             {
-                oWindow.Origin = (__Usual)(object)new Vulcan.VO.Point((__Usual)0, (__Usual)(int)((__Usual)VulcanVOWin32APILibrary.Functions.GetSystemMetrics(1) - IVarGet(__Usual.ToObject(oWindow.Size), "Height")));
+                oWindow.Origin = (__Usual)new Vulcan.VO.Point((__Usual)0, (__Usual)(int)((__Usual)VulcanVOWin32APILibrary.Functions.GetSystemMetrics(1) - IVarGet(__Usual.ToObject(oWindow.Size), "Height")));
             }
             else
             {
-                oWindow.Origin = (__Usual)(object)new Vulcan.VO.Point((__Usual)0, (__Usual)(int)(IVarGet(__Usual.ToObject(IVarGet(__Usual.ToObject(oWindow.Owner), "CanvasArea")), "Height") - IVarGet(__Usual.ToObject(oWindow.Size), "Height")));
+                oWindow.Origin = (__Usual)new Vulcan.VO.Point((__Usual)0, (__Usual)(int)(IVarGet(__Usual.ToObject(IVarGet(__Usual.ToObject(oWindow.Owner), "CanvasArea")), "Height") - IVarGet(__Usual.ToObject(oWindow.Size), "Height")));
             }
 
             return oWindow;

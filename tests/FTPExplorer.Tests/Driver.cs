@@ -1,0 +1,162 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using Vulcan;
+using Vulcan.VO;
+using WF = System.Windows.Forms;
+
+[assembly: Xunit.CollectionBehavior(DisableTestParallelization = true)]
+
+namespace FTPExplorer.Tests
+{
+	/// <summary>
+	/// Runs the program's main window on a fresh folder and answers its modal dialogs the way a
+	/// user would: by filling in and clicking the controls of the dialog that is open.
+	/// </summary>
+	internal sealed class Driver : IDisposable
+	{
+		internal readonly string cDir;
+		internal readonly string cIni;
+		private readonly string cOldDir;
+		internal FTPWindow oWin;
+		private WF.Form oForm;
+
+		internal Driver(bool lIniKept = false)
+		{
+			cOldDir = Directory.GetCurrentDirectory();
+			cDir = Path.Combine(Path.GetTempPath(), "ftpx-" + Guid.NewGuid().ToString("N"));
+			Directory.CreateDirectory(Path.Combine(cDir, "docs"));
+			Directory.CreateDirectory(Path.Combine(cDir, "alpha"));
+			File.WriteAllText(Path.Combine(cDir, "zeta.txt"), "zzz");
+			File.WriteAllText(Path.Combine(cDir, "Beta.md"), "b");
+			File.WriteAllText(Path.Combine(cDir, "[odd].txt"), "oddity");
+			cIni = Path.Combine(Path.GetDirectoryName(typeof(FTPWindow).Assembly.Location), "FTPExplorer.ini");
+			if (!lIniKept && File.Exists(cIni))
+				File.Delete(cIni);
+			Directory.SetCurrentDirectory(cDir);
+			Open();
+		}
+
+		internal void Open()
+		{
+			oWin = new FTPWindow(new VulcanApp());
+			oWin.Show();
+			oForm = Form(oWin);
+		}
+
+		public void Dispose()
+		{
+			Directory.SetCurrentDirectory(cOldDir);
+			if (!oForm.IsDisposed)
+				oForm.Close();
+			Directory.Delete(cDir, true);
+		}
+
+		internal static T Get<T>(object o, string cField)
+		{
+			for (Type t = o.GetType(); t != null; t = t.BaseType)
+			{
+				FieldInfo fi = t.GetField(cField, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.DeclaredOnly);
+				if (fi != null)
+					return (T)fi.GetValue(o);
+			}
+			throw new ArgumentException(cField);
+		}
+
+		internal static WF.Form Form(Window oWindow)
+		{
+			return (WF.Form)WF.Control.FromHandle(oWindow.Handle());
+		}
+
+		internal FileListView Local
+		{
+			get { return Get<FileListView>(oWin, "oDCLocalBox"); }
+		}
+
+		/// <summary>The names in a list view, top to bottom.</summary>
+		internal static string[] Names(FileListView oList)
+		{
+			return Enumerable.Range(1, (int)oList.ItemCount)
+				.Select(i => (string)((Vulcan.VO.ListViewItem)__Usual.ToObject(oList.GetItemAttributes(i))).GetValue(new __Symbol("NAME"))).ToArray();
+		}
+
+		internal void SelectLocal(params string[] aNames)
+		{
+			WF.ListView oList = (WF.ListView)WF.Control.FromHandle(Local.Handle());
+			foreach (WF.ListViewItem oItem in oList.Items)
+				oItem.Selected = aNames.Contains(oItem.Text);
+		}
+
+		internal void DoubleClickLocal(string cName)
+		{
+			SelectLocal(cName);
+			oWin.ListViewMouseButtonDoubleClick(new ListViewMouseEvent(new Event(0x203, 0, IntPtr.Zero, oWin), Local));
+		}
+
+		/// <summary>
+		/// Runs the actions one after the other on the modal forms that open while cCall runs;
+		/// each action gets the form that is open at its turn.
+		/// </summary>
+		internal static void Answer(Action cCall, params Action<WF.Form>[] aActions)
+		{
+			int nNext = 0;
+			WF.Form oLast = null;
+			WF.Timer oTimer = new WF.Timer { Interval = 150 };
+			oTimer.Tick += (s, e) =>
+			{
+				WF.Form oOpen = WF.Application.OpenForms.Cast<WF.Form>().LastOrDefault(f => f.Visible && f.Modal);
+				if (oOpen == null || oOpen == oLast || nNext >= aActions.Length)
+					return;
+				oLast = oOpen;
+				// run from the form's queue, not inside the tick: a dialog that the action opens
+				// gets ticks of its own
+				Action<WF.Form> bAction = aActions[nNext++];
+				oOpen.BeginInvoke((Action)(() => bAction(oOpen)));
+			};
+			oTimer.Start();
+			try
+			{
+				cCall();
+			}
+			finally
+			{
+				oTimer.Stop();
+			}
+			if (nNext < aActions.Length)
+				throw new Exception("only " + nNext + " of " + aActions.Length + " dialogs came up");
+		}
+
+		internal static WF.Control Find(WF.Form oForm, Func<WF.Control, bool> bTest)
+		{
+			return oForm.Controls.Cast<WF.Control>().First(bTest);
+		}
+
+		/// <summary>Clicks the button with the caption (message boxes: Yes, No, OK).</summary>
+		internal static Action<WF.Form> Click(string cCaption, Action<WF.Form> bCheck = null)
+		{
+			return f =>
+			{
+				if (bCheck != null)
+					bCheck(f);
+				((WF.Button)Find(f, c => c is WF.Button && c.Text.Replace("&", "") == cCaption)).PerformClick();
+			};
+		}
+
+		/// <summary>Types the text into the dialog's edit and presses OK.</summary>
+		internal static Action<WF.Form> Type(string cText)
+		{
+			return f =>
+			{
+				Find(f, c => c is WF.TextBox).Text = cText;
+				Click("OK")(f);
+			};
+		}
+
+		/// <summary>The text a message box shows.</summary>
+		internal static string Text(WF.Form oForm)
+		{
+			return String.Join("\n", oForm.Controls.Cast<WF.Control>().Select(c => c.Text)) + "\n" + oForm.Text;
+		}
+	}
+}
