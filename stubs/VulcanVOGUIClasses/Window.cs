@@ -53,6 +53,7 @@ namespace Vulcan.VO
 		private readonly __WindowForm oForm;
 		private bool lClosed;
 		internal bool lCounted;
+		private bool lPlaced;
 
 		/// <summary>Window(oOwner); the form gets its handle when first shown or asked for it.</summary>
 		public Window(params __Usual[] a)
@@ -136,6 +137,7 @@ namespace Vulcan.VO
 			{
 				Point oPoint = (Point)__Usual.ToObject(value);
 				Rectangle oFrame = __Frame;
+				lPlaced = true;
 				oForm.Location = new System.Drawing.Point(oFrame.Left + oPoint.X, oFrame.Bottom - oPoint.Y - oForm.Height);
 			}
 		}
@@ -169,6 +171,11 @@ namespace Vulcan.VO
 		public virtual __Usual Show(params __Usual[] a)
 		{
 			int nState = RT.IsNumeric(__Args.Get(a, 0)) ? (int)__Args.Get(a, 0) : 1;
+			if (!lPlaced && nState != 3 && __OwnerForm != null && !oForm.Visible)
+			{
+				// a window never placed opens at the top left of its owner's canvas
+				oForm.Location = __OwnerForm.PointToScreen(System.Drawing.Point.Empty);
+			}
 			if (nState == 3)
 			{
 				Rectangle oArea = __OwnerForm != null && __OwnerForm.Visible ? __OwnerForm.Bounds : WF.Screen.PrimaryScreen.WorkingArea;
@@ -240,7 +247,9 @@ namespace Vulcan.VO
 				return false;
 			using (Bitmap oPage = new Bitmap(oForm.Width, oForm.Height))
 			{
-				oForm.DrawToBitmap(oPage, new Rectangle(0, 0, oForm.Width, oForm.Height));
+				// the window as the screen shows it (Mono's DrawToBitmap leaves the controls out)
+				using (Graphics oGraphics = Graphics.FromImage(oPage))
+					oGraphics.CopyFromScreen(oForm.Location, System.Drawing.Point.Empty, oForm.Size);
 				if ((int)oDevice.Orientation == 2 && oPage.Height > oPage.Width)
 					oPage.RotateFlip(RotateFlipType.Rotate90FlipNone);
 				oPage.Save((string)oDevice.FileName, System.Drawing.Imaging.ImageFormat.Png);
