@@ -249,6 +249,34 @@ namespace FTPExplorer.Tests
 		}
 
 		[Fact]
+		public void StartOpensTheWindowAndEndsWhenItCloses()
+		{
+			using (Driver d = new Driver())
+			{
+				string cCaption = null;
+				bool lPanes = false;
+				WF.Timer oTimer = new WF.Timer { Interval = 300 };
+				oTimer.Tick += (s, e) =>
+				{
+					WF.Form oMain = WF.Application.OpenForms.Cast<WF.Form>().LastOrDefault(f => f.Visible && f.Tag is FTPWindow && f.Tag != d.oWin);
+					if (oMain == null)
+						return;
+					oTimer.Stop();
+					cCaption = oMain.Text;
+					lPanes = oMain.Controls.OfType<WF.ListView>().Count() == 2;
+					oMain.Close();
+				};
+				oTimer.Start();
+				// the program's own window only
+				Driver.Form(d.oWin).Close();
+				FTP_Explorer.Exe.Functions.Start();
+				Assert.Equal("FTP Explorer", cCaption);
+				Assert.True(lPanes);
+				Assert.Null(FTP_Explorer.Exe.Functions.ogApp);
+			}
+		}
+
+		[Fact]
 		public void ClosingWritesTheCurrentServer()
 		{
 			using (Driver d = new Driver())
