@@ -12,6 +12,10 @@ namespace FTP_Explorer.Exe
 {
     public class EnhancedSLE : SingleLineEdit
     {
+        public EnhancedSLE(params __Usual[] args) : base(args)
+        {
+        }
+
 
         protected unsafe void* _nHandle;
         protected __Array _aSetKey;
@@ -43,7 +47,7 @@ namespace FTP_Explorer.Exe
             get
             {
                 // With no edit picture the field reports character type "C".
-                return (__Usual) (!Empty((__Usual)(object)oEditString)?(__Usual)(oEditString.Type):(__Usual)"C");
+                return (__Usual) (!Empty((__Usual)oEditString)?(__Usual)(oEditString.Type):(__Usual)"C");
             }
         }
         public virtual __Usual Unique
