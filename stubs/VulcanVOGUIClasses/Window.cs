@@ -432,8 +432,15 @@ namespace Vulcan.VO
 			else if (nOpen > 0)
 			{
 				oLoop = new WF.ApplicationContext();
-				WF.Application.Run(oLoop);
-				oLoop = null;
+				try
+				{
+					WF.Application.Run(oLoop);
+				}
+				finally
+				{
+					// a loop left by an exception is not ended again by a later window's close
+					oLoop = null;
+				}
 			}
 			return true;
 		}
