@@ -89,6 +89,20 @@ namespace Vulcan.Internal
             LargestMemberSize = largestMemberSize;
         }
     }
+
+    /// <summary>
+    /// The type a parameter stands for when it is declared as another one (a PSZ passed as IntPtr).
+    /// </summary>
+    [AttributeUsage(AttributeTargets.Parameter | AttributeTargets.ReturnValue, AllowMultiple = false)]
+    public sealed class ActualTypeAttribute : Attribute
+    {
+        public readonly Type Type;
+
+        public ActualTypeAttribute(Type type)
+        {
+            Type = type;
+        }
+    }
 }
 #pragma warning restore 1591
 
