@@ -5,6 +5,7 @@ using System.Security;
 using Vulcan;
 using Vulcan.VO;
 using Vulcan.Internal;
+using ReportEngine; // the engine's entry points called below: its stand-in, one class per DLL
 
 internal sealed class Module { [System.Runtime.CompilerServices.SpecialName] public static void RunInitProcs() { VulcanVOReportClasses.Functions.InitProcs(); } }
 namespace VulcanVOReportClasses
@@ -48,24 +49,18 @@ namespace VulcanVOReportClasses
 		/// The initializers fill their output structure and return the new handle; the terminators
 		/// take that handle back, so each handle must stay in use until its terminate call.
 		/// </summary>
-		[DllImport("caqr3dba.dll", CharSet = CharSet.Auto, ExactSpelling = true, SetLastError = true), SuppressUnmanagedCodeSecurity]
-		public static extern unsafe uint DbaInitialize([Out] CADBAINIT* lprDbaInit);
+		public static unsafe uint DbaInitialize([Out] CADBAINIT* lprDbaInit) { return caqr3dba.DbaInitialize(lprDbaInit); }
 		
-		[DllImport("caqr3dba.dll", CharSet = CharSet.Auto, ExactSpelling = true, SetLastError = true), SuppressUnmanagedCodeSecurity]
-		public static extern int DbaTerminate([In] uint hDbaHandle);
+		public static int DbaTerminate([In] uint hDbaHandle) { return caqr3dba.DbaTerminate(hDbaHandle); }
 		
 		
-		[DllImport("caqr3wrm.dll", CharSet = CharSet.Auto, ExactSpelling = true, SetLastError = true), SuppressUnmanagedCodeSecurity]
-		public static extern unsafe int WrmInitialize([In] uint hWpHandle, [In] CAWRMINIT* lprWrmInit);
+		public static unsafe int WrmInitialize([In] uint hWpHandle, [In] CAWRMINIT* lprWrmInit) { return caqr3wrm.WrmInitialize(hWpHandle, lprWrmInit); }
 		
-		[DllImport("caqr3wrm.dll", CharSet = CharSet.Auto, ExactSpelling = true, SetLastError = true), SuppressUnmanagedCodeSecurity]
-		public static extern int WrmExecute([In] uint hWpHandle, [In, ActualType(typeof(__Psz))] IntPtr lpstrTopic, [In, ActualType(typeof(__Psz))] IntPtr lpstrCommand);
+		public static int WrmExecute([In] uint hWpHandle, [In, ActualType(typeof(__Psz))] IntPtr lpstrTopic, [In, ActualType(typeof(__Psz))] IntPtr lpstrCommand) { return caqr3wrm.WrmExecute(hWpHandle, lpstrTopic, lpstrCommand); }
 		
-		[DllImport("caqr3wrm.dll", CharSet = CharSet.Auto, ExactSpelling = true, SetLastError = true), SuppressUnmanagedCodeSecurity]
-		public static extern unsafe uint WrmSetAdvise([In] uint hCaWpHndl, [In, ActualType(typeof(__Psz))] IntPtr lpstrTopic, [In, ActualType(typeof(__Psz))] IntPtr lpstrItem, [In] void* hNtfWindow, [In] ushort wNtfMessage, [In] uint dwUserData);
+		public static unsafe uint WrmSetAdvise([In] uint hCaWpHndl, [In, ActualType(typeof(__Psz))] IntPtr lpstrTopic, [In, ActualType(typeof(__Psz))] IntPtr lpstrItem, [In] void* hNtfWindow, [In] ushort wNtfMessage, [In] uint dwUserData) { return caqr3wrm.WrmSetAdvise(hCaWpHndl, lpstrTopic, lpstrItem, hNtfWindow, wNtfMessage, dwUserData); }
 		
-		[DllImport("caqr3wrm.dll", CharSet = CharSet.Auto, ExactSpelling = true, SetLastError = true), SuppressUnmanagedCodeSecurity]
-		public static extern uint WrmSetParameter([In] uint hCaWpHndl, [In] int i, [In, ActualType(typeof(__Psz))] IntPtr pval);
+		public static uint WrmSetParameter([In] uint hCaWpHndl, [In] int i, [In, ActualType(typeof(__Psz))] IntPtr pval) { return caqr3wrm.WrmSetParameter(hCaWpHndl, i, pval); }
 		
 		[DllImport("caqr3wrm.dll", CharSet = CharSet.Auto, ExactSpelling = true, SetLastError = true), SuppressUnmanagedCodeSecurity]
 		public static extern int WrmMaximize([In] uint hWrmHandle);
@@ -86,8 +81,7 @@ namespace VulcanVOReportClasses
 		[DllImport("caqr3cqm.dll", CharSet = CharSet.Auto, ExactSpelling = true, SetLastError = true), SuppressUnmanagedCodeSecurity]
 		public static extern unsafe int CqmConnect([In] uint hCqmHandle, [In] CACQMDBINIT* lpdb_init);
 		
-		[DllImport("caqr3wut.dll", CharSet = CharSet.Auto, ExactSpelling = true, SetLastError = true), SuppressUnmanagedCodeSecurity]
-		public static extern unsafe uint WpInitialize([In] CAWPINIT* lprWpInit);
+		public static unsafe uint WpInitialize([In] CAWPINIT* lprWpInit) { return caqr3wut.WpInitialize(lprWpInit); }
 		
 		[DllImport("caqr3cqm.dll", CharSet = CharSet.Auto, ExactSpelling = true, SetLastError = true), SuppressUnmanagedCodeSecurity]
 		public static extern unsafe int CqmListDbDlg([In] uint hCqmHandle, [In] CACQMDBINIT* lpdb_init);
@@ -95,8 +89,7 @@ namespace VulcanVOReportClasses
 		[DllImport("caqr3cqm.dll", CharSet = CharSet.Auto, ExactSpelling = true, SetLastError = true), SuppressUnmanagedCodeSecurity]
 		public static extern unsafe int CqmSetDefaultDatabase([In] uint hCqmHandle, [In] void* hDbConn);
 		
-		[DllImport("caqr3wbm.dll", CharSet = CharSet.Auto, ExactSpelling = true, SetLastError = true), SuppressUnmanagedCodeSecurity]
-		public static extern unsafe int WbmInitialize([In] uint hWpHandle, [In] CAWBMINIT* lprWbmInit);
+		public static unsafe int WbmInitialize([In] uint hWpHandle, [In] CAWBMINIT* lprWbmInit) { return caqr3wbm.WbmInitialize(hWpHandle, lprWbmInit); }
 		
 		[DllImport("caqr3cqm.dll", CharSet = CharSet.Auto, ExactSpelling = true, SetLastError = true), SuppressUnmanagedCodeSecurity]
 		public static extern unsafe int CqmDisconnect([In] uint hCqmHandle, [In] void* hDbConn);
@@ -104,45 +97,34 @@ namespace VulcanVOReportClasses
 		[DllImport("caqr3wut.dll", CharSet = CharSet.Auto, ExactSpelling = true, SetLastError = true), SuppressUnmanagedCodeSecurity]
 		public static extern unsafe int WpCheckMessage([In] uint hWpHandle, [In] void* hWnd, [In] uint hCqmHandle, [In] void* hAccel, [In] void* lpMsg);
 		
-		[DllImport("caqr3cqm.dll", CharSet = CharSet.Auto, ExactSpelling = true, SetLastError = true), SuppressUnmanagedCodeSecurity]
-		public static extern int CqmTerminate([In] uint hCqmHandle);
+		public static int CqmTerminate([In] uint hCqmHandle) { return caqr3cqm.CqmTerminate(hCqmHandle); }
 		
 		[DllImport("caqr3wrm.dll", CharSet = CharSet.Auto, ExactSpelling = true, SetLastError = true), SuppressUnmanagedCodeSecurity]
 		public static extern unsafe int WrmCreateViewerWindow([In] uint hWpHandle, [In] CAWRMCREATEVWINIT* lprWrmVwInit);
 		
-		[DllImport("caqr3wqm.dll", CharSet = CharSet.Auto, ExactSpelling = true, SetLastError = true), SuppressUnmanagedCodeSecurity]
-		public static extern unsafe int WqmInitialize([In] uint hWpHandle, [In] CAWQMINIT* lprWqmInit);
+		public static unsafe int WqmInitialize([In] uint hWpHandle, [In] CAWQMINIT* lprWqmInit) { return caqr3wqm.WqmInitialize(hWpHandle, lprWqmInit); }
 		
 		/// <summary>
 		/// Both arguments are passed straight to the engine as unsigned integers and the call
 		/// returns no status.
 		/// </summary>
-		[DllImport("caqr3wrm.dll", CharSet = CharSet.Auto, ExactSpelling = true, SetLastError = true), SuppressUnmanagedCodeSecurity]
-		public static extern void WrmCloseReportWindow([In] uint x, [In] uint y);
+		public static void WrmCloseReportWindow([In] uint x, [In] uint y) { caqr3wrm.WrmCloseReportWindow(x, y); }
 		
-		[DllImport("caqr3wrm.dll", CharSet = CharSet.Auto, ExactSpelling = true, SetLastError = true), SuppressUnmanagedCodeSecurity]
-		public static extern int WrmTerminate([In] uint hWpHandle);
+		public static int WrmTerminate([In] uint hWpHandle) { return caqr3wrm.WrmTerminate(hWpHandle); }
 		
-		[DllImport("caqr3wbm.dll", CharSet = CharSet.Auto, ExactSpelling = true, SetLastError = true), SuppressUnmanagedCodeSecurity]
-		public static extern int WbmTerminate([In] uint hWpHandle);
+		public static int WbmTerminate([In] uint hWpHandle) { return caqr3wbm.WbmTerminate(hWpHandle); }
 		
-		[DllImport("caqr3wqm.dll", CharSet = CharSet.Auto, ExactSpelling = true, SetLastError = true), SuppressUnmanagedCodeSecurity]
-		public static extern int WqmTerminate([In] uint hWpHandle);
+		public static int WqmTerminate([In] uint hWpHandle) { return caqr3wqm.WqmTerminate(hWpHandle); }
 		
-		[DllImport("caqr3wut.dll", CharSet = CharSet.Auto, ExactSpelling = true, SetLastError = true), SuppressUnmanagedCodeSecurity]
-		public static extern int WpTerminate([In] uint hWpHandle);
+		public static int WpTerminate([In] uint hWpHandle) { return caqr3wut.WpTerminate(hWpHandle); }
 		
-		[DllImport("caqr3rcc.dll", CharSet = CharSet.Auto, ExactSpelling = true, SetLastError = true), SuppressUnmanagedCodeSecurity]
-		public static extern unsafe uint RccInitialize([Out] CARCCINIT* lprRccInit);
+		public static unsafe uint RccInitialize([Out] CARCCINIT* lprRccInit) { return caqr3rcc.RccInitialize(lprRccInit); }
 		
-		[DllImport("caqr3rcc.dll", CharSet = CharSet.Auto, ExactSpelling = true, SetLastError = true), SuppressUnmanagedCodeSecurity]
-		public static extern int RccTerminate([In] uint hRccHandle);
+		public static int RccTerminate([In] uint hRccHandle) { return caqr3rcc.RccTerminate(hRccHandle); }
 		
-		[DllImport("caqr3cqm.dll", CharSet = CharSet.Auto, ExactSpelling = true, SetLastError = true), SuppressUnmanagedCodeSecurity]
-		public static extern unsafe uint CqmInitialize([Out] CACQMINIT* lprCqmInit);
+		public static unsafe uint CqmInitialize([Out] CACQMINIT* lprCqmInit) { return caqr3cqm.CqmInitialize(lprCqmInit); }
 		
-		[DllImport("caqr3wrm.dll", CharSet = CharSet.Auto, ExactSpelling = true, SetLastError = true), SuppressUnmanagedCodeSecurity]
-		public static extern unsafe int WrmCreateDefinerWindow([In] uint hWpHandle, [In] CAWRMCREATEDEFINIT* lprWrmDefInit);
+		public static unsafe int WrmCreateDefinerWindow([In] uint hWpHandle, [In] CAWRMCREATEDEFINIT* lprWrmDefInit) { return caqr3wrm.WrmCreateDefinerWindow(hWpHandle, lprWrmDefInit); }
 		
 
 		
@@ -194,6 +176,7 @@ namespace Vulcan.VO
 	public class HiddenWndClass : ChildAppWindow
 	{
 		private object oParentWnd;
+		public HiddenWndClass(params __Usual[] i) : base(i) { }
 		
 		[ClipperCallingConvention(new string[] { "oEvent" })]
 		public override __Usual Dispatch([Out] params __Usual[] i) 
@@ -216,7 +199,7 @@ namespace Vulcan.VO
 			
 			get 
 			{
-				__Usual x=(__Usual) this.oParentWnd;
+				__Usual x=new __Usual(this.oParentWnd);
 				return x;
 			}
 			

@@ -221,13 +221,14 @@ namespace Vulcan.VO
 				if (cResult1 == "A")
 					cResult = "";
 
-				// When nOpenIndex is 0 and the command starts with "A" or "W", the element lookups
-				// below still use index -1.
+				// With no report open, "A" and "W" commands go to the engine's system topic.
 				if (nOpenIndex > 0 || cResult1 == "A" || cResult1 == "W")
 				{
 					ReportQueueIsBusy = (bool)IVarGet(__Usual.ToObject(oDDEMC), "isModal");
 					__InternalSend(oOwner, "StatusMessage", VO_Sprintf(__CavoStr(5504u), servername, __Usual.ToObject(IVarGet(__Usual.ToObject(oDDEMC), "cCmd")), cResult));
-					if (sPreviewTitle == "")
+					if (nOpenIndex == 0)
+						WrmExecute(ai, new __Psz(String2Psz(sTopic, aPsz)), new __Psz(String2Psz((string)IVarGet(__Usual.ToObject(oDDEMC), "cCmd"), aPsz)));
+					else if (sPreviewTitle == "")
 					{
 						// Column 3 of an entry selects viewer or writer; the item name has to
 						// match that window's title, e.g. "CA - Report Viewer : [SALES.RET]".
@@ -271,7 +272,6 @@ namespace Vulcan.VO
 				{
 					__InternalSend(oOwner, "StatusMessage", VO_Sprintf(__CavoStr(5502u), servername, __Usual.ToObject(ActiveFile)));
 					ErrBox = new ErrorBox(__Usual._NIL, VO_Sprintf(__CavoStr(5503u), __Usual.ToObject(IVarGet(__Usual.ToObject(oDDEMC), "cCmd")), servername));
-					ErrBox = new ErrorBox(__Usual._NIL, __CavoStr(5503u) + IVarGet(__Usual.ToObject(oDDEMC), "cCmd") + __CavoStr(5504u) + servername);
 					ErrBox.Show();
 				}
 
@@ -447,8 +447,8 @@ namespace Vulcan.VO
 				if (!IsInstanceOf(__Usual.ToObject(value), "DIMENSION"))
 					Eval(ErrorBlock(), new RCError(value, 1));
 
-				Width = Str(IVarGet(__Usual.ToObject(value), "Width"));
-				Height = Str(IVarGet(__Usual.ToObject(value), "Height"));
+				Width = AllTrim(Str(IVarGet(__Usual.ToObject(value), "Width")));
+				Height = AllTrim(Str(IVarGet(__Usual.ToObject(value), "Height")));
 				__QorExecute(new DDEMC(false, "APP.SIZE(" + Width + "," + Height + ")"));
 			}
 		}
@@ -607,15 +607,15 @@ namespace Vulcan.VO
 				// on a 1920-wide screen becomes 1915.
 				nScreenWidth = GetSystemMetrics(0);	// SM_CXSCREEN
 				if (nScreenWidth > IVarGet(__Usual.ToObject(value), "X"))
-					X = Trim(Str(IVarGet(__Usual.ToObject(value), "X")));
+					X = AllTrim(Str(IVarGet(__Usual.ToObject(value), "X")));
 				else
-					X = Trim(Str(nScreenWidth - 5));
+					X = AllTrim(Str(nScreenWidth - 5));
 
 				nScreenHeight = GetSystemMetrics(1);	// SM_CYSCREEN
 				if (nScreenHeight > IVarGet(__Usual.ToObject(value), "Y"))
-					Y = Trim(Str(IVarGet(__Usual.ToObject(value), "Y")));
+					Y = AllTrim(Str(IVarGet(__Usual.ToObject(value), "Y")));
 				else
-					Y = Trim(Str(nScreenHeight - 5));
+					Y = AllTrim(Str(nScreenHeight - 5));
 
 				__QorExecute(new DDEMC(false, "APP.MOVE(" + X + "," + Y + ")"));
 			}
@@ -667,7 +667,7 @@ namespace Vulcan.VO
 				{
 					if (!IsInstanceOf(__Usual.ToObject(oRange), "RANGE"))
 						Eval(ErrorBlock(), new RCError(oRange, 2));
-					__QorExecute(new DDEMC(true, "FILE.PRINT(" + Str(IVarGet(__Usual.ToObject(oRange), "Min")) + "," + Str(IVarGet(__Usual.ToObject(oRange), "Max")) + ")"));
+					__QorExecute(new DDEMC(true, "FILE.PRINT(" + AllTrim(Str(IVarGet(__Usual.ToObject(oRange), "Min"))) + "," + AllTrim(Str(IVarGet(__Usual.ToObject(oRange), "Max"))) + ")"));
 				}
 				// Processes pending window messages so each print command is handled before the
 				// next copy is sent.
@@ -736,7 +736,7 @@ namespace Vulcan.VO
 			if (IsNil(iSize))
 				iSize = 1;
 
-			__QorExecute(new DDEMC(false, "Set.Printer.Papersize(" + Str(iSize) + ")"));
+			__QorExecute(new DDEMC(false, "Set.Printer.Papersize(" + AllTrim(Str(iSize)) + ")"));
 			return this;
 		}
 
@@ -751,7 +751,7 @@ namespace Vulcan.VO
 			if (IsNil(bOrientation))
 				bOrientation = 0;
 
-			__QorExecute(new DDEMC(false, "Set.Printer.Orientation(" + Str(bOrientation) + ")"));
+			__QorExecute(new DDEMC(false, "Set.Printer.Orientation(" + AllTrim(Str(bOrientation)) + ")"));
 			return this;
 		}
 
