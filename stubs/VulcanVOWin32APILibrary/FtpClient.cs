@@ -11,7 +11,7 @@ using System.Net.Sockets;
 using System.Text;
 using System.Text.RegularExpressions;
 
-namespace VulcanVOInternetClasses
+namespace VulcanVOWin32APILibrary
 {
     /// <summary>
     /// One entry of a LIST reply. Time is the time the server shows, with no time zone.
