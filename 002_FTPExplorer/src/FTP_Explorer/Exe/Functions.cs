@@ -39,12 +39,11 @@ namespace FTP_Explorer.Exe
         public static IntPtr nPLangHandle;
 
 
-        [DllImport("WININET", EntryPoint = "InternetGetLastResponseInfoA", ExactSpelling = true, CharSet = CharSet.Auto, SetLastError = true)]
-        [SuppressUnmanagedCodeSecurity]
-        public static extern unsafe bool InternetGetLastResponseInfo(
+        // WININET's InternetGetLastResponseInfoA, from the Win32 API library
+        public static unsafe bool InternetGetLastResponseInfo(
     uint* lpdwError,
     void* lpszBuffer,
-    uint* lpdwBufferLength);
+    uint* lpdwBufferLength) => VulcanVOWin32APILibrary.Functions.InternetGetLastResponseInfo(lpdwError, lpszBuffer, lpdwBufferLength);
 
 
         public static unsafe void* wIFXFtpFindFirstFile(void* hConnect, __Psz lpszFile, Vulcan.VO._WINWIN32_FIND_DATA* lpfd, uint dwFlags, uint dwContext)
