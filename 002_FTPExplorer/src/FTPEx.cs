@@ -50,8 +50,8 @@ public class FTPEx : CFtp
 		if ((IntPtr)hConnect == IntPtr.Zero)
 		{
 			InternetStatus(__GetStatusContext(), INTERNET_STATUS_CONNECTION_CLOSED, IntPtr.Zero, 0);
-			this.Error = VulcanVOInternetClasses.Functions.WSAGetLastError();
-			// Error is forced to 12007 when the socket error is zero, so a failed connect never
+			this.Error = VulcanVOWin32APILibrary.Functions.GetLastError();
+			// Error is forced to 12007 when WinInet's error is zero, so a failed connect never
 			// leaves Error at 0.
 			if (__Usual.__InexactEquals(this.Error, 0))
 			{
@@ -153,6 +153,11 @@ public class FTPEx : CFtp
 	if ((IntPtr)hFind == IntPtr.Zero)
 {
 		this.Error = VulcanVOWin32APILibrary.Functions.GetLastError();
+		// An empty folder ends the listing at once with error 18, which is no failure either.
+		if ((this.Error == 18))
+		{
+			this.Error = 0;
+		}
 	}
 	else
 {

@@ -887,13 +887,14 @@ public partial class FTPWindow : _FTPWindow
 	{
 		// CloseRemote is sent only while both the object and this window report a connection; the
 		// controls are reset in any case.
-		if ((bool)RT.IVarGet(_oFTP, "Connected") && _lConnected)
+		if (_lConnected && (bool)RT.IVarGet(_oFTP, "Connected"))
 		{
 			RT.__InternalSend(_oFTP, "CloseRemote", new __Usual[0]);
 		}
 
 		this.Pointer = new Pointer(5);
 		_lConnected = false;
+		_cRootDir = "";
 		oCCFTPPutFile.Disable();
 		oCCFTPGetFile.Disable();
 		oCCFTPDeleteFile.Disable();
