@@ -40,7 +40,10 @@ namespace FTPExplorer.Tests
 
 		internal void Open()
 		{
-			oWin = new FTPWindow(new VulcanApp());
+			VulcanApp oApp = new VulcanApp();
+			// as Start does: the FTP object's status callback runs the application's queue
+			FTP_Explorer.Exe.Functions.ogApp = oApp;
+			oWin = new FTPWindow(oApp);
 			oWin.Show();
 			oForm = Form(oWin);
 		}
@@ -81,17 +84,32 @@ namespace FTPExplorer.Tests
 				.Select(i => (string)((Vulcan.VO.ListViewItem)__Usual.ToObject(oList.GetItemAttributes(i))).GetValue(new __Symbol("NAME"))).ToArray();
 		}
 
-		internal void SelectLocal(params string[] aNames)
+		internal FileListView Remote
 		{
-			WF.ListView oList = (WF.ListView)WF.Control.FromHandle(Local.Handle());
+			get { return Get<FileListView>(oWin, "oDCFileBox"); }
+		}
+
+		internal static void Select(FileListView oView, params string[] aNames)
+		{
+			WF.ListView oList = (WF.ListView)WF.Control.FromHandle(oView.Handle());
 			foreach (WF.ListViewItem oItem in oList.Items)
 				oItem.Selected = aNames.Contains(oItem.Text);
 		}
 
+		internal void SelectLocal(params string[] aNames)
+		{
+			Select(Local, aNames);
+		}
+
+		internal void DoubleClick(FileListView oView, string cName)
+		{
+			Select(oView, cName);
+			oWin.ListViewMouseButtonDoubleClick(new ListViewMouseEvent(new Event(0x203, 0, IntPtr.Zero, oWin), oView));
+		}
+
 		internal void DoubleClickLocal(string cName)
 		{
-			SelectLocal(cName);
-			oWin.ListViewMouseButtonDoubleClick(new ListViewMouseEvent(new Event(0x203, 0, IntPtr.Zero, oWin), Local));
+			DoubleClick(Local, cName);
 		}
 
 		/// <summary>
@@ -153,10 +171,11 @@ namespace FTPExplorer.Tests
 			};
 		}
 
-		/// <summary>The text a message box shows.</summary>
+		/// <summary>The text a message box shows (which Mono's message box draws itself).</summary>
 		internal static string Text(WF.Form oForm)
 		{
-			return String.Join("\n", oForm.Controls.Cast<WF.Control>().Select(c => c.Text)) + "\n" + oForm.Text;
+			FieldInfo fi = oForm.GetType().GetField("msgbox_text", BindingFlags.Instance | BindingFlags.NonPublic);
+			return String.Join("\n", oForm.Controls.Cast<WF.Control>().Select(c => c.Text)) + "\n" + oForm.Text + (fi != null ? "\n" + fi.GetValue(oForm) : "");
 		}
 	}
 }
