@@ -571,7 +571,20 @@ namespace Vulcan.VO
 
 		protected override WF.Control __CreateControl()
 		{
-			return new WF.ListView { View = WF.View.Details, FullRowSelect = true, MultiSelect = true, HideSelection = false };
+			WF.ListView oList = new WF.ListView { View = WF.View.Details, FullRowSelect = true, MultiSelect = true, HideSelection = false };
+			// Mono draws no column header when the handle exists before the columns and the parent;
+			// switching the view once the list is first shown lays the header out again.
+			bool lShown = false;
+			oList.VisibleChanged += (s, e) =>
+			{
+				if (!lShown && oList.Visible)
+				{
+					lShown = true;
+					oList.View = WF.View.List;
+					oList.View = WF.View.Details;
+				}
+			};
+			return oList;
 		}
 
 		private WF.ListView __List
