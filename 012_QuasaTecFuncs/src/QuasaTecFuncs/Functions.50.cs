@@ -17,7 +17,7 @@ namespace QuasaTecFuncs
         public static bool VODBUseArea(bool lNew , string rddName , string cName , string cAlias , bool lShare , bool lReadOnly){
             System.Type rddType ;
             bool RETURN=false;
-            rddType = _GetRDDClass(rddName) ;
+            rddType = RDDFindType(rddName) ;
             if ((rddType == null))
             {
                 _ErrInfo("QUASATECFUNCS.FUNCTIONS:VODBUSEAREA", 1015, "rddName", 3, new __Array(new __Usual[]{(__Usual)(object)rddName}) ) ;

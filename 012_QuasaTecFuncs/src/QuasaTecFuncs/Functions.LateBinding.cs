@@ -124,15 +124,6 @@ namespace QuasaTecFuncs
 			return pi != null && pi.CanRead;
 		}
 
-		public static bool IsAssign(object o, string cName)
-		{
-			o = _Unwrap(o);
-			if (o == null)
-				return false;
-			PropertyInfo pi = _FindIVar(o.GetType(), cName, LateBindingFlags) as PropertyInfo;
-			return pi != null && pi.CanWrite;
-		}
-
 		public static bool IsMethod(object o, string cName)
 		{
 			o = _Unwrap(o);

@@ -49,11 +49,6 @@ namespace QuasaTecFuncs
 			return c == null ? null : c.TrimEnd(bq);
 		}
 
-		public static string RTrim(string c)
-		{
-			return Trim(c);
-		}
-
 		public static string LTrim(string c)
 		{
 			return c == null ? null : c.TrimStart(bq);

@@ -36,11 +36,6 @@ namespace QuasaTecFuncs
 			OutputDebugStringW(Psz2String(pszText));
 		}
 
-		public static void OutputDebugString(string cText)
-		{
-			OutputDebugStringW(cText);
-		}
-
 		internal static void OutputDebugStringW(string cText)
 		{
 			System.Diagnostics.Debug.WriteLine(cText);

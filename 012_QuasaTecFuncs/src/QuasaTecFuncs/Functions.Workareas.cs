@@ -87,11 +87,6 @@ namespace QuasaTecFuncs
 			return t != null && t.IsSubclassOf(typeof(RDDBase)) ? t : null;
 		}
 
-		internal static Type _GetRDDClass(string cRddName)
-		{
-			return RDDFindType(cRddName);
-		}
-
 		public static string RDDSetDefault()
 		{
 			return State.DefaultRDD;

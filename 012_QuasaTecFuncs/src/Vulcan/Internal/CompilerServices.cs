@@ -10,8 +10,6 @@ namespace Vulcan.Internal
     /// </summary>
     public static class CompilerServices
     {
-        [ThreadStatic]
-        private static int sequenceDepth;
 
         /// <summary>
         /// Copies the string into memory from MemAlloc and keeps the address in the list, so
@@ -35,20 +33,16 @@ namespace Vulcan.Internal
             list.Clear();
         }
 
+        /// <summary>
+        /// Brackets a BEGIN SEQUENCE; errors travel as exceptions here, so the bracket keeps no
+        /// state.
+        /// </summary>
         public static void EnterBeginSequence()
         {
-            sequenceDepth++;
         }
 
         public static void ExitBeginSequence()
         {
-            if (sequenceDepth > 0)
-                sequenceDepth--;
-        }
-
-        internal static bool InBeginSequence
-        {
-            get { return sequenceDepth > 0; }
         }
     }
 

@@ -190,11 +190,9 @@ namespace Vulcan.Runtime
         /// The collation weights of the nation module loaded by SetNatDLL; null means ordinal.
         /// </summary>
         internal static byte[] CollationTable;
-        internal static string NatDLL = "";
 
         public static bool SetNatDLL(string name, byte[] table)
         {
-            NatDLL = name;
             CollationTable = (table != null && table.Length >= 256) ? table : null;
             return true;
         }
