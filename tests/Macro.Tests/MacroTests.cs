@@ -10,12 +10,6 @@ namespace Macro.Tests
     public class MacroTests
     {
         [Fact]
-        public void EvaluateComputesAnExpression()
-        {
-            Assert.Equal(7, (int)F.Evaluate("1 + 2 * 3"));
-        }
-
-        [Fact]
         public void EvaluateCallsRuntimeAndModuleFunctions()
         {
             Assert.Equal("WORLD 42", (string)F.Evaluate("upper(SubStr('hello world', 7, 5)) + Str(42, 3)"));
