@@ -30,6 +30,7 @@ namespace QuasaTecFuncs
 			Add("DBF", "Vulcan.RDD.DBF");
 			Add("CAVODBF", "Vulcan.RDD.DBF");
 			Add("DBFNTX", "Vulcan.RDD.DBF");
+			Add("DELIM", "Vulcan.RDD.DELIM");
 		}
 
 		/// <summary>Registers a driver class, by its full name, under a name (upper case).</summary>

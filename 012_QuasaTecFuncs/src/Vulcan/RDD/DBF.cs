@@ -192,7 +192,7 @@ namespace Vulcan.RDD
 		}
 
 		/// <summary>Field offsets, record buffer, memo flag and encoding; returns the record length.</summary>
-		private UInt32 _Layout()
+		protected UInt32 _Layout()
 		{
 			UInt32 ofs = 1;
 			m_fDbt = false;
@@ -564,7 +564,7 @@ namespace Vulcan.RDD
 			return true;
 		}
 
-		private void _PutText(UInt32 index, String text)
+		protected void _PutText(UInt32 index, String text)
 		{
 			Byte[] b = m_encoding.GetBytes(text);
 			Int32 ofs = (Int32)m_fieldOffsets[index], len = (Int32)m_fields[index].fieldLength;
