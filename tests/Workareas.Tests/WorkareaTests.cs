@@ -14,9 +14,10 @@ namespace Workareas.Tests
 {
 	sealed class Block : Codeblock
 	{
-		readonly Func<__Usual> f;
-		public Block(Func<__Usual> f) { this.f = f; }
-		public override __Usual Eval(params __Usual[] args) { return f(); }
+		readonly Func<__Usual[], __Usual> f;
+		public Block(Func<__Usual> f) { this.f = args => f(); }
+		public Block(Func<__Usual[], __Usual> f) { this.f = f; }
+		public override __Usual Eval(params __Usual[] args) { return f(args); }
 	}
 
 	public class WorkareaTests : IDisposable
@@ -323,6 +324,64 @@ namespace Workareas.Tests
 			Area.GoTop();
 			Assert.Equal("P3", Name);
 			Assert.Equal("memo of three", (string)F.FieldGet(6));
+		}
+
+		[Theory]
+		[InlineData(null, true)]
+		[InlineData("'", false)]
+		public void AppendFromDelimitedText(string delim, bool fieldList)
+		{
+			// With a field list the fields are copied one by one, without one the whole record.
+			string d = delim ?? "\"", price = fieldList ? "" : ",12.5";
+			File.WriteAllText(P("lines.txt"), d + "Ann" + d + ",42" + price + ",19800229,T\r\n" + d + "Bob, Jr." + d + ",61" + price + ",20010101,F\r\n"
+				+ d + "Cy" + d + ",7" + price + ",,T\r\n" + d + "Dee" + d + ",55" + price + ",19991231,T\r\n");
+			Assert.True(F.DBCreate(P("t"), new __Array((__Usual)Row("NAME", "C", 10, 0), Row("AGE", "N", 3, 0), Row("PRICE", "N", 8, 2), Row("BORN", "D", 8, 0), Row("OK", "L", 1, 0))));
+			Open("t");
+			uint nArea = F.VODBGetSelect();
+			__Usual fields = fieldList ? (__Usual)new __Array((__Usual)"NAME", "AGE", "BORN", "OK") : NIL;
+			Assert.True(F.DBAppDelim(P("lines.txt"), delim == null ? NIL : (__Usual)delim, fields, new Block(() => (int)F.FieldGet(2) > 50)));
+			Assert.Equal(nArea, F.VODBGetSelect());
+			Assert.Null(RDDBase.GetArea(nArea + 1));
+			Assert.Equal(2u, RecCount);
+			Area.GoTop();
+			Assert.Equal("Bob, Jr.", Name);
+			Assert.Equal(61, (int)F.FieldGet(2));
+			Assert.Equal(fieldList ? 0 : 12.5, (double)F.FieldGet(3));
+			Assert.Equal(new DateTime(2001, 1, 1), ((__VODate)F.FieldGet(4)).ToDateTime());
+			Assert.False((bool)F.FieldGet(5));
+			Area.Skip(1);
+			Assert.Equal("Dee", Name);
+			Assert.Equal(55, (int)F.FieldGet(2));
+			Assert.Equal(new DateTime(1999, 12, 31), ((__VODate)F.FieldGet(4)).ToDateTime());
+			Assert.True((bool)F.FieldGet(5));
+		}
+
+		[Fact]
+		public void AppendFromDelimitedTextErrors()
+		{
+			Table("t", 1);
+			uint nArea = F.VODBGetSelect();
+			__Usual kept = NIL;
+			Codeblock old = F.ErrorBlock(new Block(args => kept = args[0]));
+			try
+			{
+				Assert.False(F.DBAppDelim(""));
+				Error e = (Error)__Usual.ToObject(kept);
+				Assert.Equal("DBAPPDELIM", e.FuncSym.ToString());
+				Assert.Equal(new uint[] { 1, 7, 1 }, new[] { e.GenCode, e.SubCode, e.ArgNum });
+				Assert.Equal(nArea, F.VODBGetSelect());
+				Assert.Equal(2, Directory.GetFiles(dir).Length);
+
+				// A text file that is not there stops the driver's open.
+				Assert.False(F.DBAppDelim(P("missing.txt")));
+				e = (Error)__Usual.ToObject(kept);
+				Assert.Equal("DBAPPDELIM", e.FuncSym.ToString());
+				Assert.Equal(new uint[] { 21, 1001 }, new[] { e.GenCode, e.SubCode });
+			}
+			finally
+			{
+				F.ErrorBlock(old);
+			}
 		}
 
 		[Fact]
