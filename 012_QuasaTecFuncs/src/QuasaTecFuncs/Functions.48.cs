@@ -681,7 +681,9 @@ namespace QuasaTecFuncs
     }
 
     /// <summary>
-    /// Copies records of the current work area into a delimited text file. The file name gets
+    /// Appends the records of a delimited text file, whose columns are the fields of acFields (or
+    /// all fields), to the current work area: the file is opened through the DELIM driver and
+    /// DBTrans copies from it into the area selected before. The file name gets
     /// ".TXT" appended when it has no dot. The ANSI setting and the selected area are restored
     /// afterwards.
     /// </summary>
