@@ -53,10 +53,28 @@ namespace QuasaTecFuncs
 		}
 
 		/// <summary>
-		/// Managed modules carry no string table, so no string is found: 0 characters.
+		/// Copies the string uID of the module's string table into sb, at most nBufferMax - 1
+		/// characters, and gives their count; 0 when the module has no such string. A string table
+		/// module (LoadLibrary of the Win32 API library) is UTF-8 text in memory up to a zero byte,
+		/// one "id=text" line a string; managed modules carry none.
 		/// </summary>
 		internal static int LoadStringW(IntPtr hModule, uint uID, StringBuilder sb, int nBufferMax)
 		{
+			byte* pImage = (byte*)hModule;
+			int nLen = 0;
+			while (pImage[nLen] != 0)
+				nLen++;
+			foreach (string cLine in Encoding.UTF8.GetString(pImage, nLen).Split('\n'))
+			{
+				int nPos = cLine.IndexOf('=');
+				if (nPos > 0 && cLine.Substring(0, nPos).Trim() == uID.ToString())
+				{
+					string cText = cLine.Substring(nPos + 1).TrimEnd('\r');
+					int nCount = Math.Min(cText.Length, nBufferMax - 1);
+					sb.Append(cText, 0, nCount);
+					return nCount;
+				}
+			}
 			return 0;
 		}
 
