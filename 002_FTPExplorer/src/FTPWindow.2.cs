@@ -23,6 +23,8 @@ public partial class FTPWindow
 		// The settings file lies beside the program; the window keeps at least its designed size.
 		_cIni = RT.WorkDir() + "FTPExplorer.ini";
 		_oMinimSize = (Dimension)__Usual.ToObject(this.Size);
+		// The saved language holds from the start: Italian loads its module before the first text.
+		FTP_Explorer.Exe.Functions.nPLangHandle = (bool)new FTP_Explorer.IniFileSpec(_cIni).GetLogic("FTP", "ITALIAN", false) ? VulcanVOWin32APILibrary.Functions.LoadLibrary(RT.WorkDir() + "Italian.restext") : System.IntPtr.Zero;
 
 		// Disconnected: only the connect button works on the server side.
 		oCCFTPPutFile.Disable();
