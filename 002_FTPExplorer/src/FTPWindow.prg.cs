@@ -1226,7 +1226,7 @@ public partial class FTPWindow : _FTPWindow
 		oDCFTPServer.Value = oIni.GetString(cSection, "SERVER", "");
 		oDCFTPProxy.Value = oIni.GetString(cSection, "PROXY", "");
 		oDCUsePassive.Value = oIni.GetLogic(cSection, "USEPASSIVE", false);
-		oDCItalian.Value = oIni.GetLogic("FTP", "ITALIAN", false);
+		oDCItalian.Value = oIni.GetLogic(cSection, "ITALIAN", false);
 
 		if (!RT.Empty(cLocalDir = (string)oDCLocalDir.Value))
 		{

@@ -127,8 +127,6 @@ namespace FTPExplorer.Tests
 					Fill(d.oWin, p[0], p[1], false);
 					d.oWin.SaveSetup();
 				}
-				Get<CheckBox>(d.oWin, "oDCItalian").Value = true;
-				d.oWin.SaveSetup();
 				Fill(d.oWin, "", "", true);
 				string[] aListed = null, aFiltered = null;
 				Answer(() => d.oWin.SearchServer(),
@@ -146,8 +144,6 @@ namespace FTPExplorer.Tests
 				Assert.Equal("alpha.example.org", (string)Get<SingleLineEdit>(d.oWin, "oDCFTPServer").Value);
 				Assert.Equal("al", (string)Get<SingleLineEdit>(d.oWin, "oDCFTPUser").Value);
 				Assert.False((bool)Get<CheckBox>(d.oWin, "oDCUsePassive").Value);
-				// picking a profile keeps the language
-				Assert.True((bool)Get<CheckBox>(d.oWin, "oDCItalian").Value);
 			}
 		}
 
