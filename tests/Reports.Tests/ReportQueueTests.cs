@@ -173,6 +173,17 @@ namespace Reports.Tests
 		}
 
 		[Fact]
+		public void CloseWithNoReportOpenLeavesTheNextReportOpen()
+		{
+			oQueue.Close();
+			oQueue.Open("SALES");
+			oQueue.Preview();
+			Pump();
+			Assert.Equal(new[] { "SALES.RET" }, Names());
+			Assert.Equal(new[] { "WrmCreateDefinerWindow(" + hWp + ", 2) = " + Handle(0), Writer("FILE.OPEN(SALES.RET)"), Writer("FILE.PREVIEW()") }, Calls());
+		}
+
+		[Fact]
 		public void CloseAllReportsOnTheSystemTopic()
 		{
 			OpenSales();

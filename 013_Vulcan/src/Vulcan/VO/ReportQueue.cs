@@ -187,10 +187,10 @@ namespace Vulcan.VO
 				if (At("FILE.CLOSE", (string)IVarGet(__Usual.ToObject(oDDEMC), "cCmd")) != 0)
 				{
 					__InternalSend(oOwner, "StatusMessage", VO_Sprintf(__CavoStr(5512u), servername, __Usual.ToObject(ActiveFile)));
-					CloseMethodCalled = true;
-					// Reads column 2 of the current entry before checking nOpenIndex, so this
-					// branch needs at least one open report.
-					WrmCloseReportWindow(ai, (uint)aOpenNames.__GetElement(nOpenIndex - 1, 1));
+					// Only an open report has a window to close and a close to wait for.
+					CloseMethodCalled = nOpenIndex > 0;
+					if (CloseMethodCalled)
+						WrmCloseReportWindow(ai, (uint)aOpenNames.__GetElement(nOpenIndex - 1, 1));
 					// In the editor the entry is kept and the queue stays busy until the close is
 					// confirmed; otherwise the entry is dropped at once.
 					if (servername == "Report Editor" && nOpenIndex > 0)
