@@ -98,11 +98,8 @@ namespace WebApplication
 		{
 			frmEvents frmEvents1 = this;
 			this.HeadingMsg.Text = "Upcoming Events at Example Kennel Club";
-			if (!((!this.IsPostBack) ? false : true))
-			{
-				this.EventsGrid.DataSource = (object)frmEvents1.FillGrid();
-				this.EventsGrid.DataBind();
-			}
+			this.EventsGrid.DataSource = (object)frmEvents1.FillGrid();
+			this.EventsGrid.DataBind();
 		}
 
 		public ICollection FillGrid()

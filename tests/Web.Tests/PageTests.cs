@@ -1,5 +1,6 @@
 using System;
 using System.Linq;
+using System.Text.RegularExpressions;
 using Xunit;
 
 namespace Web.Tests
@@ -31,6 +32,22 @@ namespace Web.Tests
             Assert.Contains(">Herding Clinic</td><td>06-14-2008</td>", cPage);
             Assert.Single(cPage.Split(new[] { ">Open</a>" }, StringSplitOptions.None).Skip(1));
             Assert.Equal("frmHerdingWithSytelio.aspx?EventID=20&EventDate=10/18/2008 12:00:00 AM&EventLoc=Springfield&EventCost=125&Eventtime=8:00am", Site.Attr(cPage.Substring(cPage.IndexOf("BtnClick")), "href"));
+        }
+
+        [Fact]
+        public void EventsListPageTwoShowsTheLastThreeEvents()
+        {
+            oSite.Get("/Events.aspx");
+            // Eleven closed events older than the two seeded ones, 13 in all: page 2 holds the three oldest.
+            for (int i = 1; i <= 11; i++)
+                oSite.Scalar("insert into Events (EventID, EventTitle, EventDate, EventStartTime, EventLocation, EventDescription, EventCost, EventOpen, EventUrl) values (@p1, @p2, @p3, '9:00am', @p4, 'Trial', 40, 0, 'frmHerdingWithSytelio')",
+                    100 + i, "Trial " + i, "2007-01-" + i.ToString("00") + " 00:00:00", "Town " + i);
+            string cPage = oSite.Get("/Events.aspx");
+            string cNext = Regex.Match(cPage, "__doPostBack\\(&#39;([^&]*)&#39;,&#39;&#39;\\)\">&gt;<").Groups[1].Value;
+            string cPage2 = oSite.Submit(cPage, "__EVENTTARGET", cNext);
+            Assert.Contains(">Trial 3</td><td>01-03-2007</td><td>Town 3</td><td style=\"width:250px;\">Trial</td><td>$40.00</td>", cPage2);
+            Assert.Contains(">Trial 1</td><td>01-01-2007</td><td>Town 1</td>", cPage2);
+            Assert.DoesNotContain(">Trial 4<", cPage2);
         }
 
         [Fact]

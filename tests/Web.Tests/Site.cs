@@ -94,13 +94,18 @@ namespace Web.Tests
             catch (Exception) { }
         }
 
-        public object Scalar(string cSql)
+        /// <summary>Runs SQL on the site's database; its values are the parameters @p1, @p2 ...</summary>
+        public object Scalar(string cSql, params object[] aValues)
         {
             using (var oConn = new SqliteConnection("Data Source=" + Path.Combine(cDir, "registration.mdb")))
             {
                 oConn.Open();
                 using (var oCmd = new SqliteCommand(cSql, oConn))
+                {
+                    for (int i = 0; i < aValues.Length; i++)
+                        oCmd.Parameters.AddWithValue("@p" + (i + 1), aValues[i]);
                     return oCmd.ExecuteScalar();
+                }
             }
         }
 
