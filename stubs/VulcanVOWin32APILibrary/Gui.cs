@@ -98,7 +98,8 @@ namespace VulcanVOWin32APILibrary
 				return aLongs[1];
 			if (nIndex != GWL_STYLE)
 				return 0;
-			return (aLongs[0] & ~WS_DISABLED) | (oControl.Enabled ? 0 : WS_DISABLED);
+			// WS_DISABLED is the window's own state: Enabled is also false while its form is disabled
+			return aLongs[0];
 		}
 
 		public static int SetWindowLong(IntPtr hWnd, int nIndex, int dwNewLong)

@@ -72,6 +72,12 @@ namespace FTPExplorer.Tests
 			return (WF.Form)WF.Control.FromHandle(oWindow.Handle());
 		}
 
+		/// <summary>The Windows Forms control of the window's control in the field.</summary>
+		internal WF.Control FormControl(string cField)
+		{
+			return WF.Control.FromHandle(Get<Control>(oWin, cField).Handle());
+		}
+
 		internal FileListView Local
 		{
 			get { return Get<FileListView>(oWin, "oDCLocalBox"); }
@@ -114,23 +120,43 @@ namespace FTPExplorer.Tests
 
 		/// <summary>
 		/// Runs the actions one after the other on the modal forms that open while cCall runs;
-		/// each action gets the form that is open at its turn.
+		/// each action gets the form that is open at its turn. An action that fails closes its
+		/// form, and its error comes out of Answer.
 		/// </summary>
 		internal static void Answer(Action cCall, params Action<WF.Form>[] aActions)
 		{
 			int nNext = 0;
 			WF.Form oLast = null;
+			Exception oError = null;
+			// the forms whose action runs: the next action on one waits until that one is done
+			System.Collections.Generic.List<WF.Form> aBusy = new System.Collections.Generic.List<WF.Form>();
 			WF.Timer oTimer = new WF.Timer { Interval = 150 };
 			oTimer.Tick += (s, e) =>
 			{
 				WF.Form oOpen = WF.Application.OpenForms.Cast<WF.Form>().LastOrDefault(f => f.Visible && f.Modal);
-				if (oOpen == null || oOpen == oLast || nNext >= aActions.Length)
+				if (oOpen == null || oOpen == oLast || aBusy.Contains(oOpen) || nNext >= aActions.Length)
 					return;
 				oLast = oOpen;
 				// run from the form's queue, not inside the tick: a dialog that the action opens
 				// gets ticks of its own
 				Action<WF.Form> bAction = aActions[nNext++];
-				oOpen.BeginInvoke((Action)(() => bAction(oOpen)));
+				oOpen.BeginInvoke((Action)(() =>
+				{
+					aBusy.Add(oOpen);
+					try
+					{
+						bAction(oOpen);
+					}
+					catch (Exception oException)
+					{
+						oError = oError ?? oException;
+						oOpen.Close();
+					}
+					finally
+					{
+						aBusy.Remove(oOpen);
+					}
+				}));
 			};
 			oTimer.Start();
 			try
@@ -141,6 +167,8 @@ namespace FTPExplorer.Tests
 			{
 				oTimer.Stop();
 			}
+			if (oError != null)
+				throw oError;
 			if (nNext < aActions.Length)
 				throw new Exception("only " + nNext + " of " + aActions.Length + " dialogs came up");
 		}
@@ -150,14 +178,41 @@ namespace FTPExplorer.Tests
 			return oForm.Controls.Cast<WF.Control>().First(bTest);
 		}
 
-		/// <summary>Clicks the button with the caption (message boxes: Yes, No, OK).</summary>
+		/// <summary>Handles the events that come in until bDone is true, for 5 seconds at most.</summary>
+		internal static bool Pump(Func<bool> bDone)
+		{
+			for (int i = 0; i < 250 && !bDone(); i++)
+			{
+				WF.Application.DoEvents();
+				System.Threading.Thread.Sleep(20);
+			}
+			return bDone();
+		}
+
+		/// <summary>Clicks the control with the mouse on the display and waits until the click is handled.</summary>
+		internal static void Press(WF.Control oControl)
+		{
+			if (!oControl.Enabled)
+				throw new InvalidOperationException(oControl.Text + " is disabled");
+			bool lDone = false;
+			WF.MouseEventHandler bDone = (s, e) => lDone = true;
+			oControl.MouseUp += bDone;
+			System.Drawing.Point oAt = oControl.PointToScreen(new System.Drawing.Point(oControl.Width / 2, Math.Min(oControl.Height / 2, 30)));
+			System.Diagnostics.Process.Start("xdotool", "mousemove " + oAt.X + " " + oAt.Y + " click 1").WaitForExit();
+			bool lHandled = Pump(() => lDone);
+			oControl.MouseUp -= bDone;
+			if (!lHandled)
+				throw new TimeoutException("a click on " + oControl.Text + " was not handled");
+		}
+
+		/// <summary>Clicks the button with the caption (message boxes: Yes, No, OK) with the mouse.</summary>
 		internal static Action<WF.Form> Click(string cCaption, Action<WF.Form> bCheck = null)
 		{
 			return f =>
 			{
 				if (bCheck != null)
 					bCheck(f);
-				((WF.Button)Find(f, c => c is WF.Button && c.Text.Replace("&", "") == cCaption)).PerformClick();
+				Press(Find(f, c => c is WF.Button && c.Text.Replace("&", "") == cCaption));
 			};
 		}
 

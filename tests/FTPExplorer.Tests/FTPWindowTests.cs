@@ -60,9 +60,13 @@ namespace FTPExplorer.Tests
 		{
 			using (Driver d = new Driver())
 			{
-				Answer(() => d.oWin.CreateDir(), Type("DOCS"), Click("OK", f => Assert.Contains("Fehler", f.Text)), Type("fresh"));
+				// with the buttons, which are enabled again after each box
+				WF.Control oCreate = d.FormControl("oCCCreateDir");
+				Answer(() => Press(oCreate), Type("DOCS"), Click("OK", f => Assert.Contains("Fehler", f.Text)), Type("fresh"));
 				Assert.True(Directory.Exists(Path.Combine(d.cDir, "fresh")));
 				Assert.Contains("[fresh]", Names(d.Local));
+				Answer(() => Press(oCreate), Type("second"));
+				Assert.True(Directory.Exists(Path.Combine(d.cDir, "second")));
 			}
 		}
 
@@ -130,9 +134,12 @@ namespace FTPExplorer.Tests
 				Get<CheckBox>(d.oWin, "oDCItalian").Value = true;
 				d.oWin.SaveSetup();
 				Fill(d.oWin, "", "", true);
-				string[] aListed = null, aFiltered = null;
+				string[] aListed = null, aFirst = null, aFiltered = null;
 				Answer(() => d.oWin.SearchServer(),
 					f => { aListed = ((WF.ListBox)Find(f, c => c is WF.ListBox)).Items.Cast<string>().ToArray(); Click("Filter")(f); },
+					Type("ALPHA"),
+					// the button is enabled again after its dialog
+					f => { aFirst = ((WF.ListBox)Find(f, c => c is WF.ListBox)).Items.Cast<string>().ToArray(); Click("Filter")(f); },
 					Type("alpha -net"),
 					f =>
 					{
@@ -142,6 +149,7 @@ namespace FTPExplorer.Tests
 						Click("OK")(f);
 					});
 				Assert.Equal(new[] { "alpha.example.org", "beta.example.org", "alpha.test.net" }, aListed);
+				Assert.Equal(new[] { "alpha.example.org", "alpha.test.net" }, aFirst);
 				Assert.Equal(new[] { "alpha.example.org" }, aFiltered);
 				Assert.Equal("alpha.example.org", (string)Get<SingleLineEdit>(d.oWin, "oDCFTPServer").Value);
 				Assert.Equal("al", (string)Get<SingleLineEdit>(d.oWin, "oDCFTPUser").Value);

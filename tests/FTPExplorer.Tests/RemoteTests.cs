@@ -24,7 +24,7 @@ namespace FTPExplorer.Tests
 
 		private static bool Enabled(Driver d, string cControl)
 		{
-			return WF.Control.FromHandle(Get<Control>(d.oWin, cControl).Handle()).Enabled;
+			return d.FormControl(cControl).Enabled;
 		}
 
 		[Fact]
@@ -155,17 +155,22 @@ namespace FTPExplorer.Tests
 			using (FtpServer s = new FtpServer())
 			using (Driver d = new Driver())
 			{
-				foreach (string c in new[] { "a.txt", "b.txt", "c.txt" })
+				foreach (string c in new[] { "a.txt", "b.txt", "c.txt", "d.txt" })
 					File.WriteAllText(s.At(c), c);
 				Connect(d, s);
+				// with the button, which is enabled again after each box
+				WF.Control oDelete = d.FormControl("oCCFTPDeleteFile");
 				Select(d.Remote, "a.txt");
-				Answer(() => d.oWin.FtpDeleteFile(), Click("No"));
+				Answer(() => Press(oDelete), Click("No"));
 				Assert.True(File.Exists(s.At("a.txt")));
 				Select(d.Remote, "a.txt");
-				Answer(() => d.oWin.FtpDeleteFile(), Click("Yes"));
+				Answer(() => Press(oDelete), Click("Yes"));
 				Assert.False(File.Exists(s.At("a.txt")));
-				Select(d.Remote, "b.txt", "c.txt");
-				Answer(() => d.oWin.FtpDeleteFile(), Click("Yes"));
+				Select(d.Remote, "b.txt");
+				Answer(() => Press(oDelete), Click("Yes"));
+				Assert.False(File.Exists(s.At("b.txt")));
+				Select(d.Remote, "c.txt", "d.txt");
+				Answer(() => Press(oDelete), Click("Yes"));
 				Assert.Equal(new[] { "[..]" }, Names(d.Remote));
 				Assert.Empty(Directory.GetFiles(s.cRoot));
 			}
