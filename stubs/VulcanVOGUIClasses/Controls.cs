@@ -61,6 +61,9 @@ namespace Vulcan.VO
 			};
 			oCtl.GotFocus += (s, e) => __Message(7, 0);
 			oCtl.LostFocus += (s, e) => __Message(8, 0);
+			// a click gives the control the keyboard focus, as on Windows (after a modal box, Mono's
+			// own click leaves it where it was)
+			oCtl.MouseDown += (s, e) => oCtl.Focus();
 			oCtl.MouseUp += (s, e) => __Message(e.Button == WF.MouseButtons.Right ? 0x205u : 0x202u, 0);
 		}
 

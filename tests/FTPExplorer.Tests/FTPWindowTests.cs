@@ -71,6 +71,20 @@ namespace FTPExplorer.Tests
 		}
 
 		[Fact]
+		public void ClickOnTheLocalPaneAndF5ReadItAgain()
+		{
+			using (Driver d = new Driver())
+			{
+				// after a dialog, which leaves the focus on the button that opened it
+				Answer(() => Press(d.FormControl("oCCCreateDir")), Click("Cancel"));
+				Press(d.FormControl("oDCLocalBox"));
+				File.WriteAllText(Path.Combine(d.cDir, "behind.txt"), "b");
+				System.Diagnostics.Process.Start("xdotool", "key F5").WaitForExit();
+				Assert.True(Pump(() => Names(d.Local).Contains("behind.txt")));
+			}
+		}
+
+		[Fact]
 		public void LocalRemoveFolderAsksFirst()
 		{
 			using (Driver d = new Driver())
