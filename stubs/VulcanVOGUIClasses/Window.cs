@@ -245,11 +245,12 @@ namespace Vulcan.VO
 			PrintingDevice oDevice = __Usual.ToObject(__Args.Get(a, 0)) as PrintingDevice;
 			if (oDevice == null)
 				return false;
-			using (Bitmap oPage = new Bitmap(oForm.Width, oForm.Height))
+			using (Bitmap oPage = new Bitmap(oForm.ClientSize.Width, oForm.ClientSize.Height))
 			{
-				// the window as the screen shows it (Mono's DrawToBitmap leaves the controls out)
+				// the canvas as the screen shows it (Mono's DrawToBitmap leaves the controls out); the
+				// frame is the window manager's, where there is one
 				using (Graphics oGraphics = Graphics.FromImage(oPage))
-					oGraphics.CopyFromScreen(oForm.Location, System.Drawing.Point.Empty, oForm.Size);
+					oGraphics.CopyFromScreen(oForm.PointToScreen(System.Drawing.Point.Empty), System.Drawing.Point.Empty, oForm.ClientSize);
 				if ((int)oDevice.Orientation == 2 && oPage.Height > oPage.Width)
 					oPage.RotateFlip(RotateFlipType.Rotate90FlipNone);
 				oPage.Save((string)oDevice.FileName, System.Drawing.Imaging.ImageFormat.Png);

@@ -85,6 +85,32 @@ namespace FTPExplorer.Tests
 		}
 
 		[Fact]
+		public void PrintScreenOnAButtonPrintsTheWindowAsShown()
+		{
+			using (Driver d = new Driver())
+			{
+				string cPage = Path.Combine(d.cDir, "page.png");
+				Environment.SetEnvironmentVariable("PRINTINGDEVICE_FILE", cPage);
+				try
+				{
+					Press(d.FormControl("oCCSaveSetup"));
+					System.Diagnostics.Process.Start("xdotool", "key Print").WaitForExit();
+					Assert.True(Pump(() => File.Exists(cPage)));
+				}
+				finally
+				{
+					Environment.SetEnvironmentVariable("PRINTINGDEVICE_FILE", null);
+				}
+				WF.Form oForm = Driver.Form(d.oWin);
+				using (System.Drawing.Bitmap oPage = new System.Drawing.Bitmap(cPage))
+				{
+					Assert.Equal(oForm.ClientSize, oPage.Size);
+					Assert.Equal(oForm.BackColor.ToArgb(), oPage.GetPixel(oPage.Width - 1, oPage.Height - 1).ToArgb());
+				}
+			}
+		}
+
+		[Fact]
 		public void LocalRemoveFolderAsksFirst()
 		{
 			using (Driver d = new Driver())
