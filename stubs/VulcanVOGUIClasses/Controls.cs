@@ -105,7 +105,7 @@ namespace Vulcan.VO
 
 		public virtual __Usual Name
 		{
-			get { return oHyperLabel == null ? "" : (string)oHyperLabel.Name; }
+			get { return oHyperLabel == null ? "" : oHyperLabel.NameSym.ToString(); }
 		}
 
 		public virtual __Usual NameSym

@@ -49,7 +49,7 @@ namespace Vulcan.VO
 			WF.MenuItem oItem = new WF.MenuItem(oLabel == null ? RT.AsString(__Args.Get(a, 1)) : (string)oLabel.Caption);
 			oItem.Tag = (int)__Args.Get(a, 0);
 			if (oLabel != null)
-				oItem.Name = (string)oLabel.Name;
+				oItem.Name = oLabel.NameSym.ToString();
 			Menu oPopup = __Usual.ToObject(__Args.Get(a, 2)) as Menu;
 			if (oPopup != null)
 				oItem.MenuItems.AddRange(oPopup.aItems.ToArray());

@@ -1,7 +1,8 @@
 // Stand-in for the value classes of the GUI class library (Point, Dimension, BoundingBox,
-// Selection, Pointer, HyperLabel, FileSpec, Clipboard), its message boxes (TextBox, InfoBox,
-// ErrorBox), its printing device and its event objects, on Windows Forms. Points have their
-// origin at the bottom left, as the library's coordinates do.
+// Selection, Pointer, FileSpec, Clipboard), its message boxes (TextBox, InfoBox, ErrorBox), its
+// printing device and its event objects, on Windows Forms. Points have their origin at the bottom
+// left, as the library's coordinates do. Windows and controls are named by the system classes'
+// HyperLabel.
 using System;
 using System.IO;
 using Vulcan;
@@ -97,42 +98,6 @@ namespace Vulcan.VO
 		{
 			int nType = (int)__Args.Get(a, 0);
 			oCursor = nType == 5 ? WF.Cursors.WaitCursor : nType == 2 ? WF.Cursors.Cross : nType == 4 ? WF.Cursors.IBeam : WF.Cursors.Default;
-		}
-	}
-
-	/// <summary>Name, caption and description of a window or control: HyperLabel(symName, cCaption, cDescription).</summary>
-	public class HyperLabel : VObject
-	{
-		protected __Symbol symName;
-		protected string cCaption;
-		protected string cDescription;
-
-		public HyperLabel(params __Usual[] a)
-		{
-			__Usual uName = __Args.Get(a, 0);
-			symName = new __Symbol(RT.Upper(RT.AsString(uName)));
-			cCaption = RT.IsString(__Args.Get(a, 1)) ? (string)__Args.Get(a, 1) : RT.AsString(uName);
-			cDescription = RT.IsString(__Args.Get(a, 2)) ? (string)__Args.Get(a, 2) : "";
-		}
-
-		public virtual __Usual NameSym
-		{
-			get { return symName; }
-		}
-
-		public virtual __Usual Name
-		{
-			get { return symName.ToString(); }
-		}
-
-		public virtual __Usual Caption
-		{
-			get { return cCaption; }
-		}
-
-		public virtual __Usual Description
-		{
-			get { return cDescription; }
 		}
 	}
 
