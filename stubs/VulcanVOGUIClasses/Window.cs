@@ -446,15 +446,6 @@ namespace Vulcan.VO
 			return true;
 		}
 
-		/// <summary>Closes every window of the application, which ends Exec.</summary>
-		public virtual __Usual Quit(params __Usual[] a)
-		{
-			foreach (WF.Form oForm in new List<WF.Form>(System.Linq.Enumerable.Cast<WF.Form>(WF.Application.OpenForms)))
-				if (oForm.Tag is Window)
-					oForm.Close();
-			return true;
-		}
-
 		internal static void __Opened()
 		{
 			nOpen++;

@@ -323,57 +323,6 @@ namespace VulcanVOWin32APILibrary
             return Ok(ReadReply());
         }
 
-        /// <summary>RETR into a local file, which is created or overwritten.</summary>
-        internal bool GetFile(string cRemote, string cLocal, bool lBinary)
-        {
-            Stream oRemote = OpenRead(cRemote, lBinary);
-            if (oRemote == null)
-            {
-                return false;
-            }
-            bool lOk = Copy(oRemote, () => File.Create(cLocal));
-            // A local file failure keeps its own error rather than the server's reply to the
-            // aborted transfer.
-            uint nError = Error;
-            bool lEnd = EndTransfer();
-            if (!lOk)
-            {
-                Error = nError;
-            }
-            return lOk && lEnd;
-        }
-
-        /// <summary>STOR from a local file.</summary>
-        internal bool PutFile(string cLocal, string cRemote, bool lBinary)
-        {
-            FileStream oLocal;
-            try
-            {
-                oLocal = File.OpenRead(cLocal);
-            }
-            catch (Exception e) when (e is IOException || e is UnauthorizedAccessException)
-            {
-                FileFailed(e);
-                return false;
-            }
-            using (oLocal)
-            {
-                Stream oRemote = OpenWrite(cRemote, lBinary);
-                if (oRemote == null)
-                {
-                    return false;
-                }
-                bool lOk = Copy(oLocal, () => oRemote);
-                uint nError = Error;
-                bool lEnd = EndTransfer();
-                if (!lOk)
-                {
-                    Error = nError;
-                }
-                return lOk && lEnd;
-            }
-        }
-
         /// <summary>QUIT and close the connection.</summary>
         internal void Close()
         {
@@ -390,32 +339,6 @@ namespace VulcanVOWin32APILibrary
             Send("QUIT");
             Drop();
             OnStatus(INTERNET_STATUS_CONNECTION_CLOSED);
-        }
-
-        // Copies oFrom to the stream oOpenTo gives. A socket error is a network failure, any other
-        // one a local file failure.
-        private bool Copy(Stream oFrom, Func<Stream> oOpenTo)
-        {
-            try
-            {
-                using (Stream oTo = oOpenTo())
-                {
-                    oFrom.CopyTo(oTo);
-                }
-                return true;
-            }
-            catch (Exception e) when (e is IOException || e is UnauthorizedAccessException)
-            {
-                if (e.InnerException is SocketException)
-                {
-                    IOFailed(e);
-                }
-                else
-                {
-                    FileFailed(e);
-                }
-                return false;
-            }
         }
 
         // Opens a data connection (PASV or PORT) for a LIST/RETR/STOR command and sends it.
@@ -616,13 +539,6 @@ namespace VulcanVOWin32APILibrary
             {
                 Error = ERROR_INTERNET_CONNECTION_ABORTED;
             }
-        }
-
-        // A failure on a local file: the Win32 error code inside the exception's HRESULT (2 not
-        // found, 3 path not found, 5 access denied, 32 in use).
-        private void FileFailed(Exception e)
-        {
-            Error = e is UnauthorizedAccessException ? 5u : (uint)(e.HResult & 0xFFFF);
         }
 
         private void Drop()

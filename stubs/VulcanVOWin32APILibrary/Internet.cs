@@ -12,7 +12,6 @@ using Vulcan;
 using RT = QuasaTecFuncs.Functions;
 
 [assembly: System.Runtime.CompilerServices.InternalsVisibleTo("VulcanVOInternetClasses")]
-[assembly: System.Runtime.CompilerServices.InternalsVisibleTo("FTPExplorer.Tests")]
 
 namespace Vulcan.VO
 {

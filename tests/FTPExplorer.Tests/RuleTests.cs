@@ -72,24 +72,6 @@ namespace FTPExplorer.Tests
 			}
 		}
 
-		[Fact]
-		public void ListingParserReadsUnixLines()
-		{
-			string cList = "total 12\r\n"
-				+ "drwxr-xr-x   2 owner group      4096 Mar  3  2021 old dir\r\n"
-				+ "-rw-r--r--   1 owner group 5000000000 Dec 24 10:30 big.iso\r\n"
-				+ "lrwxrwxrwx   1 owner group        11 Jan  2 08:05 link -> target\n"
-				+ "-rw-r--r--   1 ftp        42 Feb 29  2020 leap.txt\n"
-				+ "not a listing line\n";
-			var aEntries = VulcanVOWin32APILibrary.FtpClient.ParseList(cList, new DateTime(2024, 1, 10));
-			Assert.Equal(new[] { "old dir", "big.iso", "link", "leap.txt" }, aEntries.Select(e => e.Name));
-			Assert.Equal(new[] { true, false, false, false }, aEntries.Select(e => e.IsDirectory));
-			Assert.Equal(new[] { 4096L, 5000000000L, 11L, 42L }, aEntries.Select(e => e.Size));
-			// a time instead of a year: within the last half year, so December is last year's
-			Assert.Equal(new[] { new DateTime(2021, 3, 3), new DateTime(2023, 12, 24, 10, 30, 0), new DateTime(2024, 1, 2, 8, 5, 0), new DateTime(2020, 2, 29) },
-				aEntries.Select(e => e.Time));
-		}
-
 		private static __Array Row(string cName, int nSize, string cAttr)
 		{
 			return new __Array(new __Usual[] { cName, nSize, RT.Today(), "12:00:00", cAttr });
