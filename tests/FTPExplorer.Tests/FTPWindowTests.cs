@@ -60,9 +60,53 @@ namespace FTPExplorer.Tests
 		{
 			using (Driver d = new Driver())
 			{
-				Answer(() => d.oWin.CreateDir(), Type("DOCS"), Click("OK", f => Assert.Contains("Fehler", f.Text)), Type("fresh"));
+				// with the buttons, which are enabled again after each box
+				WF.Control oCreate = d.FormControl("oCCCreateDir");
+				Answer(() => Press(oCreate), Type("DOCS"), Click("OK", f => Assert.Contains("Fehler", f.Text)), Type("fresh"));
 				Assert.True(Directory.Exists(Path.Combine(d.cDir, "fresh")));
 				Assert.Contains("[fresh]", Names(d.Local));
+				Answer(() => Press(oCreate), Type("second"));
+				Assert.True(Directory.Exists(Path.Combine(d.cDir, "second")));
+			}
+		}
+
+		[Fact]
+		public void ClickOnTheLocalPaneAndF5ReadItAgain()
+		{
+			using (Driver d = new Driver())
+			{
+				// after a dialog, which leaves the focus on the button that opened it
+				Answer(() => Press(d.FormControl("oCCCreateDir")), Click("Cancel"));
+				Press(d.FormControl("oDCLocalBox"));
+				File.WriteAllText(Path.Combine(d.cDir, "behind.txt"), "b");
+				System.Diagnostics.Process.Start("xdotool", "key F5").WaitForExit();
+				Assert.True(Pump(() => Names(d.Local).Contains("behind.txt")));
+			}
+		}
+
+		[Fact]
+		public void PrintScreenOnAButtonPrintsTheWindowAsShown()
+		{
+			using (Driver d = new Driver())
+			{
+				string cPage = Path.Combine(d.cDir, "page.png");
+				Environment.SetEnvironmentVariable("PRINTINGDEVICE_FILE", cPage);
+				try
+				{
+					Press(d.FormControl("oCCSaveSetup"));
+					System.Diagnostics.Process.Start("xdotool", "key Print").WaitForExit();
+					Assert.True(Pump(() => File.Exists(cPage)));
+				}
+				finally
+				{
+					Environment.SetEnvironmentVariable("PRINTINGDEVICE_FILE", null);
+				}
+				WF.Form oForm = Driver.Form(d.oWin);
+				using (System.Drawing.Bitmap oPage = new System.Drawing.Bitmap(cPage))
+				{
+					Assert.Equal(oForm.ClientSize, oPage.Size);
+					Assert.Equal(oForm.BackColor.ToArgb(), oPage.GetPixel(oPage.Width - 1, oPage.Height - 1).ToArgb());
+				}
 			}
 		}
 
@@ -128,9 +172,12 @@ namespace FTPExplorer.Tests
 					d.oWin.SaveSetup();
 				}
 				Fill(d.oWin, "", "", true);
-				string[] aListed = null, aFiltered = null;
+				string[] aListed = null, aFirst = null, aFiltered = null;
 				Answer(() => d.oWin.SearchServer(),
 					f => { aListed = ((WF.ListBox)Find(f, c => c is WF.ListBox)).Items.Cast<string>().ToArray(); Click("Filter")(f); },
+					Type("ALPHA"),
+					// the button is enabled again after its dialog
+					f => { aFirst = ((WF.ListBox)Find(f, c => c is WF.ListBox)).Items.Cast<string>().ToArray(); Click("Filter")(f); },
 					Type("alpha -net"),
 					f =>
 					{
@@ -140,6 +187,7 @@ namespace FTPExplorer.Tests
 						Click("OK")(f);
 					});
 				Assert.Equal(new[] { "alpha.example.org", "beta.example.org", "alpha.test.net" }, aListed);
+				Assert.Equal(new[] { "alpha.example.org", "alpha.test.net" }, aFirst);
 				Assert.Equal(new[] { "alpha.example.org" }, aFiltered);
 				Assert.Equal("alpha.example.org", (string)Get<SingleLineEdit>(d.oWin, "oDCFTPServer").Value);
 				Assert.Equal("al", (string)Get<SingleLineEdit>(d.oWin, "oDCFTPUser").Value);
