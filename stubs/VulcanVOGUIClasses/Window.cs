@@ -189,6 +189,8 @@ namespace Vulcan.VO
 			else if (lModal)
 			{
 				oForm.ShowDialog(__OwnerForm);
+				// as on Windows, the window of a modal dialog is destroyed when the dialog ends
+				oForm.Dispose();
 			}
 			else
 			{
