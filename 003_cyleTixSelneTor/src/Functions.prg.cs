@@ -73,6 +73,12 @@ namespace cyleTix.SelneTor
                 e=exception1;
                 cErrMsg=e.Message;
             }
+            finally {
+                if (oConn != null) {
+                    oConn.Close();
+                    oConn=null;
+                }
+            }
             return (string)(cErrMsg);
         }
         public string WriteTempRegistration() {
@@ -131,6 +137,12 @@ namespace cyleTix.SelneTor
                 Exception e;
                 e=exception1;
                 cErrMsg=e.Message;
+            }
+            finally {
+                if (oConn != null) {
+                    oConn.Close();
+                    oConn=null;
+                }
             }
             return (string)(cErrMsg);
         }
@@ -224,6 +236,12 @@ namespace cyleTix.SelneTor
                 e=exception1;
                 cErrMsg=e.Message;
             }
+            finally {
+                if (oConn != null) {
+                    oConn.Close();
+                    oConn=null;
+                }
+            }
             return (string)(cErrMsg);
         }
         /// <summary>
@@ -269,6 +287,12 @@ namespace cyleTix.SelneTor
                 Exception e;
                 e=exception1;
                 cErrMsg=e.Message;
+            }
+            finally {
+                if (oConn != null) {
+                    oConn.Close();
+                    oConn=null;
+                }
             }
             return (string)(cErrMsg);
         }
@@ -419,8 +443,8 @@ namespace cyleTix.SelneTor
             set { cPmt = value; }
         }
         /// <summary>
-        /// The connection is opened only once, on first use, and reused by every later call on the
-        /// instance. ConnStr must be set before the first database call. Returns an empty string on
+        /// The connection is opened when none is held, and each database method on the instance
+        /// releases it when done. ConnStr must be set before the first database call. Returns an empty string on
         /// success, otherwise the error text.
         /// </summary>
         public string OpenConnection() {
