@@ -202,7 +202,8 @@ namespace WebApplication
 			String eventLoc = Request["EventLoc"];
 			String eventTime = Request["Eventtime"];
 			this.txtEventID.Value = eventID;
-			this.txtEventDate.Text = Server.HtmlEncode(eventDate.Substring(0,10));
+			DateTime parsedDate;
+			this.txtEventDate.Text = Server.HtmlEncode(DateTime.TryParse(eventDate, out parsedDate) ? parsedDate.ToShortDateString() : eventDate);
 			this.txtEventLocation.Text = Server.HtmlEncode(eventLoc);
 			this.txtEventCost.Text = Server.HtmlEncode(eventCost);
 			this.txtStartTime.Text = Server.HtmlEncode(eventTime);
