@@ -82,7 +82,7 @@ namespace Vulcan.RDD.DBFCDX_Internal
 
             name[num] = (sbyte)0;
             
-            return 1;
+            return 0;
         }
 
         public int forceRel()
