@@ -23,8 +23,8 @@ static internal partial class Module1
     /// </summary>
     unsafe internal static VMemberInfo[] WrapMemberInfoArray(MemberInfo[] memberInfo, Dictionary<Type, Type> genConv, Type userType)
     {
-        // Declared outside the loop, so a branch that finds no matching candidate leaves the value
-        // from an earlier member in place.
+        // Declared outside the loop; the overload branch clears it before matching candidates, so
+        // no value from an earlier member is reused.
         MemberInfo genericMember = null;
         int length = memberInfo.Length;
         List<VMemberInfo> output = new List<VMemberInfo>(length);
@@ -73,7 +73,7 @@ static internal partial class Module1
                         // parameters are taken as they are, while each candidate's parameters are
                         // mapped through the declaring type's argument conversion before being
                         // compared.
-                        Type[] memberParams = Module1.genConvertParams(((MethodBase)member).GetParameters(), null);
+                        Type[] memberParams = Module1.genConvertParams(member is PropertyInfo ? ((PropertyInfo)member).GetIndexParameters() : ((MethodBase)member).GetParameters(), null);
                         Dictionary<Type, Type> argConversion = null;
                         if (localMemberArgParamConversion.ContainsKey(genTypeDefBase))
                         {
@@ -84,9 +84,10 @@ static internal partial class Module1
                             argConversion = Module1.genGetArgumentConversionDictionary(genTypeDefBase);
                             localMemberArgParamConversion[genTypeDefBase] = argConversion;
                         }
+                        genericMember = null;
                         for (int candidateIndex = 0; candidateIndex < candidates.Length; candidateIndex++)
                         {
-                            if (Module1.typesMatch(Module1.genConvertParams(((MethodBase)candidates[candidateIndex]).GetParameters(), argConversion), memberParams))
+                            if (Module1.typesMatch(Module1.genConvertParams(candidates[candidateIndex] is PropertyInfo ? ((PropertyInfo)candidates[candidateIndex]).GetIndexParameters() : ((MethodBase)candidates[candidateIndex]).GetParameters(), argConversion), memberParams))
                             {
                                 genericMember = candidates[candidateIndex];
                                 break;
