@@ -504,10 +504,15 @@ internal partial class Module1
                     break;
                 }
         }
-        // Only unsigned codes get a conversion here, so signed codes keep the raw 32-bit or 64-bit
-        // load from the switch above.
+        // Only unsigned codes and code 4 get a conversion here, so other signed codes keep the raw
+        // 32-bit load from the switch above.
         switch (typeNum)
         {
+            case 4:
+                {
+                    ilg.Emit(OpCodes.Conv_U8);
+                    break;
+                }
             case 5:
                 {
                     ilg.Emit(OpCodes.Conv_U1);
@@ -595,8 +600,8 @@ internal partial class Module1
     }
 
     /// <summary>
-    /// Stores only need width, so signed and unsigned codes share opcodes. Codes 7 and 12 are
-    /// stored as single bytes.
+    /// Stores only need width, so signed and unsigned codes share opcodes. Code 12 is
+    /// stored as a single byte.
     /// </summary>
     internal static unsafe void emitStoreIndirect(ILGenerator ilg, CDatatype* dt)
     {
@@ -604,7 +609,6 @@ internal partial class Module1
         {
             case 1:
             case 5:
-            case 7:
             case 12:
                 {
                     ilg.Emit(OpCodes.Stind_I1);
@@ -612,6 +616,7 @@ internal partial class Module1
                 }
             case 2:
             case 6:
+            case 7:
                 {
                     ilg.Emit(OpCodes.Stind_I2);
                     return;
