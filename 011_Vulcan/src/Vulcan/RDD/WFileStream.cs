@@ -139,9 +139,9 @@ namespace Vulcan.RDD {
                 status = ReadFile(hnd, bytesPTR+offset, count, out numBytesRead, IntPtr.Zero);
             }
 
-            // A failed read returns -1 instead of throwing, and zero bytes read means end of file.
+            // A failed read throws, and zero bytes read means end of file.
             if (status == false)
-                return -1;
+                throw new System.IO.IOException("Read: File read failed");
 
             return numBytesRead;
         }
