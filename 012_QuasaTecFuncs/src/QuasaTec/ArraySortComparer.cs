@@ -22,7 +22,7 @@ namespace QuasaTec
         /// </summary>
         public int Compare(object x, object y)
         {
-            if (x.Equals(y))
+            if (Equals(x, y))
                 return 0;
             return (bool)_cb.EvalBlock(x, y) ? -1 : 1;
         }
