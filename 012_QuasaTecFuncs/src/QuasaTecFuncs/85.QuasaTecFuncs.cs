@@ -943,9 +943,9 @@ namespace QuasaTecFuncs
 					}
 					else if (mtch.Groups["hex"].Success)
 					{
-						// Group 0 keeps the "0x" prefix, which Convert.ToUInt32 with base 16
+						// The hex group keeps the "0x" prefix, which Convert.ToUInt32 with base 16
 						// accepts. At most 8 hex digits are matched, so the value fits a UInt32.
-						str = mtch.Groups[0].Value;
+						str = mtch.Groups["hex"].Value;
 						vRetVal = Convert.ToUInt32(str, 16);
 					}
 					else if (mtch.Groups["bin"].Success)
