@@ -26,7 +26,7 @@ namespace QuasaTecFuncs
 			String yearType = "";
             // Only countries 1 to 8 change the format, and only when different; 0, 9 and above
             // leave it unchanged.
-            if ((n != oldVal) && (n < 9))
+            if ((n != oldVal) && (n > 0) && (n < 9))
             {
                 Vulcan.Runtime.State.DateCountry = n;
 
