@@ -58,6 +58,7 @@ namespace QuasaTecFuncs
 				{
 					// clone the args array
 					object[] args2 = (object[])args.Clone();
+					args = (object[])args.Clone();
 					resultBuilder.Append(format);
 					char argNumber;
 					// handle the %V1$, etc. cases
@@ -68,7 +69,7 @@ namespace QuasaTecFuncs
 					while (resultBuilder.ToString().StartsWith("%V") && i <= argsLen)
 					{
 						argNumber = resultBuilder[2];
-						if (Char.IsDigit(argNumber))
+						if (Char.IsDigit(argNumber) && argNumber-48 >= 1 && argNumber-48 <= argsLen)
 							args[i-1] = args2[argNumber-48-1];
 						else
 						{
