@@ -159,7 +159,7 @@ namespace Vulcan
         {
             if (this.CheckLock())
             {
-                for (int i = 0; i <= a.Count - 1; i++)
+                for (int i = 0, n = a.Count; i <= n - 1; i++)
                 {
                     // Elements are shared, not deep-copied: nested arrays stay the same objects in
                     // both arrays.
