@@ -134,7 +134,7 @@ namespace Vulcan
 			// always stored upper-cased.
 			if (! toUpper)
 				__Init(s);
-			else
+			else if (s != null)
 				__Init(s.ToUpperInvariant());
 		}
 
@@ -250,7 +250,7 @@ namespace Vulcan
 			// A null argument or an unrelated type sorts this symbol after it; for strings and
 			// symbols this uses String.CompareTo, which is culture-sensitive, rather than
 			// __StringCompare.
-			return (o == null) ? 1 : (o.GetType() == typeof(string)) ? _list[(int) _index].CompareTo((string) o) : (o.GetType() == typeof(__Symbol)) ? (_index == ((__Symbol) o)._index ? 0 : _list[(int) _index].CompareTo(_list[(int) (((__Symbol) o)._index)])) : 1;
+			return (o == null) ? 1 : (o.GetType() == typeof(string)) ? ToString().CompareTo((string) o) : (o.GetType() == typeof(__Symbol)) ? (_index == ((__Symbol) o)._index ? 0 : _list[(int) _index].CompareTo(_list[(int) (((__Symbol) o)._index)])) : 1;
 		}
 
 		/// <summary>
@@ -421,7 +421,7 @@ namespace Vulcan
 		{
 			// Text comparison is exact and case-sensitive, so a symbol built through the implicit
 			// string conversion will not equal lower-case text.
-			return (s != null) && (_list[(int)_index] == s);			
+			return (s != null) && (_index < (uint) _list.Count) && (_list[(int)_index] == s);			
 		}
 
 		/// <exclude />
