@@ -123,11 +123,9 @@ namespace Vulcan
                 return this.Subtract((__VOFloat)n);
             }
             else if (n.IsInteger)
-                this._value -= (int)n;
+                return new __VOFloat(this._value - (int)n, this._digits, this._decimals);
             else
                 throw new Error(1u, "n", global::SR.GetString("ArgNotNumeric"));
-
-            return this;
         }
 
         public __VOFloat Add(__VOFloat n)
@@ -142,11 +140,9 @@ namespace Vulcan
                 return this.Add((__VOFloat)n);
             }
             else if (n.IsInteger)
-                this._value += (int)n;
+                return new __VOFloat(this._value + (int)n, this._digits, this._decimals);
             else
                 throw new Error(1u, "n", global::SR.GetString("ArgNotNumeric"));
-
-            return this;
         }
         #endregion
 
