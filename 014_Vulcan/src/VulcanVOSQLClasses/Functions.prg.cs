@@ -597,6 +597,7 @@ namespace VulcanVOSQLClasses
                         {
                             RT.ADel(aEnvironments, converted);
                             RT.ASize(aEnvironments, RT.ALen(aEnvironments) - 1u);
+                            nLen = RT.ALen(aEnvironments);
                             lSuccess = true;
                         }
                     }
