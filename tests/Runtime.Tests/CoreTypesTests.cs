@@ -18,6 +18,8 @@ namespace Runtime.Tests
             __Array b = new __Array((__Usual)1, (__Usual)"two");
             Assert.Equal(2, b.Count);
             Assert.Equal("two", (string)b.__GetElement(1));
+            b.Add(b);
+            Assert.Equal(4, b.Count);
             b.Lock(true);
             Assert.Throws<Error>(() => b.Add(3));
         }
@@ -29,6 +31,11 @@ namespace Runtime.Tests
             Assert.Equal("NAME", s.ToString());
             Assert.True(s == new __Symbol("NAME"));
             Assert.True(new __Symbol("ABC") < new __Symbol("ABD"));
+            __Symbol n = (string)null;
+            Assert.True(n.IsEmpty);
+            __Symbol m = __Symbol.Find("TEXT NO SYMBOL HOLDS");
+            Assert.False(m == "x");
+            Assert.True(m.CompareTo("x") < 0);
         }
 
         [Fact]
@@ -48,6 +55,10 @@ namespace Runtime.Tests
             Assert.False(f1 != f2);
             Assert.True(f1 >= f2);
             Assert.Equal(2.5, (f1 + f2).Value);
+            Assert.Equal(2.25, f1.Add((__Usual)1).Value);
+            Assert.Equal(1.25, f1.Value);
+            Assert.Equal(0.25, f1.Subtract((__Usual)1).Value);
+            Assert.Equal(1.25, f1.Value);
         }
 
         [Fact]

@@ -54,6 +54,7 @@ namespace Runtime.Tests
             Assert.Equal(2u, F.AtLine("x", "ab\r\ncx"));
             Assert.Equal(0u, F.AtLine("z", "ab\r\ncx"));
             Assert.Equal(2u, F.RAtLine("b", "ab\r\nb"));
+            Assert.Equal("<error in format string: '%V0$s'> | a", F.VO_Sprintf("%V0$s", "a"));
         }
 
         [Fact]
@@ -77,6 +78,7 @@ namespace Runtime.Tests
                 Assert.Equal(-3.0, (double)F.Round(-2.5, 0));
                 Assert.Equal(1, (int)F.Min(1, 2));
                 Assert.Equal("ABCD", F.L2Bin(0x44434241));
+                Assert.Equal(31, (int)F.Val(" 0x1F"));
                 F.SetDecimalSep(',');
                 Assert.Equal("  3,14", F.Str(3.14159, 6, 2));
             }
@@ -93,6 +95,7 @@ namespace Runtime.Tests
             string cOld = F.GetDateFormat();
             bool lCentury = F.SetCentury();
             uint nEpoch = F.SetEpoch();
+            uint nCountry = F.SetDateCountry();
             try
             {
                 F.SetDateFormat("dd.mm.yyyy");
@@ -103,6 +106,10 @@ namespace Runtime.Tests
                 Assert.Equal("20240305", F.DToS(d));
                 F.SetCentury(false);
                 Assert.False(F.SetCentury());
+                Assert.Equal("05.03.24", F.DToC(d));
+                F.SetDateCountry(5);
+                Assert.Equal(5u, F.SetDateCountry(0));
+                Assert.Equal(5u, F.SetDateCountry());
                 Assert.Equal("05.03.24", F.DToC(d));
                 F.SetEpoch(1950);
                 Assert.Equal(2049, F.CToD("01.01.49").Year);
@@ -117,6 +124,7 @@ namespace Runtime.Tests
                 F.SetDateFormat(cOld);
                 F.SetCentury(lCentury);
                 F.SetEpoch(nEpoch);
+                State.DateCountry = nCountry;
             }
         }
 

@@ -62,6 +62,8 @@ namespace Web.Tests
             string cForm = oSite.Submit(cPage, "btnSubmit", "Register");
             Assert.EndsWith("/HerdingRegister.aspx?eventid=20", oSite.Url.ToString());
             Assert.Contains("name=\"txtEventID\" value=\"20\"", cForm);
+            cPage = oSite.Get("/frmHerdingWithSytelio.aspx?EventID=20&EventDate=1/5/2009 12:00:00 AM&EventLoc=Springfield&EventCost=125&Eventtime=8:00am");
+            Assert.Contains("<span id=\"txtEventDate\">1/5/2009</span>", cPage);
         }
 
         private string Registration(string cName, string cDogAge)
