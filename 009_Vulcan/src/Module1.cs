@@ -9,7 +9,7 @@ using System.Security;
 /// unmanaged code can hold on to. The managed garbage collector will never move these fields, so
 /// pointers taken to them stay valid for the whole application domain.
 /// </summary>
-internal class Module1
+internal partial class Module1
 {
 	/// <summary>
 	/// These are pinned progress and happening objects. Their addresses may be passed to unmanaged
