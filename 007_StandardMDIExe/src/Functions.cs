@@ -71,9 +71,9 @@ namespace StandardMDI.Exe
         [STAThread]
         static public int Start()
         {
-            // Module1.e runs before the application object is built and Module1.f runs after it,
+            // Module1.Init runs before the application object is built and Module1.Exit runs after it,
             // whether Start returned normally or threw; keep the pair around the try block.
-            Module1.e();
+            Module1.Init();
             int bError = 0;
             try
             {
@@ -97,7 +97,7 @@ namespace StandardMDI.Exe
             }
             // This cleanup runs after an error has been shown too, because the catch does not
             // return or rethrow.
-            Module1.f();
+            Module1.Exit();
             // Finalizers are forced to run here, before the exit code is returned, so objects left
             // from the application run are finalized while the process is still active.
             GC.Collect();

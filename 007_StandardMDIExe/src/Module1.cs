@@ -4,14 +4,14 @@
 /// </summary>
 internal static class Module1
 {
-	internal static void e()
+	internal static void Init()
 	{
 		Vulcan.Runtime.State.AppModule = typeof(StandardMDI.Exe.Functions).Module;
 		QuasaTecFuncs.Functions.__n9f7b49565799606c48825301();
 		StandardMDI.Exe.Functions.InitStartupHook();
 	}
 
-	internal static void f()
+	internal static void Exit()
 	{
 		StandardMDI.Exe.Functions.CleanupShutdownHook();
 		// the runtime's exit: the files of work areas left open are closed
