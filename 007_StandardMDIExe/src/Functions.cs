@@ -74,11 +74,11 @@ namespace StandardMDI.Exe
             // Module1.Init runs before the application object is built and Module1.Exit runs after it,
             // whether Start returned normally or threw; keep the pair around the try block.
             Module1.Init();
-            int bError = 0;
+            int nExitCode = 0;
             try
             {
-                var win = new XApp();
-                win.Start();
+                var oApp = new XApp();
+                oApp.Start();
             }
             catch (Exception ex)
             {
@@ -104,7 +104,7 @@ namespace StandardMDI.Exe
             GC.WaitForPendingFinalizers();
             // This is always 0; a failure is reported only through the error box, never through
             // the exit code.
-            return bError;
+            return nExitCode;
         }
     }
 }
