@@ -47,15 +47,15 @@ namespace Vulcan.VO
             {
                 // Collects the unmanaged buffers that the string-to-PSZ conversion allocates. The
                 // finally block frees them even when the call throws.
-                System.Collections.Generic.List<System.IntPtr> psz1Release = default;
+                System.Collections.Generic.List<System.IntPtr> pszRelease = default;
                 try
                 {
-                    psz1Release = new System.Collections.Generic.List<System.IntPtr>();
-                    VulcanVOWin32APILibrary.Functions.SetConsoleTitle(new Vulcan.__Psz(Vulcan.Internal.CompilerServices.String2Psz(((string)value), psz1Release)));
+                    pszRelease = new System.Collections.Generic.List<System.IntPtr>();
+                    VulcanVOWin32APILibrary.Functions.SetConsoleTitle(new Vulcan.__Psz(Vulcan.Internal.CompilerServices.String2Psz(((string)value), pszRelease)));
                 }
                 finally
                 {
-                    Vulcan.Internal.CompilerServices.String2PszRelease(psz1Release);
+                    Vulcan.Internal.CompilerServices.String2PszRelease(pszRelease);
                 }
             }
         }
