@@ -20,8 +20,8 @@ namespace Vulcan.VO
             {
                 // Packs a COORD into one 32-bit value, with Y in the high 16 bits and X in the low
                 // 16 bits. For example X=5 and Y=2 give 0x00020005.
-                uint dwCursorPosition = (((uint)QuasaTecFuncs.Functions.IVarGet((((object)Vulcan.__Usual.ToObject(value))), "Y")) << 16) | ((uint)QuasaTecFuncs.Functions.IVarGet((((object)Vulcan.__Usual.ToObject(value))), "X"));
-                bool ocResult = VulcanVOWin32APILibrary.Functions.SetConsoleCursorPosition(this.hConOut, dwCursorPosition);
+                uint dwCursorPosition = (((uint)QuasaTecFuncs.Functions.IVarGet(Vulcan.__Usual.ToObject(value), "Y")) << 16) | ((uint)QuasaTecFuncs.Functions.IVarGet(Vulcan.__Usual.ToObject(value), "X"));
+                VulcanVOWin32APILibrary.Functions.SetConsoleCursorPosition(this.hConOut, dwCursorPosition);
             }
         }
 
@@ -37,7 +37,7 @@ namespace Vulcan.VO
             set
             {
                 // Only the low 16 bits reach the console as colour attributes.
-                bool ocResult = VulcanVOWin32APILibrary.Functions.SetConsoleTextAttribute(this.hConOut, ((ushort)value));
+                VulcanVOWin32APILibrary.Functions.SetConsoleTextAttribute(this.hConOut, ((ushort)value));
             }
         }
 
@@ -63,7 +63,6 @@ namespace Vulcan.VO
         [Vulcan.Internal.ClipperCallingConvention(new string[] {"sMsg"})]
         public virtual unsafe Vulcan.__Usual Write(params Vulcan.__Usual[] arguments)
         {
-            Vulcan.__Usual ocResult = default(Vulcan.__Usual);
             Vulcan.__Usual sMsg = default(Vulcan.__Usual);
             if (((arguments != null) && arguments.Length > 0))
             {
@@ -78,28 +77,24 @@ namespace Vulcan.VO
                 uint iWritten = (uint)((string)Vulcan.__Usual.ToObject(sMsg)).Length;
                 result = (QuasaTecFuncs.Functions.FWrite(this.hConOut, ((string)Vulcan.__Usual.ToObject(sMsg)), iWritten) == iWritten);
             }
-            ocResult = ((Vulcan.__Usual)result);
-            return ocResult;
+            return result;
         }
 
         [Vulcan.Internal.ClipperCallingConvention(new string[] {"sMsg"})]
         public virtual Vulcan.__Usual WriteLine(params Vulcan.__Usual[] arguments)
         {
-            Vulcan.__Usual ocResult = default(Vulcan.__Usual);
             Vulcan.__Usual sMsg = default(Vulcan.__Usual);
             if (((arguments != null) && arguments.Length > 0))
             {
                 sMsg = arguments[0];
             }
             // Appends CR and LF, so the written length is the message length plus 2.
-            ocResult = this.Write(new Vulcan.__Usual[] { sMsg + ((Vulcan.__Usual)"\r") + ((Vulcan.__Usual)"\n") });
-            return ocResult;
+            return this.Write(new Vulcan.__Usual[] { sMsg + ((Vulcan.__Usual)"\r") + ((Vulcan.__Usual)"\n") });
         }
 
         [Vulcan.Internal.ClipperCallingConvention(new string[] {"sMsg"})]
         public virtual unsafe Vulcan.__Usual WriteError(params Vulcan.__Usual[] arguments)
         {
-            Vulcan.__Usual ocResult = default(Vulcan.__Usual);
             Vulcan.__Usual sMsg = default(Vulcan.__Usual);
             if (((arguments != null) && arguments.Length > 0))
             {
@@ -111,8 +106,7 @@ namespace Vulcan.VO
                 uint iWritten = (uint)((string)Vulcan.__Usual.ToObject(sMsg)).Length;
                 result = (QuasaTecFuncs.Functions.FWrite(this.hConErr, ((string)Vulcan.__Usual.ToObject(sMsg)), iWritten) == iWritten);
             }
-            ocResult = ((Vulcan.__Usual)result);
-            return ocResult;
+            return result;
         }
     }
 }
