@@ -139,7 +139,7 @@ public class ChoiceDialog : _ChoiceDialog
         {
             uint nLen = ALen(this._aChoices);
             this._cFilter = cFilter;
-            GoogleFilter oG = new GoogleFilter(new __Usual[]
+            GoogleFilter oFilter = new GoogleFilter(new __Usual[]
             {
                 (__Usual)this._cFilter
             });
@@ -150,7 +150,7 @@ public class ChoiceDialog : _ChoiceDialog
                 // is kept so the filtered grid does not share the row with _aChoices.
                 if (IsArray(this._aChoices.__GetElement((int)i - 1)))
                 {
-                    if ((bool)oG.Fit(new __Usual[]
+                    if ((bool)oFilter.Fit(new __Usual[]
                     {
                         this._aChoices.__GetElement((int)i - 1, 0)
                     }))
@@ -161,7 +161,7 @@ public class ChoiceDialog : _ChoiceDialog
                 }
                 else
                 {
-                    if ((bool)oG.Fit(new __Usual[]
+                    if ((bool)oFilter.Fit(new __Usual[]
                     {
                         this._aChoices.__GetElement((int)i - 1)
                     }))

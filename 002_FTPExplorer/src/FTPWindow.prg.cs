@@ -186,7 +186,7 @@ public partial class FTPWindow : _FTPWindow
 		// Variables declaration
 
 		uint nItem;
-		uint nDriver;
+		uint nEntries;
 
 		// Variables assignment
 
@@ -229,7 +229,7 @@ public partial class FTPWindow : _FTPWindow
 
 		// The "D" attribute makes the listing include folders as well as files.
 		_aLocal = RT.Directory((string)cDirectory + "*.*", "D");
-		nDriver = RT.ALen(_aLocal);
+		nEntries = RT.ALen(_aLocal);
 		__Array aTemp = (__Array)__Usual.ToObject(__GetDir(_aLocal));
 		RT.ASort(aTemp, default(__Usual), default(__Usual), new NameOrderBlock());
 
@@ -242,7 +242,7 @@ public partial class FTPWindow : _FTPWindow
 		{
 			// The previous selection is kept, but never past the number of entries read, so it
 			// stays inside the list after a folder change.
-			nItem = (uint)RT.Min(nDriver, nItem);
+			nItem = (uint)RT.Min(nEntries, nItem);
 		}
 
 		oDCLocalBox.CurrentItemNo = nItem;
@@ -925,7 +925,7 @@ public partial class FTPWindow : _FTPWindow
 
 		uint i;
 		string cRemote = "";
-		int cMode;
+		int nSize;
 
 		// Variables assignment
 
@@ -942,10 +942,10 @@ public partial class FTPWindow : _FTPWindow
 		for (i = 1; i <= nCount; i++)
 		{
 			cRemote = (string)aFiles.__GetElement(new int[] { (int)i - 1, 0 });
-			cMode = (int)aFiles.__GetElement(new int[] { (int)i - 1, 1 });
+			nSize = (int)aFiles.__GetElement(new int[] { (int)i - 1, 1 });
 			// A failed transfer stops the rest of the selection, so later files are not tried
 			// after an error.
-			if (!(bool)GetLowLevel(cRemote, cMode))
+			if (!(bool)GetLowLevel(cRemote, nSize))
 			{
 				RaiseFTPError();
 				break;
@@ -968,7 +968,7 @@ public partial class FTPWindow : _FTPWindow
 
 		uint i;
 		string cLocal = "";
-		int cMode;
+		int nSize;
 
 		// Variables assignment
 
@@ -991,9 +991,9 @@ public partial class FTPWindow : _FTPWindow
 		for (i = 1; i <= nCount; i++)
 		{
 			cLocal = (string)aFiles.__GetElement(new int[] { (int)i - 1, 0 });
-			cMode = (int)aFiles.__GetElement(new int[] { (int)i - 1, 1 });
+			nSize = (int)aFiles.__GetElement(new int[] { (int)i - 1, 1 });
 
-			if (cMode < 0)
+			if (nSize < 0)
 			{
 				// A folder selected for upload is only created on the server, not copied with its
 				// content; both panes open it only when it was the sole selection.
@@ -1005,7 +1005,7 @@ public partial class FTPWindow : _FTPWindow
 			}
 			else
 			{
-				if (!(bool)PutLowLevel(cLocal, cMode))
+				if (!(bool)PutLowLevel(cLocal, nSize))
 				{
 					RaiseFTPError();
 					break;
@@ -1335,7 +1335,7 @@ public partial class FTPWindow : _FTPWindow
 
 		int nWidth, nHeight;
 		int n = 0, nDelta;
-		int iSize = 0;
+		int nRightX = 0;
 
 		// Variables assignment
 		if (_lInResize)
@@ -1393,21 +1393,21 @@ public partial class FTPWindow : _FTPWindow
 			// The bar is widened before nWidth is halved, because it alone spans both panes.
 			oDCFTPBar.Size = new Dimension(nWidth, GetCoord(oDCFTPBar.Size, "Height"));
 			oDCFTPBar.Origin = new Point(GetCoord(oDCFTPBar.Origin, "X"), n);
-			// iSize is the X origin of every right-hand (server) control: half the full window
+			// nRightX is the X origin of every right-hand (server) control: half the full window
 			// width plus 2, e.g. width 800 gives 402.
-			iSize = (int)RT.Integer(RT.IVarGet(__Usual.ToObject(oDimension), "Width") / (__Usual)2) + 2;
+			nRightX = (int)RT.Integer(RT.IVarGet(__Usual.ToObject(oDimension), "Width") / (__Usual)2) + 2;
 			// From here nWidth is the width of one pane: half the usable width minus 2, e.g.
 			// usable 780 gives 388.
 			nWidth = (int)RT.Integer((__Usual)nWidth / (__Usual)2) - 2;
 			n -= nDelta;
 			nDelta = GetCoord(oDCSC_LocalDir.Origin, "Y") - GetCoord(oDCLocalDir.Origin, "Y");
 			oDCSC_LocalDir.Origin = new Point(GetCoord(oDCSC_LocalDir.Origin, "X"), n);
-			oDCSC_CurDir.Origin = new Point(iSize, n);
+			oDCSC_CurDir.Origin = new Point(nRightX, n);
 			n -= nDelta;
 			oDCLocalDir.Size = new Dimension(nWidth, GetCoord(oDCLocalDir.Size, "Height"));
 			oDCLocalDir.Origin = new Point(GetCoord(oDCLocalDir.Origin, "X"), n);
 			oDCCurDir.Size = new Dimension(nWidth, GetCoord(oDCCurDir.Size, "Height"));
-			oDCCurDir.Origin = new Point(iSize, n);
+			oDCCurDir.Origin = new Point(nRightX, n);
 			// The list boxes fill the height left between the button row and the folder-name row,
 			// less a 16-pixel margin.
 			nDelta = nHeight - 16 - GetCoord(oDCSC_Server.Origin, "Y") + GetCoord(oDCLocalDir.Origin, "Y") - GetCoord(oDCSC_Server.Size, "Height") - GetCoord(oCCFTPPutFile.Size, "Height");
@@ -1415,7 +1415,7 @@ public partial class FTPWindow : _FTPWindow
 			oDCLocalBox.Size = new Dimension(nWidth, nDelta);
 			oDCLocalBox.Origin = new Point(GetCoord(oDCLocalBox.Origin, "X"), n);
 			oDCFileBox.Size = new Dimension(nWidth, nDelta);
-			oDCFileBox.Origin = new Point(iSize, n);
+			oDCFileBox.Origin = new Point(nRightX, n);
 			// Each pane carries four buttons separated by 2-pixel gaps, so a button gets a quarter
 			// of the pane width less the gap, e.g. pane 388 gives (386 / 4) - 2 = 94.
 			nWidth = (int)RT.Integer((__Usual)(nWidth - 2) / (__Usual)4) - 2;

@@ -21,7 +21,7 @@ namespace FTP_Explorer
 			__Usual uExpression = args != null && args.Length > 0 ? args[0] : default(__Usual);
 			bool lContains = false;
 			uint i, j, k;
-			int l;
+			int nHits;
 			int nWord;
 			bool lBreak = false;
 			__Array aCompare;
@@ -52,7 +52,7 @@ namespace FTP_Explorer
 
 			if (_lGoogle)
 			{
-				l = 0;
+				nHits = 0;
 
 				i = RT.ALen(_aWords);
 
@@ -73,7 +73,7 @@ namespace FTP_Explorer
 							if (oWord.lMissing)
 							{
 								nWord = 0;
-								l = 0;
+								nHits = 0;
 
 								lContains = false;
 
@@ -84,7 +84,7 @@ namespace FTP_Explorer
 							else
 							{
 								nWord++;
-								l++;
+								nHits++;
 							}
 						}
 					}
@@ -93,7 +93,7 @@ namespace FTP_Explorer
 					// and the result is false.
 					if (oWord.lRequired && nWord == 0)
 					{
-						l = 0;
+						nHits = 0;
 
 						lContains = false;
 
@@ -108,7 +108,7 @@ namespace FTP_Explorer
 
 				// Plain words count as hits too, so a match needs at least one hit from a
 				// non-excluded word. A filter made only of excluded words never matches.
-				lContains = (l > 0);
+				lContains = (nHits > 0);
 			}
 			else
 			{

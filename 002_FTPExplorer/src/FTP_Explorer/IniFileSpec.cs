@@ -30,12 +30,12 @@ namespace FTP_Explorer
 		[ClipperCallingConvention(new string[] { })]
 		public virtual unsafe __Usual Create(params __Usual[] args)
 		{
-			void* m_fopen;
+			void* hFile;
 
 			if (RT.Upper((string)FileName) != "WIN")
 			{
-				m_fopen = RT.FCreate2((string)FullPath, 0u);
-				RT.FClose(m_fopen);
+				hFile = RT.FCreate2((string)FullPath, 0u);
+				RT.FClose(hFile);
 			}
 
 			return new __Usual((object)this);
@@ -90,9 +90,9 @@ namespace FTP_Explorer
 			// number.
 			RT.Default(ref nDefault, (__Usual)0);
 
-			__Usual m_nValue = RT.Val((string)this.GetString(sSection, sEntry, (__Usual)RT.NTrim(nDefault)));
+			__Usual nValue = RT.Val((string)this.GetString(sSection, sEntry, (__Usual)RT.NTrim(nDefault)));
 
-			return m_nValue;
+			return nValue;
 		}
 
 		[ClipperCallingConvention(new string[] { "sSection", "sEntry", "nDefault" })]
@@ -119,10 +119,10 @@ namespace FTP_Explorer
 
 			RT.Default(ref lDefault, (__Usual)false);
 
-			__Usual m_nValue = this.GetInt(sSection, sEntry, (__Usual)((bool)lDefault ? 1 : 0));
+			__Usual nValue = this.GetInt(sSection, sEntry, (__Usual)((bool)lDefault ? 1 : 0));
 
 			// Any nonzero stored number reads as true.
-			return (__Usual)__Usual.__InexactNotEquals(m_nValue, (__Usual)0);
+			return (__Usual)__Usual.__InexactNotEquals(nValue, (__Usual)0);
 		}
 
 		[ClipperCallingConvention(new string[] { "sSection", "sEntry", "lDefault" })]
@@ -144,40 +144,40 @@ namespace FTP_Explorer
 		public virtual unsafe __Usual GetSection(params __Usual[] args)
 		{
 			__Usual sSection = Arg(args, 0);
-			string m_cTemp, cEntryName;
-			uint m_nTemp, nFind;
-			void* m_pData;
+			string cNames, cEntryName;
+			uint nLength, nFind;
+			void* pBuffer;
 			__Array aTemp;
 			List<IntPtr> aPsz = new List<IntPtr>();
 
 			try
 			{
-				m_cTemp = "";
+				cNames = "";
 				cEntryName = "";
 				aTemp = new __Array(new __Usual[0]);
 				// 64000 bytes holds the double-null-terminated list of key names; a longer list is
 				// cut off by the API.
-				m_pData = RT.MemAlloc(64000u);
+				pBuffer = RT.MemAlloc(64000u);
 
 				// A null key asks for all key names in the section. The return value is cast to
 				// ushort because the buffer size is below 65536.
-				m_nTemp = (ushort)Win32.GetPrivateProfileString(ToPsz(RT.AllTrim((string)sSection), aPsz), new __Psz(IntPtr.Zero), ToPsz("", aPsz), new __Psz((IntPtr)m_pData), 64000u, ToPsz((string)this.FullPath, aPsz));
+				nLength = (ushort)Win32.GetPrivateProfileString(ToPsz(RT.AllTrim((string)sSection), aPsz), new __Psz(IntPtr.Zero), ToPsz("", aPsz), new __Psz((IntPtr)pBuffer), 64000u, ToPsz((string)this.FullPath, aPsz));
 
-				m_cTemp = RT.Mem2String(m_pData, m_nTemp);
+				cNames = RT.Mem2String(pBuffer, nLength);
 
-				RT.MemFree(m_pData);
+				RT.MemFree(pBuffer);
 
 				// Each name ends in a NUL. The search starts at position 2, so an empty leading
 				// name cannot end the loop early. Each remaining name is cut off in turn.
-				while ((nFind = RT.At3("\0", m_cTemp, 2u)) != 0)
+				while ((nFind = RT.At3("\0", cNames, 2u)) != 0)
 				{
-					cEntryName = RT.Left(m_cTemp, nFind - 1);
+					cEntryName = RT.Left(cNames, nFind - 1);
 
 					// Each pair is [name, value], and each value is read by a separate GetString
 					// call.
 					RT.AAdd(aTemp, (__Usual)new __Array(new __Usual[] { (__Usual)cEntryName, this.GetString(sSection, (__Usual)cEntryName) }));
 
-					m_cTemp = RT.SubStr2(m_cTemp, nFind + 1);
+					cNames = RT.SubStr2(cNames, nFind + 1);
 				}
 
 				return (__Usual)aTemp;
@@ -191,33 +191,33 @@ namespace FTP_Explorer
 		[ClipperCallingConvention(new string[] { })]
 		public virtual unsafe __Usual GetSectionNames(params __Usual[] args)
 		{
-			string m_cTemp, cEntryName;
-			uint m_nTemp, nFind;
-			void* m_pData;
+			string cNames, cEntryName;
+			uint nLength, nFind;
+			void* pBuffer;
 			__Array aTemp;
 			List<IntPtr> aPsz = new List<IntPtr>();
 
 			try
 			{
-				m_cTemp = "";
+				cNames = "";
 				cEntryName = "";
 				aTemp = new __Array(new __Usual[0]);
-				m_pData = RT.MemAlloc(64000u);
+				pBuffer = RT.MemAlloc(64000u);
 
 				// A null section asks for all section names in the file.
-				m_nTemp = (ushort)Win32.GetPrivateProfileString(new __Psz(IntPtr.Zero), new __Psz(IntPtr.Zero), ToPsz("", aPsz), new __Psz((IntPtr)m_pData), 64000u, ToPsz((string)this.FullPath, aPsz));
+				nLength = (ushort)Win32.GetPrivateProfileString(new __Psz(IntPtr.Zero), new __Psz(IntPtr.Zero), ToPsz("", aPsz), new __Psz((IntPtr)pBuffer), 64000u, ToPsz((string)this.FullPath, aPsz));
 
-				m_cTemp = RT.Mem2String(m_pData, m_nTemp);
+				cNames = RT.Mem2String(pBuffer, nLength);
 
-				RT.MemFree(m_pData);
+				RT.MemFree(pBuffer);
 
-				while ((nFind = RT.At3("\0", m_cTemp, 2u)) != 0)
+				while ((nFind = RT.At3("\0", cNames, 2u)) != 0)
 				{
-					cEntryName = RT.Left(m_cTemp, nFind - 1);
+					cEntryName = RT.Left(cNames, nFind - 1);
 
 					RT.AAdd(aTemp, (__Usual)cEntryName);
 
-					m_cTemp = RT.SubStr2(m_cTemp, nFind + 1);
+					cNames = RT.SubStr2(cNames, nFind + 1);
 				}
 
 				return (__Usual)aTemp;
@@ -232,8 +232,8 @@ namespace FTP_Explorer
 		public virtual unsafe __Usual GetString(params __Usual[] args)
 		{
 			__Usual sSection = Arg(args, 0), sEntry = Arg(args, 1), sDefault = Arg(args, 2);
-			string m_cTemp;
-			void* m_pData;
+			string cValue;
+			void* pBuffer;
 			List<IntPtr> aPsz = new List<IntPtr>();
 
 			try
@@ -242,15 +242,15 @@ namespace FTP_Explorer
 				// back; AllTrim then turns it into an empty string.
 				RT.Default(ref sDefault, (__Usual)" ");
 
-				m_cTemp = "";
+				cValue = "";
 				// Values longer than 8191 characters are cut off at the buffer size.
-				m_pData = RT.MemAlloc(8192u);
-				Win32.GetPrivateProfileString(ToPsz(RT.AllTrim((string)sSection), aPsz), ToPsz(RT.AllTrim((string)sEntry), aPsz), ToPsz(RT.AllTrim((string)sDefault), aPsz), new __Psz((IntPtr)m_pData), 8192u, ToPsz((string)this.FullPath, aPsz));
-				m_cTemp = RT.Psz2String(new __Psz((IntPtr)m_pData));
-				RT.MemFree(m_pData);
+				pBuffer = RT.MemAlloc(8192u);
+				Win32.GetPrivateProfileString(ToPsz(RT.AllTrim((string)sSection), aPsz), ToPsz(RT.AllTrim((string)sEntry), aPsz), ToPsz(RT.AllTrim((string)sDefault), aPsz), new __Psz((IntPtr)pBuffer), 8192u, ToPsz((string)this.FullPath, aPsz));
+				cValue = RT.Psz2String(new __Psz((IntPtr)pBuffer));
+				RT.MemFree(pBuffer);
 
 				// Leading and trailing blanks of the stored value are never returned.
-				return (__Usual)RT.AllTrim(m_cTemp);
+				return (__Usual)RT.AllTrim(cValue);
 			}
 			finally
 			{

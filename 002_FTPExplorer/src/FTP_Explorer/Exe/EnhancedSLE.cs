@@ -192,7 +192,7 @@ namespace FTP_Explorer.Exe
             __Usual oEvent = __Usual._NIL;
             if (args != null && args.Length >= (1)) oEvent = args[0];
             uint nMessage = 0;
-            string oEditString = "";
+            string cClipText = "";
             // Each case only inspects or rewrites the event; every message still reaches
             // base.Dispatch at the end unless a mask or uniqueness check returns early with
             // EventReturnValue set.
@@ -241,16 +241,16 @@ namespace FTP_Explorer.Exe
                 // becomes "abcde". A TextLimit of 0 means no cut.
                 case 0x302:
                     {
-                        oEditString = (string) ((object) (new Clipboard().RetrieveString()));
-                        if (!Empty((__Usual) oEditString))
+                        cClipText = (string) ((object) (new Clipboard().RetrieveString()));
+                        if (!Empty((__Usual) cClipText))
                         {
-                            oEditString = (string) (AllTrim(oEditString));
+                            cClipText = (string) (AllTrim(cClipText));
                             int nLimit = 0;
-                            bool isbool2 = ((nLimit = (int) (this.TextLimit))>(0)) && ((int?) oEditString?.Length > nLimit);
+                            bool isbool2 = ((nLimit = (int) (this.TextLimit))>(0)) && ((int?) cClipText?.Length > nLimit);
                             if (isbool2)
                             {
-                                oEditString = (string) (Left(oEditString,(uint)nLimit));
-                                new Clipboard().Insert(oEditString);
+                                cClipText = (string) (Left(cClipText,(uint)nLimit));
+                                new Clipboard().Insert(cClipText);
                             }
                         }
                         break;

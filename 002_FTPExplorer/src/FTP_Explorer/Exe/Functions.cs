@@ -176,7 +176,7 @@ namespace FTP_Explorer.Exe
         [Vulcan.Internal.ClipperCallingConvention(new string[] { })]
         public static unsafe __Usual GetDriveList(params __Usual[] args)
         {
-            List<IntPtr> oT1 = new List<IntPtr>();
+            List<IntPtr> pszList = new List<IntPtr>();
             try
             {
                 __Array aDrives;
@@ -189,7 +189,7 @@ namespace FTP_Explorer.Exe
                 for (uint i = 26u; i >= 1u; i--)
                 { 
                     cDrive = QuasaTecFuncs.Functions.Chr(nOffset + i) + ":";
-                    uint nDriveType = VulcanVOWin32APILibrary.Functions.GetDriveType(new __Psz(Vulcan.Internal.CompilerServices.String2Psz(cDrive + "\\", oT1)));
+                    uint nDriveType = VulcanVOWin32APILibrary.Functions.GetDriveType(new __Psz(Vulcan.Internal.CompilerServices.String2Psz(cDrive + "\\", pszList)));
                     // 0 = unknown drive, 1 = no root directory
                     if (nDriveType != 0u && nDriveType != 1u)
                     {
@@ -216,7 +216,7 @@ namespace FTP_Explorer.Exe
             {
                 // Releases every native string that String2Psz created inside the loop, including
                 // when an exception is thrown.
-                Vulcan.Internal.CompilerServices.String2PszRelease(oT1);
+                Vulcan.Internal.CompilerServices.String2PszRelease(pszList);
             }
         }
 
