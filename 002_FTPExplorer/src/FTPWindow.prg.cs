@@ -1072,11 +1072,9 @@ public partial class FTPWindow : _FTPWindow
 			a = args[0];
 		}
 
-		string cDir = "";
 		NewDirDialog oDlg = new NewDirDialog(this, a);
 		oDlg.Show();
-		cDir = (string)oDlg.NewDir;
-		return cDir;
+		return (string)oDlg.NewDir;
 	}
 
 	[ClipperCallingConvention(new string[] { })]

@@ -164,8 +164,7 @@ public class FileListView : Vulcan.VO.ListView
         oLvi.SetText(((__Array)aFile)[4], new __Symbol("ATTR"));
         oLvi.SetValue(((__Array)aFile)[4], new __Symbol("ATTR"));
         this.AddItem(__Usual.op_Implicit(oLvi));
-        var uResult = __Usual.op_Implicit(this);
-        return uResult;
+        return __Usual.op_Implicit(this);
     }
     [Vulcan.Internal.ClipperCallingConvention("oEvent")]
     public override Vulcan.__Usual Dispatch(params Vulcan.__Usual[] a)
@@ -280,8 +279,7 @@ public class FileListView : Vulcan.VO.ListView
             Functions.AAdd(aItems, __Usual.op_Implicit(oLvi));
             oLvi = __Usual.ToObject(this.NextSelected());
         };
-        __Usual result = aItems;
-        return result;
+        return aItems;
     }
     [Vulcan.Internal.ClipperCallingConvention("oLVI1", "oLVI2")]
     public virtual Vulcan.__Usual MySort(params Vulcan.__Usual[] a)

@@ -38,9 +38,7 @@ public class WinIniFileSpec : IniFileSpec
 			RT.Default(ref nDefault, 0);
 
 			// Get the entry value
-			int nRetval = (int)Win32.GetProfileInt(new __Psz(String2Psz((string)sSection, aAnsiStrings)), new __Psz(String2Psz((string)sEntry, aAnsiStrings)), (int)nDefault);
-
-			return nRetval;
+			return (int)Win32.GetProfileInt(new __Psz(String2Psz((string)sSection, aAnsiStrings)), new __Psz(String2Psz((string)sEntry, aAnsiStrings)), (int)nDefault);
 		}
 		finally
 		{

@@ -90,9 +90,7 @@ namespace FTP_Explorer
 			// number.
 			RT.Default(ref nDefault, (__Usual)0);
 
-			__Usual nValue = RT.Val((string)this.GetString(sSection, sEntry, (__Usual)RT.NTrim(nDefault)));
-
-			return nValue;
+			return RT.Val((string)this.GetString(sSection, sEntry, (__Usual)RT.NTrim(nDefault)));
 		}
 
 		[ClipperCallingConvention(new string[] { "sSection", "sEntry", "nDefault" })]

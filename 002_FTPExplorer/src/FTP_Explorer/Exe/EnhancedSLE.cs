@@ -99,7 +99,7 @@ namespace FTP_Explorer.Exe
                     // A date value switches OverWrite to mode 2 before assigning.
                     OverWrite = (__Usual) 2;
                 }
-                var xGet = (__Usual) (base.Value = xValue);
+                base.Value = xValue;
                 return;
             }
         }
@@ -168,8 +168,7 @@ namespace FTP_Explorer.Exe
         public override unsafe __Usual Disable(params __Usual[] args)
         {
             __Usual lTrue = __Usual._NIL;
-            bool isbool1 = (args != null) && (args.Length >= (1));
-            if (isbool1)
+            if (args != null && args.Length >= (1))
             {
                 lTrue = args[0];
             }
@@ -182,8 +181,7 @@ namespace FTP_Explorer.Exe
                 SendMessage(_nHandle,0x28,0u, 0);
             }
             // Passing true does a real Disable. Otherwise only the WS_DISABLED style bit is set.
-            __Usual xRetVal =  ((IsLogic(lTrue)) && ((bool)lTrue))?(__Usual) (base.Disable()):(__Usual) (this.SetStyle(0x8000000,true));
-            return (__Usual) xRetVal;
+            return ((IsLogic(lTrue)) && ((bool)lTrue))?(__Usual) (base.Disable()):(__Usual) (this.SetStyle(0x8000000,true));
         }
 
         [ClipperCallingConvention(new string[] { "oEvent" })]
@@ -246,8 +244,7 @@ namespace FTP_Explorer.Exe
                         {
                             cClipText = (string) (AllTrim(cClipText));
                             int nLimit = 0;
-                            bool isbool2 = ((nLimit = (int) (this.TextLimit))>(0)) && ((int?) cClipText?.Length > nLimit);
-                            if (isbool2)
+                            if (((nLimit = (int) (this.TextLimit))>(0)) && ((int?) cClipText?.Length > nLimit))
                             {
                                 cClipText = (string) (Left(cClipText,(uint)nLimit));
                                 new Clipboard().Insert(cClipText);
@@ -272,8 +269,7 @@ namespace FTP_Explorer.Exe
         [ClipperCallingConvention(new string[] { })]
         public override __Usual Enable(params __Usual[] args)
         {
-            __Usual xRetVal = (__Usual) (base.Enable());
-            return (__Usual) xRetVal;
+            return base.Enable();
         }
 
         [ClipperCallingConvention(new string[] { "lEnable" })]
@@ -297,8 +293,7 @@ namespace FTP_Explorer.Exe
         public override __Usual FocusChange(params __Usual[] args)
         {
             __Usual oEvent = __Usual._NIL;
-            bool isbool3 = (args != null) && (args.Length >= (1));
-            if (isbool3)
+            if (args != null && args.Length >= (1))
             {
                 oEvent = args[0];
             }
@@ -332,8 +327,7 @@ namespace FTP_Explorer.Exe
         public override unsafe __Usual KeyDown(params __Usual[] args)
         {
             __Usual oEvent = __Usual._NIL;
-            bool isbool4 = (args != null) && (args.Length >= (1));
-            if (isbool4)
+            if (args != null && args.Length >= (1))
             {
                 oEvent = args[0];
             }
@@ -409,8 +403,7 @@ namespace FTP_Explorer.Exe
         public override __Usual MouseButtonUp(params __Usual[] args)
         {
             __Usual oEvent = __Usual._NIL;
-            bool isbool5 = (args != null) && (args.Length >= (1));
-            if (isbool5)
+            if (args != null && args.Length >= (1))
             {
                 oEvent = args[0];
             }
@@ -441,9 +434,7 @@ namespace FTP_Explorer.Exe
                     }
                 }
             }
-            __Usual xRetVal;
-            xRetVal = __Usual._NIL;
-            return (__Usual) xRetVal;
+            return __Usual._NIL;
         }
 
         [ClipperCallingConvention(new string[] { "kKey", "bCode" })]
@@ -451,8 +442,7 @@ namespace FTP_Explorer.Exe
         {
             __Usual kKey = __Usual._NIL;
             __Usual bCode = __Usual._NIL;
-            bool isbool6 = (args != null) && (args.Length >= (1));
-            if (isbool6)
+            if (args != null && args.Length >= (1))
             {
                 kKey = args[0];
                 if (args.Length > 1)

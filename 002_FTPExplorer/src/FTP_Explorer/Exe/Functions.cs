@@ -454,10 +454,8 @@ namespace FTP_Explorer.Exe
             }
 
             // 5 = SW_SHOW
-            void* v;
             // The result is the raw ShellExecute return value, passed through unchanged.
-            v = VulcanVOWin32APILibrary.Functions.ShellExecute(hwnd, pOp, pFile, pParam, pDir, 5);
-            uRetVal = (__Usual)v;
+            uRetVal = (__Usual)VulcanVOWin32APILibrary.Functions.ShellExecute(hwnd, pOp, pFile, pParam, pDir, 5);
             // Only buffers that were actually allocated are freed. pParam and pDir may stay zero.
             if ((IntPtr)pFile != IntPtr.Zero)
             {
