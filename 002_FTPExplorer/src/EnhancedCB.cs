@@ -98,7 +98,7 @@ public class EnhancedCB : CheckBox
             }
         }
         // Every message, handled above or not, still goes to the base Dispatch.
-        return (__Usual)base.Dispatch(new __Usual[]
+        return base.Dispatch(new __Usual[]
         {
             oEvent
         });

@@ -270,7 +270,7 @@ using GUI = VulcanVOGUIClasses.Functions;
 
 			while (pControlWindow != null)
 			{
-				oControl = (VObject)(object)GUI.GetObjectByHandle(pControlWindow);
+				oControl = (VObject)GUI.GetObjectByHandle(pControlWindow);
 
 				// A non-empty symbol filters by that class; otherwise only buttons, list boxes and
 				// edits are collected.

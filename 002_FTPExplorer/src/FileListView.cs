@@ -82,7 +82,7 @@ public class FileListView : Vulcan.VO.ListView
             {
                 if (y1 < y2)
                 {
-                    nResult = (int)-1;
+                    nResult = -1;
                 }
                 else
                 {
@@ -103,7 +103,7 @@ public class FileListView : Vulcan.VO.ListView
             // greater.
             if (x1 < x2)
             {
-                nResult = (int)-1;
+                nResult = -1;
             }
             else
             {

@@ -74,7 +74,7 @@ namespace FTP_Explorer.Exe
             set
             {
                 var xValue = value;
-                _bValid = (Codeblock)((object)__Usual.ToObject(xValue));
+                _bValid = (Codeblock)__Usual.ToObject(xValue);
                 return;
             }
         }
@@ -89,7 +89,7 @@ namespace FTP_Explorer.Exe
                 {
                     xVal = (__Usual) (CToD((string)this.TextValue));
                 }
-                return (__Usual) xVal;
+                return xVal;
             }
             set
             {
@@ -108,7 +108,7 @@ namespace FTP_Explorer.Exe
             set
             {
                 var xValue = value;
-                _bWhen = (Codeblock)((object)__Usual.ToObject(xValue));
+                _bWhen = (Codeblock)__Usual.ToObject(xValue);
                 return;
             }
         }
@@ -144,7 +144,7 @@ namespace FTP_Explorer.Exe
                 {
                     oWindow = (__Usual) (this.Owner);
                 }
-                ErrBox((Window) ((object)__Usual.ToObject(oWindow)),(string)cMessage);
+                ErrBox((Window) __Usual.ToObject(oWindow),(string)cMessage);
                 oWindow = __Usual._NIL;
                 this.SetFocus();
                 return (__Usual) false;
@@ -194,13 +194,13 @@ namespace FTP_Explorer.Exe
             // Each case only inspects or rewrites the event; every message still reaches
             // base.Dispatch at the end unless a mask or uniqueness check returns early with
             // EventReturnValue set.
-            switch ((nMessage = (uint) (IVarGet((object)__Usual.ToObject(oEvent),"Message"))))
+            switch ((nMessage = (uint) (IVarGet(__Usual.ToObject(oEvent),"Message"))))
             {
                 // WM_GETDLGCODE with Enter and Ctrl not held: WM_NEXTDLGCTL is posted with wParam
                 // 0, so Enter moves focus to the next control. Ctrl+Enter is left alone.
                 case 0x87:
                     {
-                        if (((IVarGet((object)__Usual.ToObject(oEvent),"wParam") == 13) && (GetKeyState(17) >= 0)))
+                        if (((IVarGet(__Usual.ToObject(oEvent),"wParam") == 13) && (GetKeyState(17) >= 0)))
                         {
                             PostMessage(_nHandle,0x28,0u, 0);
                         }
@@ -210,13 +210,13 @@ namespace FTP_Explorer.Exe
                 // becomes ',' (44) and the mask checks below are skipped for that key.
                 case 0x102:
                     {
-                        if (lPunktAlsKomma && IVarGet((object)__Usual.ToObject(oEvent),"wParam") == 46 && Type == "N")
+                        if (lPunktAlsKomma && IVarGet(__Usual.ToObject(oEvent),"wParam") == 46 && Type == "N")
                         {
-                            IVarPut((object)__Usual.ToObject(oEvent),"wParam",(__Usual) 44);
+                            IVarPut(__Usual.ToObject(oEvent),"wParam",(__Usual) 44);
                         }
-                        else if (!Empty(_cMask) && (IVarGet((object)__Usual.ToObject(oEvent),"wParam")) != (8))
+                        else if (!Empty(_cMask) && (IVarGet(__Usual.ToObject(oEvent),"wParam")) != (8))
                         {
-                            if (!InStr(Chr((uint) IVarGet((object)__Usual.ToObject(oEvent),"wParam")), _cMask))
+                            if (!InStr(Chr((uint) IVarGet(__Usual.ToObject(oEvent),"wParam")), _cMask))
                             {
                                 MessageBeep(64u);
                                 EventReturnValue = 1;
@@ -225,7 +225,7 @@ namespace FTP_Explorer.Exe
                             // Uniqueness is checked against the text before this character is
                             // inserted. With the text "AB", typing "A" is rejected and typing "C"
                             // is allowed.
-                            if (_lUnique && InStr(Chr((uint) IVarGet((object)__Usual.ToObject(oEvent),"wParam")),(string)((object)this.TextValue)))
+                            if (_lUnique && InStr(Chr((uint) IVarGet(__Usual.ToObject(oEvent),"wParam")),(string)((object)this.TextValue)))
                             {
                                 MessageBeep(64u);
                                 EventReturnValue = 1;
@@ -256,14 +256,14 @@ namespace FTP_Explorer.Exe
                 // owner has one.
                 case 0x101:
                     {
-                        if (IVarGet((object)__Usual.ToObject(oEvent),"wParam") == 44 && IsMethod(__Usual.ToObject(this.Owner),(string)new __Symbol("PRINT")))
+                        if (IVarGet(__Usual.ToObject(oEvent),"wParam") == 44 && IsMethod(__Usual.ToObject(this.Owner),(string)new __Symbol("PRINT")))
                         {
                             Send(this.Owner,(__Usual)new __Symbol("PRINT"));
                         }
                         break;
                     }
             }
-            return (__Usual) (base.Dispatch(oEvent));
+            return base.Dispatch(oEvent);
         }
 
         [ClipperCallingConvention(new string[] { })]
@@ -298,10 +298,10 @@ namespace FTP_Explorer.Exe
                 oEvent = args[0];
             }
 
-            var xRetVal = (__Usual) (base.FocusChange(oEvent));
+            var xRetVal = base.FocusChange(oEvent);
             // _lHasFocus is read after the base call. Disable relies on it to move focus away
             // before disabling.
-            _lHasFocus = (bool) (IVarGet((object)__Usual.ToObject(oEvent),"GotFocus"));
+            _lHasFocus = (bool) (IVarGet(__Usual.ToObject(oEvent),"GotFocus"));
 
             if (_lHasFocus)
             {
@@ -320,7 +320,7 @@ namespace FTP_Explorer.Exe
                 }
                 _lSelected = false;
             }
-            return (__Usual) xRetVal;
+            return xRetVal;
         }
 
         [ClipperCallingConvention(new string[] { "oEvent" })]
@@ -335,7 +335,7 @@ namespace FTP_Explorer.Exe
             uint nKeyCode = 0;
             uint nElement = 0;
             base.KeyDown(oEvent);
-            nKeyCode = (uint) (IVarGet((object)__Usual.ToObject(oEvent),"KeyCode"));
+            nKeyCode = (uint) (IVarGet(__Usual.ToObject(oEvent),"KeyCode"));
             if (nKeyCode != 0)
             {
                 // Down posts WM_NEXTDLGCTL with wParam 0 (next control), and Up posts it with
@@ -366,9 +366,9 @@ namespace FTP_Explorer.Exe
                     }
                     // The owner's table is used only if the owner exposes a SetKey access. Its
                     // blocks also receive this control, not the owner.
-                    if (IsAccess(__Usual.ToObject(this.Owner),(string)new __Symbol("SETKEY")) && (nElement = ScanKeyCode((__Array) ((object)__Usual.ToObject(IVarGet((object)__Usual.ToObject(this.Owner),"SetKey"))), nKeyCode)) != 0)
+                    if (IsAccess(__Usual.ToObject(this.Owner),(string)new __Symbol("SETKEY")) && (nElement = ScanKeyCode((__Array) __Usual.ToObject(IVarGet(__Usual.ToObject(this.Owner),"SetKey")), nKeyCode)) != 0)
                     {
-                        Eval(((__Array) ((object)__Usual.ToObject(IVarGet((object)__Usual.ToObject(this.Owner),"SetKey")))).__GetElement((int)nElement - 1, 1), (__Usual) this);
+                        Eval(((__Array) __Usual.ToObject(IVarGet(__Usual.ToObject(this.Owner),"SetKey"))).__GetElement((int)nElement - 1, 1), (__Usual) this);
                         return __Usual._NIL;
                     }
                 }
@@ -390,7 +390,7 @@ namespace FTP_Explorer.Exe
             uint nCount = (uint) ALen(aKeys);
             for (uint nIndex = 1; nIndex <= nCount; nIndex++)
             {
-                var aKey = (__Array)((object)__Usual.ToObject(aKeys.__GetElement((int)nIndex - 1)));
+                var aKey = (__Array)__Usual.ToObject(aKeys.__GetElement((int)nIndex - 1));
                 if (aKey.__GetElement(0) == (__Usual) nKeyCode)
                 {
                     return nIndex;
@@ -414,10 +414,10 @@ namespace FTP_Explorer.Exe
             base.MouseButtonUp(oEvent);
             // Left button only. A click beyond the trimmed text moves the caret back to the text
             // end. The first click in a visit selects everything unless wFocusSel is 2 or 3.
-            if (IVarGet((object)__Usual.ToObject(oEvent),"ButtonId") == 1)
+            if (IVarGet(__Usual.ToObject(oEvent),"ButtonId") == 1)
             {
-                nStart = (uint) (IVarGet((object)__Usual.ToObject(this.Selection),"Start"));
-                nFinish = (uint) (IVarGet((object)__Usual.ToObject(this.Selection),"Finish"));
+                nStart = (uint) (IVarGet(__Usual.ToObject(this.Selection),"Start"));
+                nFinish = (uint) (IVarGet(__Usual.ToObject(this.Selection),"Finish"));
                 if (nStart == nFinish)
                 {
                     nCurrent = (uint)(Trim((string) this.CurrentText)?.Length);
