@@ -68,9 +68,7 @@ namespace cyleTix.SelneTor
                 oDr.Close();
                 cErrMsg="";
             }
-            catch ( Exception exception1 ) {
-                Exception e;
-                e=exception1;
+            catch ( Exception e ) {
                 cErrMsg=e.Message;
             }
             finally {
@@ -79,7 +77,7 @@ namespace cyleTix.SelneTor
                     oConn=null;
                 }
             }
-            return (string)(cErrMsg);
+            return cErrMsg;
         }
         public string WriteTempRegistration() {
             OleDbCommand oCmd;
@@ -133,9 +131,7 @@ namespace cyleTix.SelneTor
                 oCmd.ExecuteNonQuery();
                 cErrMsg="";
             }
-            catch ( Exception exception1 ) {
-                Exception e;
-                e=exception1;
+            catch ( Exception e ) {
                 cErrMsg=e.Message;
             }
             finally {
@@ -144,7 +140,7 @@ namespace cyleTix.SelneTor
                     oConn=null;
                 }
             }
-            return (string)(cErrMsg);
+            return cErrMsg;
         }
         public string DogBreed
         {
@@ -231,9 +227,7 @@ namespace cyleTix.SelneTor
                 oDr.Close();
                 cErrMsg="";
             }
-            catch ( Exception exception1 ) {
-                Exception e;
-                e=exception1;
+            catch ( Exception e ) {
                 cErrMsg=e.Message;
             }
             finally {
@@ -242,7 +236,7 @@ namespace cyleTix.SelneTor
                     oConn=null;
                 }
             }
-            return (string)(cErrMsg);
+            return cErrMsg;
         }
         /// <summary>
         /// Returns the ConfNum of the pending row just written, matched on name, dog name, event
@@ -283,9 +277,7 @@ namespace cyleTix.SelneTor
                 oDR.Close();
                 cErrMsg="";
             }
-            catch ( Exception exception1 ) {
-                Exception e;
-                e=exception1;
+            catch ( Exception e ) {
                 cErrMsg=e.Message;
             }
             finally {
@@ -294,7 +286,7 @@ namespace cyleTix.SelneTor
                     oConn=null;
                 }
             }
-            return (string)(cErrMsg);
+            return cErrMsg;
         }
         public DateTime EventDate
         {
@@ -456,13 +448,11 @@ namespace cyleTix.SelneTor
                 }
                 cErrMsg="";
             }
-            catch ( Exception exception1 ) {
-                Exception e;
-                e=exception1;
+            catch ( Exception e ) {
                 cErrMsg=e.Message;
                 oConn=null;
             }
-            return (string)(cErrMsg);
+            return cErrMsg;
         }
         public string FullName
         {
@@ -508,7 +498,7 @@ namespace cyleTix.SelneTor
                 }
                 i = i + 1;
             }
-            return (string)(cRet);
+            return cRet;
         }
     }
 }
