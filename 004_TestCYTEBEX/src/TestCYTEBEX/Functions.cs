@@ -22,7 +22,6 @@ namespace TestCYTEBEX
             String cMsg, cConfNumber = null;
             Decimal nCost;
             DateTime dEvtDate;
-            Exception ex;
             try
             {
                 QuasaTecFuncs.Functions.QOut("Starting ConstClass Test");
@@ -83,9 +82,8 @@ namespace TestCYTEBEX
                 QuasaTecFuncs.Functions.QOut();
 
             }
-            catch (Exception exception)
+            catch (Exception ex)
             {
-                ex = exception;
                 MessageBox.Show(ex.Message);
             }
 
@@ -96,7 +94,6 @@ namespace TestCYTEBEX
             cMsg = null;
             nCost = 0;
             dEvtDate = new DateTime();
-            ex = null;
             // Collecting and then waiting for finalizers lets the component's finalizers run
             // before Start returns.
             GC.Collect();
