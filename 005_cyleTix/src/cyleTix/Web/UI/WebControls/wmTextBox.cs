@@ -76,21 +76,21 @@ namespace cyleTix.Web.UI.WebControls
 		protected override void Render(System.Web.UI.HtmlTextWriter output)
 		{
 			base.Render (output);
-			string output1;
+			string message;
 			// Message goes after the box's own markup; Static always shows it, Dynamic only while
 			// invalid, None never.
 			if(ErrorMessage!=null && ErrorMessage!="")
 			{
-				output1=" " + ErrorMessage + "";
+				message=" " + ErrorMessage + "";
 				if(_Display==DisplayType.Static)
 				{
-					output.Write(output1);
+					output.Write(message);
 				}
 				else if(_Display==DisplayType.Dynamic)
 				{
 					if (!IsValid) 
 					{	
-						output.Write(output1);;
+						output.Write(message);
 					}
 				}
 			}
