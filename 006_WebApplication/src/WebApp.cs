@@ -96,16 +96,15 @@ namespace WebApplication
 
 		public void Page_Load(Object Sender, EventArgs e)
 		{
-			frmEvents frmEvents1 = this;
 			this.HeadingMsg.Text = "Upcoming Events at Example Kennel Club";
-			this.EventsGrid.DataSource = (object)frmEvents1.FillGrid();
+			this.EventsGrid.DataSource = this.FillGrid();
 			this.EventsGrid.DataBind();
 		}
 
 		public ICollection FillGrid()
 		{
-			String text1 = ConfigurationManager.AppSettings["DSN"];
-			OleDbConnection oleDbConnection = new OleDbConnection((string)text1);
+			String dsn = ConfigurationManager.AppSettings["DSN"];
+			OleDbConnection oleDbConnection = new OleDbConnection(dsn);
 			oleDbConnection.Open();
 			String commandText = "select * from Events";
 			commandText += " Order by EventDate Desc";
