@@ -116,33 +116,33 @@ namespace WebApplication
 			boundColumn = new BoundColumn();
 			boundColumn.DataField = "EventTitle";
 			boundColumn.HeaderText = "Event";
-			this.EventsGrid.Columns.Add((DataGridColumn)boundColumn);
+			this.EventsGrid.Columns.Add(boundColumn);
 			boundColumn = new BoundColumn();
 			boundColumn.DataField = "EventDate";
 			boundColumn.HeaderText = "Date";
 			boundColumn.DataFormatString = "{0:MM-dd-yyyy}";
-			this.EventsGrid.Columns.Add((DataGridColumn)boundColumn);
+			this.EventsGrid.Columns.Add(boundColumn);
 			boundColumn = new BoundColumn();
 			boundColumn.DataField = "EventLocation";
 			boundColumn.HeaderText = "Loction";
-			this.EventsGrid.Columns.Add((DataGridColumn)boundColumn);
+			this.EventsGrid.Columns.Add(boundColumn);
 			boundColumn = new BoundColumn();
 			boundColumn.DataField = "EventDescription";
 			boundColumn.HeaderText = "Description";
 			boundColumn.ItemStyle.Width = (Unit)250;
 			boundColumn.ItemStyle.Wrap = true;
-			this.EventsGrid.Columns.Add((DataGridColumn)boundColumn);
+			this.EventsGrid.Columns.Add(boundColumn);
 			boundColumn = new BoundColumn();
 			boundColumn.DataField = "EventCost";
 			boundColumn.HeaderText = "Cost";
 			boundColumn.DataFormatString = "{0:c}";
-			this.EventsGrid.Columns.Add((DataGridColumn)boundColumn);
+			this.EventsGrid.Columns.Add(boundColumn);
 			ButtonColumn buttonColumn = new ButtonColumn();
 			buttonColumn.DataTextField = "EventOpen";
 			buttonColumn.ButtonType = ButtonColumnType.LinkButton;
 			buttonColumn.CommandName = "cancel";
 			buttonColumn.HeaderText = " ";
-			this.EventsGrid.Columns.Add((DataGridColumn)buttonColumn);
+			this.EventsGrid.Columns.Add(buttonColumn);
 			return dataSet.Tables[0].DefaultView;
 		}
 
@@ -174,7 +174,7 @@ namespace WebApplication
 					button.NavigateUrl = url;
 					button.Enabled = true;
 					dataGridItem.Cells[5].Controls.RemoveAt(0);
-					dataGridItem.Cells[5].Controls.Add((Control)button);
+					dataGridItem.Cells[5].Controls.Add(button);
 				}
 			}
 		}
@@ -227,21 +227,21 @@ namespace WebApplication
 		{
 			if(Page.IsValid)
 			{
-				Context.Items["country"] = (object) this.txtcountry.Value;
-				Context.Items["state"] = (object) this.txtState.Text;
-				Context.Items["fullname"] = (object) this.txtfullname.Text;
-				Context.Items["addr"] = (object) this.txtaddress.Text;
-				Context.Items["addr2"] = (object) this.txtaddress2.Text;
-				Context.Items["cit"] = (object) this.txtcity.Text;
-				Context.Items["state"] = (object) this.txtState.Text;
-				Context.Items["postal"] = (object) this.txtzip.Text;
-				Context.Items["phone"] = (object) this.txtphone.Text;
-				Context.Items["eml"] = (object) this.txtemail.Text;
-				Context.Items["dogname"] = (object) this.txtdogname.Text;
-				Context.Items["dogage"] = (object) this.txtdogage.Text;
-				Context.Items["dogbreed"] = (object) this.txtdogbreed.Text;
+				Context.Items["country"] = this.txtcountry.Value;
+				Context.Items["state"] = this.txtState.Text;
+				Context.Items["fullname"] = this.txtfullname.Text;
+				Context.Items["addr"] = this.txtaddress.Text;
+				Context.Items["addr2"] = this.txtaddress2.Text;
+				Context.Items["cit"] = this.txtcity.Text;
+				Context.Items["state"] = this.txtState.Text;
+				Context.Items["postal"] = this.txtzip.Text;
+				Context.Items["phone"] = this.txtphone.Text;
+				Context.Items["eml"] = this.txtemail.Text;
+				Context.Items["dogname"] = this.txtdogname.Text;
+				Context.Items["dogage"] = this.txtdogage.Text;
+				Context.Items["dogbreed"] = this.txtdogbreed.Text;
 
-				Context.Items["eventid"] = (object) this.txtEventID.Value;
+				Context.Items["eventid"] = this.txtEventID.Value;
 				Server.Transfer("HerdingRegister-Validate.aspx");
 			}
 		}
@@ -317,21 +317,21 @@ namespace WebApplication
 		{
 			if(Page.IsValid)
 			{
-				Context.Items["country"] = (object) this.txtcountry.Value;
-				Context.Items["state"] = (object) this.txtState.Text;
-				Context.Items["fullname"] = (object) this.txtfullname.Text;
-				Context.Items["addr"] = (object) this.txtaddress.Text;
-				Context.Items["addr2"] = (object) this.txtaddress2.Text;
-				Context.Items["cit"] = (object) this.txtcity.Text;
-				Context.Items["state"] = (object) this.txtState.Text;
-				Context.Items["postal"] = (object) this.txtzip.Text;
-				Context.Items["phone"] = (object) this.txtphone.Text;
-				Context.Items["eml"] = (object) this.txtemail.Text;
-				Context.Items["dogname"] = (object) this.txtdogname.Text;
-				Context.Items["dogage"] = (object) this.txtdogage.Text;
-				Context.Items["dogbreed"] = (object) this.txtdogbreed.Text;
+				Context.Items["country"] = this.txtcountry.Value;
+				Context.Items["state"] = this.txtState.Text;
+				Context.Items["fullname"] = this.txtfullname.Text;
+				Context.Items["addr"] = this.txtaddress.Text;
+				Context.Items["addr2"] = this.txtaddress2.Text;
+				Context.Items["cit"] = this.txtcity.Text;
+				Context.Items["state"] = this.txtState.Text;
+				Context.Items["postal"] = this.txtzip.Text;
+				Context.Items["phone"] = this.txtphone.Text;
+				Context.Items["eml"] = this.txtemail.Text;
+				Context.Items["dogname"] = this.txtdogname.Text;
+				Context.Items["dogage"] = this.txtdogage.Text;
+				Context.Items["dogbreed"] = this.txtdogbreed.Text;
 
-				Context.Items["eventid"] = (object) this.txtEventID.Value;
+				Context.Items["eventid"] = this.txtEventID.Value;
 				Server.Transfer("HerdingRegister-PaymentOptions.aspx");
 			}
 		}
@@ -471,19 +471,19 @@ namespace WebApplication
 				eventID = (string)this.Context.Items["eventid"];
 				String confNum = "";
 				CYTEBEXEvent cyteBexEvent = new CYTEBEXEvent();
-				cyteBexEvent.ConnStr = (string)dsn;
+				cyteBexEvent.ConnStr = dsn;
 				cyteBexEvent.ID = eventID;
-				cyteBexEvent.FullName = (string)fullname;
+				cyteBexEvent.FullName = fullname;
 				cyteBexEvent.Addr1 = address;
 				cyteBexEvent.Addr2 = address2;
-				cyteBexEvent.City = (string)city;
-				cyteBexEvent.State = (string)state;
-				cyteBexEvent.Postal = (string)zip;
-				cyteBexEvent.Phone = (string)phone;
-				cyteBexEvent.Email = (string)email;
-				cyteBexEvent.DogName = (string)dogName;
-				cyteBexEvent.DogAge = (string)dogAge;
-				cyteBexEvent.DogBreed = (string)dogBreed;
+				cyteBexEvent.City = city;
+				cyteBexEvent.State = state;
+				cyteBexEvent.Postal = zip;
+				cyteBexEvent.Phone = phone;
+				cyteBexEvent.Email = email;
+				cyteBexEvent.DogName = dogName;
+				cyteBexEvent.DogAge = dogAge;
+				cyteBexEvent.DogBreed = dogBreed;
 				System.Decimal eventCost = 0;
 				System.DateTime eventDate = default(System.DateTime);
 				cyteBexEvent.WriteTempRegistration();
@@ -491,21 +491,21 @@ namespace WebApplication
 				cyteBexEvent.GetEventCost(ref eventCost, ref eventDate);
 				this.txtEventDate.Text = eventDate.ToString("D");
 				System.Decimal total = eventCost * (System.Decimal)1.05;
-				this.cfullname.Value = (string)fullname;
-				this.cState.Value = (string)state;
+				this.cfullname.Value = fullname;
+				this.cState.Value = state;
 				this.caddress.Value = address;
 				this.caddress2.Value = address2;
-				this.ccity.Value = (string)city;
-				this.czip.Value = (string)zip;
-				this.ccountry.Value = (string)country;
+				this.ccity.Value = city;
+				this.czip.Value = zip;
+				this.ccountry.Value = country;
 				this.cEventID.Value = eventID;
-				this.cphone.Value = (string)phone;
-				this.cemail.Value = (string)email;
-				this.cdogname.Value = (string)dogName;
-				this.cdogage.Value = (string)dogAge;
-				this.cdogbreed.Value = (string)dogBreed;
+				this.cphone.Value = phone;
+				this.cemail.Value = email;
+				this.cdogname.Value = dogName;
+				this.cdogage.Value = dogAge;
+				this.cdogbreed.Value = dogBreed;
 				this.cAmt.Value = eventCost.ToString();
-				this.cConfNum.Value = (string)confNum;
+				this.cConfNum.Value = confNum;
 				msg.Text = "";
 				msg.Visible = false;
 			}
@@ -663,9 +663,9 @@ namespace WebApplication
 				Decimal amt = System.Convert.ToDecimal(eventCost);
 				dsn = ConfigurationManager.AppSettings["DSN"];
 				CYTEBEXEvent cyteBex = new CYTEBEXEvent();
-				cyteBex.ConnStr = (string) dsn;
+				cyteBex.ConnStr = dsn;
 				cyteBex.Amt = amt;
-				cyteBex.Pmt = (string) payMethod;
+				cyteBex.Pmt = payMethod;
 				cyteBex.MoveConfNumIntoProduction(confNum);
 				cyteBex.sendEmails();
 				this.txtConfNum.Text = Server.HtmlEncode(confNum);
