@@ -149,7 +149,7 @@ namespace WebApplication
 		public void Item_Bound(object sender, DataGridItemEventArgs e)
 		{
 			DataGridItem dataGridItem = e.Item;
-			if (dataGridItem.ItemType == ListItemType.AlternatingItem ? true : dataGridItem.ItemType == ListItemType.Item)
+			if (dataGridItem.ItemType == ListItemType.AlternatingItem || dataGridItem.ItemType == ListItemType.Item)
 			{
 				String eventID;
 				HyperLink button;
@@ -439,7 +439,7 @@ namespace WebApplication
 
 		public void Page_Load(Object Sender, EventArgs e)
 		{
-			if (!((!Page.IsPostBack) ? false : true))
+			if (!Page.IsPostBack)
 			{
 				String dsn;
 				String country;
@@ -561,7 +561,7 @@ namespace WebApplication
 
 		public void Page_Load(Object Sender, EventArgs e)
 		{
-			if (!((!Page.IsPostBack) ? false : true))
+			if (!Page.IsPostBack)
 			{
 				String dsn;
 				String country;
@@ -640,7 +640,7 @@ namespace WebApplication
 		public void Page_Load(Object Sender, EventArgs e)
 		{
 			String dsn;
-			if (!((!Page.IsPostBack) ? false : true))
+			if (!Page.IsPostBack)
 			{
 				String eventCost;
 				String confNum;
