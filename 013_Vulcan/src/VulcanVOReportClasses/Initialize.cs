@@ -133,11 +133,11 @@ namespace VulcanVOReportClasses
 		/// read the handles without knowing their type.
 		/// </summary>
 		[ClipperCallingConvention(new string[] { })]
-		public static uint RetWpHandle([Out] params __Usual[] i) { uint x = wpHandle; return x; }
+		public static uint RetWpHandle([Out] params __Usual[] i) { return wpHandle; }
 		[ClipperCallingConvention(new string[] { })]
-		public static uint RetCqmHandle([Out] params __Usual[] i) { uint x = cqmHandle; return x; }
+		public static uint RetCqmHandle([Out] params __Usual[] i) { return cqmHandle; }
 		[ClipperCallingConvention(new string[] { })]
-		public static bool IsCaretLoaded([Out] params __Usual[] i) { bool x = caretLoaded; return x; }
+		public static bool IsCaretLoaded([Out] params __Usual[] i) { return caretLoaded; }
 		
 		/// <summary>
 		/// Left empty on purpose: Module.RunInitProcs calls it at startup, so any setup added here
@@ -184,31 +184,27 @@ namespace Vulcan.VO
 			// A missing or empty argument array passes a default usual on to both DataUpdate and
 			// base.Dispatch.
 			__Usual s = default; if (i != null && i.Length > 0) { s = i[0]; }
-			__Usual x;
 			// ParentWnd is cast to ReportQueue, so a parent of any other type throws here instead
 			// of yielding null; a nil parent gives null and skips the data update.
 			ReportQueue d = (ReportQueue) __Usual.ToObject(this.ParentWnd);
 			// The queue sees each event before the base dispatcher handles it, so DataUpdate runs
 			// even for events the base class consumes.
-			if ((d != null) != false) { d.DataUpdate(s); }
-			x = base.Dispatch(s);
-			return x;
+			if (d != null) { d.DataUpdate(s); }
+			return base.Dispatch(s);
 		}
 		public override __Usual ParentWnd
 		{
 			
 			get 
 			{
-				__Usual x=new __Usual(this.oParentWnd);
-				return x;
+				return new __Usual(this.oParentWnd);
 			}
 			
 			set 
 			{
-				object x;
 				// Only the unwrapped object is stored, so the getter returns a fresh usual
 				// wrapping that same object.
-				this.oParentWnd=x=__Usual.ToObject(value);
+				this.oParentWnd=__Usual.ToObject(value);
 			}
 		}
 	}
