@@ -162,14 +162,14 @@ namespace Vulcan.VO
 		{
 			// Arguments are positional: the first is the modal flag, the second the command
 			// string; either one left out stays a default usual.
-			__Usual l = default, c = default; if (i != null && i.Length > 0) { l = i[0]; if (i.Length > 1) { c = i[1]; } }
+			__Usual lModal = default, cCommandString = default; if (i != null && i.Length > 0) { lModal = i[0]; if (i.Length > 1) { cCommandString = i[1]; } }
 			// This empty string is overwritten by the cast below, so it only matters if that cast
 			// throws.
 			this.cCmd = "";
 			// With no arguments given, these casts run on default usuals, so the result depends on
 			// how the runtime converts a nil usual to bool and string.
-			this.isModal = (bool) l;
-			this.cCmd = (string) c;
+			this.isModal = (bool) lModal;
+			this.cCmd = (string) cCommandString;
 		}
 	}
 	[StructLayout(LayoutKind.Auto, CharSet = CharSet.Auto)]
@@ -183,14 +183,14 @@ namespace Vulcan.VO
 		{
 			// A missing or empty argument array passes a default usual on to both DataUpdate and
 			// base.Dispatch.
-			__Usual s = default; if (i != null && i.Length > 0) { s = i[0]; }
+			__Usual oEvent = default; if (i != null && i.Length > 0) { oEvent = i[0]; }
 			// ParentWnd is cast to ReportQueue, so a parent of any other type throws here instead
 			// of yielding null; a nil parent gives null and skips the data update.
-			ReportQueue d = (ReportQueue) __Usual.ToObject(this.ParentWnd);
+			ReportQueue oQueue = (ReportQueue) __Usual.ToObject(this.ParentWnd);
 			// The queue sees each event before the base dispatcher handles it, so DataUpdate runs
 			// even for events the base class consumes.
-			if (d != null) { d.DataUpdate(s); }
-			return base.Dispatch(s);
+			if (oQueue != null) { oQueue.DataUpdate(oEvent); }
+			return base.Dispatch(oEvent);
 		}
 		public override __Usual ParentWnd
 		{
@@ -215,7 +215,7 @@ namespace Vulcan.VO
 		[ClipperCallingConvention(new string[] { "var", "varnum" })]
 		public RCError([In, Out] params __Usual[] i) 
 		{
-			__Usual p = default, n = default; if (i != null && i.Length > 0) { p = i[0]; if (i.Length > 1) { n = i[1]; } }
+			__Usual uArg = default, nArgNum = default; if (i != null && i.Length > 0) { uArg = i[0]; if (i.Length > 1) { nArgNum = i[1]; } }
 			base.SubSystem = "Report Class";
 			// ProcName(1) takes the caller one level up, so FuncSym names the routine that built
 			// this error, not this constructor.
@@ -225,10 +225,10 @@ namespace Vulcan.VO
 			base.Description = QuasaTecFuncs.Functions.__CavoStr((uint) 5521);
 			// Arg and ArgType are filled from the first argument when either argument is given, so
 			// passing only a number still records the first argument, even when it is nil.
-			if (!QuasaTecFuncs.Functions.IsNil(p) || !QuasaTecFuncs.Functions.IsNil(n)) { base.Arg = QuasaTecFuncs.Functions.AsString(p); base.ArgType = QuasaTecFuncs.Functions.UsualType(p); }
+			if (!QuasaTecFuncs.Functions.IsNil(uArg) || !QuasaTecFuncs.Functions.IsNil(nArgNum)) { base.Arg = QuasaTecFuncs.Functions.AsString(uArg); base.ArgType = QuasaTecFuncs.Functions.UsualType(uArg); }
 			// ArgNum is set only when a second argument is given; otherwise it keeps the base
 			// Error default.
-			if ((QuasaTecFuncs.Functions.IsNil(n) ? 0 : 1) != 0) { base.ArgNum = (uint) n; }
+			if ((QuasaTecFuncs.Functions.IsNil(nArgNum) ? 0 : 1) != 0) { base.ArgNum = (uint) nArgNum; }
 			// Args starts empty, so handlers that enumerate it see no arguments even when Arg is
 			// set.
 			base.Args = new __Array(new __Usual[]{});
