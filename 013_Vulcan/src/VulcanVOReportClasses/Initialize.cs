@@ -228,7 +228,7 @@ namespace Vulcan.VO
 			if (!QuasaTecFuncs.Functions.IsNil(uArg) || !QuasaTecFuncs.Functions.IsNil(nArgNum)) { base.Arg = QuasaTecFuncs.Functions.AsString(uArg); base.ArgType = QuasaTecFuncs.Functions.UsualType(uArg); }
 			// ArgNum is set only when a second argument is given; otherwise it keeps the base
 			// Error default.
-			if ((QuasaTecFuncs.Functions.IsNil(nArgNum) ? 0 : 1) != 0) { base.ArgNum = (uint) nArgNum; }
+			if (!QuasaTecFuncs.Functions.IsNil(nArgNum)) { base.ArgNum = (uint) nArgNum; }
 			// Args starts empty, so handlers that enumerate it see no arguments even when Arg is
 			// set.
 			base.Args = new __Array(new __Usual[]{});
