@@ -16,21 +16,21 @@ namespace Vulcan.VO
 		/// <summary>The message the engine posts to the hidden window when a job ends (WM_APP + 1).</summary>
 		private const ushort WM_REPORTNOTIFY = 0x8001;
 
-		// ag: the engine is started; ah: the queues alive; aj, ak: the RCC and DBA handles
-		private static bool ag;
-		private static uint ah;
-		private static uint aj;
-		private static uint ak;
+		// whether the engine is started, the number of queues alive, and the RCC and DBA handles
+		private static bool bEngineStarted;
+		private static uint nQueues;
+		private static uint hRccHandle;
+		private static uint hDbaHandle;
 
 		/// <summary>The engine's base handle, which the window managers work on.</summary>
-		private static uint ai
+		private static uint hWpHandle
 		{
 			get { return wpHandle; }
 			set { wpHandle = value; }
 		}
 
 		/// <summary>The CQM handle.</summary>
-		private static uint al
+		private static uint hCqmHandle
 		{
 			get { return cqmHandle; }
 			set { cqmHandle = value; }
@@ -52,13 +52,13 @@ namespace Vulcan.VO
 			CARCCINIT rRcc = default;
 			CADBAINIT rDba = default;
 			CACQMINIT rCqm = default;
-			ai = WpInitialize(&rWp);
-			if (ai == 0 || WrmInitialize(ai, &rWrm) == 0 || WbmInitialize(ai, &rWbm) == 0 || WqmInitialize(ai, &rWqm) == 0)
+			hWpHandle = WpInitialize(&rWp);
+			if (hWpHandle == 0 || WrmInitialize(hWpHandle, &rWrm) == 0 || WbmInitialize(hWpHandle, &rWbm) == 0 || WqmInitialize(hWpHandle, &rWqm) == 0)
 				return false;
-			aj = RccInitialize(&rRcc);
-			ak = DbaInitialize(&rDba);
-			al = CqmInitialize(&rCqm);
-			return aj != 0 && ak != 0 && al != 0;
+			hRccHandle = RccInitialize(&rRcc);
+			hDbaHandle = DbaInitialize(&rDba);
+			hCqmHandle = CqmInitialize(&rCqm);
+			return hRccHandle != 0 && hDbaHandle != 0 && hCqmHandle != 0;
 		}
 
 		/// <summary>
@@ -77,15 +77,15 @@ namespace Vulcan.VO
 			try
 			{
 				CAWRMCREATEDEFINIT rInit = default;
-				if (ai == 0)
+				if (hWpHandle == 0)
 					return false;
 				if (!MonitorIsOn)
 				{
-					dwAdviseId = WrmSetAdvise(ai, String2Psz(sTopic, aPsz), String2Psz(servername, aPsz), (void*)oHiddenRptWnd.Handle(), WM_REPORTNOTIFY, 0u);
+					dwAdviseId = WrmSetAdvise(hWpHandle, String2Psz(sTopic, aPsz), String2Psz(servername, aPsz), (void*)oHiddenRptWnd.Handle(), WM_REPORTNOTIFY, 0u);
 					MonitorIsOn = dwAdviseId != 0;
 				}
 				rInit.bddwFlags = IsNumeric(iReportStyle) ? (uint)iReportStyle : (uint)nMode;
-				hWrmHandle = (uint)WrmCreateDefinerWindow(ai, &rInit);
+				hWrmHandle = (uint)WrmCreateDefinerWindow(hWpHandle, &rInit);
 				if (hWrmHandle == 0)
 					return false;
 				AAdd(aOpenNames, new __Array(nMode == 2 ? RETname : "", hWrmHandle, false));

@@ -125,16 +125,16 @@ namespace Vulcan.VO
 			oHiddenRptWnd.Hide();
 			oHiddenRptWnd.Override();
 
-			// The report engine is initialised once per process; ag stays false if __InitCAQRT
+			// The report engine is initialised once per process; bEngineStarted stays false if __InitCAQRT
 			// fails, so the next queue retries.
-			if (!ag)
+			if (!bEngineStarted)
 			{
 				if ((bool)__InitCAQRT())
-					ag = true;
+					bEngineStarted = true;
 			}
 			// Counts live queues; the finalizer only tears down the shared report engine when this
 			// count drops to one or less.
-			ah = ah + 1u;
+			nQueues = nQueues + 1u;
 		}
 
 		/// <summary>
@@ -190,7 +190,7 @@ namespace Vulcan.VO
 					// Only an open report has a window to close and a close to wait for.
 					CloseMethodCalled = nOpenIndex > 0;
 					if (CloseMethodCalled)
-						WrmCloseReportWindow(ai, (uint)aOpenNames.__GetElement(nOpenIndex - 1, 1));
+						WrmCloseReportWindow(hWpHandle, (uint)aOpenNames.__GetElement(nOpenIndex - 1, 1));
 					// In the editor the entry is kept and the queue stays busy until the close is
 					// confirmed; otherwise the entry is dropped at once.
 					if (servername == "Report Editor" && nOpenIndex > 0)
@@ -227,7 +227,7 @@ namespace Vulcan.VO
 					ReportQueueIsBusy = (bool)IVarGet(__Usual.ToObject(oDDEMC), "isModal");
 					__InternalSend(oOwner, "StatusMessage", VO_Sprintf(__CavoStr(5504u), servername, __Usual.ToObject(IVarGet(__Usual.ToObject(oDDEMC), "cCmd")), cResult));
 					if (nOpenIndex == 0)
-						WrmExecute(ai, new __Psz(String2Psz(sTopic, aPsz)), new __Psz(String2Psz((string)IVarGet(__Usual.ToObject(oDDEMC), "cCmd"), aPsz)));
+						WrmExecute(hWpHandle, new __Psz(String2Psz(sTopic, aPsz)), new __Psz(String2Psz((string)IVarGet(__Usual.ToObject(oDDEMC), "cCmd"), aPsz)));
 					else if (sPreviewTitle == "")
 					{
 						// Column 3 of an entry selects viewer or writer; the item name has to
@@ -235,12 +235,12 @@ namespace Vulcan.VO
 						if (aOpenNames.__GetElement(nOpenIndex - 1, 2) == true)
 						{
 							sItem = (string)("CA - Report Viewer : [" + ActiveFile + "]");
-							WrmExecute(ai, new __Psz(String2Psz(sItem, aPsz)), new __Psz(String2Psz((string)IVarGet(__Usual.ToObject(oDDEMC), "cCmd"), aPsz)));
+							WrmExecute(hWpHandle, new __Psz(String2Psz(sItem, aPsz)), new __Psz(String2Psz((string)IVarGet(__Usual.ToObject(oDDEMC), "cCmd"), aPsz)));
 						}
 						else
 						{
 							sItem = (string)("CA - Report Writer : [" + ActiveFile + "]");
-							WrmExecute(ai, new __Psz(String2Psz(sItem, aPsz)), new __Psz(String2Psz((string)IVarGet(__Usual.ToObject(oDDEMC), "cCmd"), aPsz)));
+							WrmExecute(hWpHandle, new __Psz(String2Psz(sItem, aPsz)), new __Psz(String2Psz((string)IVarGet(__Usual.ToObject(oDDEMC), "cCmd"), aPsz)));
 						}
 					}
 					else
@@ -248,11 +248,11 @@ namespace Vulcan.VO
 						if (aOpenNames.__GetElement(nOpenIndex - 1, 2) == false)
 						{
 							sItem = (string)("CA - Report Writer : [" + ActiveFile + "]");
-							WrmExecute(ai, new __Psz(String2Psz(sItem, aPsz)), new __Psz(String2Psz((string)IVarGet(__Usual.ToObject(oDDEMC), "cCmd"), aPsz)));
+							WrmExecute(hWpHandle, new __Psz(String2Psz(sItem, aPsz)), new __Psz(String2Psz((string)IVarGet(__Usual.ToObject(oDDEMC), "cCmd"), aPsz)));
 						}
 						else
 						{
-							WrmExecute(ai, new __Psz(String2Psz(sPreviewTitle, aPsz)), new __Psz(String2Psz((string)IVarGet(__Usual.ToObject(oDDEMC), "cCmd"), aPsz)));
+							WrmExecute(hWpHandle, new __Psz(String2Psz(sPreviewTitle, aPsz)), new __Psz(String2Psz((string)IVarGet(__Usual.ToObject(oDDEMC), "cCmd"), aPsz)));
 						}
 
 						cResult1 = Upper((string)IVarGet(__Usual.ToObject(oDDEMC), "cCmd"));
@@ -365,7 +365,7 @@ namespace Vulcan.VO
 		[ClipperCallingConvention(new string[] { })]
 		public virtual __Usual __TerminateCAQRT(params __Usual[] args)
 		{
-			if (ai != 0)
+			if (hWpHandle != 0)
 			{
 				bTermWrappers = false;
 
@@ -373,7 +373,7 @@ namespace Vulcan.VO
 				// handles are still released.
 				try
 				{
-					WrmTerminate(ai);
+					WrmTerminate(hWpHandle);
 				}
 				catch
 				{
@@ -384,30 +384,30 @@ namespace Vulcan.VO
 				// while that call is in progress.
 				bTermWrappers = true;
 
-				WbmTerminate(ai);
+				WbmTerminate(hWpHandle);
 
-				WqmTerminate(ai);
-				WpTerminate(ai);
+				WqmTerminate(hWpHandle);
+				WpTerminate(hWpHandle);
 
 				// Each handle is zeroed after its terminate call so a second call to this method
 				// skips it.
-				ai = 0;
+				hWpHandle = 0;
 			}
-			if (aj != 0)
+			if (hRccHandle != 0)
 			{
-				RccTerminate(aj);
-				aj = 0;
+				RccTerminate(hRccHandle);
+				hRccHandle = 0;
 			}
-			if (ak != 0)
+			if (hDbaHandle != 0)
 			{
-				DbaTerminate(ak);
-				ak = 0;
+				DbaTerminate(hDbaHandle);
+				hDbaHandle = 0;
 			}
-			if (al != 0)
+			if (hCqmHandle != 0)
 			{
-				CqmTerminate(al);
-				al = 0;
-				// The database connection is only valid while al is open, so it is cleared
+				CqmTerminate(hCqmHandle);
+				hCqmHandle = 0;
+				// The database connection is only valid while hCqmHandle is open, so it is cleared
 				// together with it.
 				hDbConn = 0;
 			}
@@ -424,14 +424,14 @@ namespace Vulcan.VO
 		{
 			// Only the last queue to be finalized shuts the engine down; earlier ones just
 			// decrement the shared count.
-			if (ah > 1u)
+			if (nQueues > 1u)
 			{
-				ah--;
+				nQueues--;
 			}
 			else
 			{
-				ah = 0;
-				ag = false;
+				nQueues = 0;
+				bEngineStarted = false;
 				__TerminateCAQRT();
 			}
 		}
