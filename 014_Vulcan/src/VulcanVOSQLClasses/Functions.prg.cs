@@ -260,15 +260,15 @@ namespace VulcanVOSQLClasses
 
         public static string __AdjustString(string cReturn)
         {
-            List<IntPtr> reference = null;
+            List<IntPtr> aPsz = null;
 
             try
             {
-                reference = new List<IntPtr>();
+                aPsz = new List<IntPtr>();
                 // PszLen stops at the first null character, so "AB" + null + "CD" has length 5 but
                 // a PSZ length of 2 and is cut to "AB".
                 uint dwLength = (uint)cReturn.Length;
-                uint nVoLen = RT.PszLen(new __Psz(Vulcan.Internal.CompilerServices.String2Psz(cReturn, reference)));
+                uint nVoLen = RT.PszLen(new __Psz(Vulcan.Internal.CompilerServices.String2Psz(cReturn, aPsz)));
                 // Cut the string at the first embedded null character
                 if (nVoLen < dwLength)
                 {
@@ -280,7 +280,7 @@ namespace VulcanVOSQLClasses
             {
                 // Native buffers made by String2Psz are released here even if the length call
                 // throws.
-                Vulcan.Internal.CompilerServices.String2PszRelease(reference);
+                Vulcan.Internal.CompilerServices.String2PszRelease(aPsz);
             }
         }
 
@@ -373,10 +373,10 @@ namespace VulcanVOSQLClasses
 
         public static void __SQLOutputDebug(string cMsg)
         {
-            List<IntPtr> reference = null;
+            List<IntPtr> aPsz = null;
             try
             {
-                reference = new List<IntPtr>();
+                aPsz = new List<IntPtr>();
                 uint dwPos = 1;
                 // The message goes out in pieces of 200 characters. A 450-character message is
                 // sent as three calls, starting at positions 1, 201 and 401, and an empty message
@@ -384,13 +384,13 @@ namespace VulcanVOSQLClasses
                 while (dwPos <= (uint)cMsg.Length)
                 {
                     string cNextMsg = RT.SubStr(new __Usual[] { (__Usual)cMsg, (__Usual)dwPos, (__Usual)200 });
-                    RT._DebOut32(new __Psz(Vulcan.Internal.CompilerServices.String2Psz(cNextMsg, reference)));
+                    RT._DebOut32(new __Psz(Vulcan.Internal.CompilerServices.String2Psz(cNextMsg, aPsz)));
                     dwPos += 200;
                 }
             }
             finally
             {
-                Vulcan.Internal.CompilerServices.String2PszRelease(reference);
+                Vulcan.Internal.CompilerServices.String2PszRelease(aPsz);
             }
         }
 
@@ -486,27 +486,27 @@ namespace VulcanVOSQLClasses
             // process handle}, and a row matches only when all four keys are equal.
             __Usual pMyVOHandle = CurrentProcessHandle();
 
-            for (uint converted = 1; converted <= RT.ALen(aMyConnections); converted++)
+            for (uint nRow = 1; nRow <= RT.ALen(aMyConnections); nRow++)
             {
-                if (IsNotNil(aMyConnections, converted) &&
-                    Item(aMyConnections, converted, 1) == cMySourceName &&
-                    Item(aMyConnections, converted, 2) == cMyUserID &&
-                    Item(aMyConnections, converted, 3) == cMyPassword &&
-                    Item(aMyConnections, converted, 6) == pMyVOHandle)
+                if (IsNotNil(aMyConnections, nRow) &&
+                    Item(aMyConnections, nRow, 1) == cMySourceName &&
+                    Item(aMyConnections, nRow, 2) == cMyUserID &&
+                    Item(aMyConnections, nRow, 3) == cMyPassword &&
+                    Item(aMyConnections, nRow, 6) == pMyVOHandle)
                 {
                     // A use count of 1 means this is the last user, so the connection is
                     // disconnected, its handle freed and its row removed. Any higher count is only
                     // decremented and the connection stays open.
-                    if (Item(aMyConnections, converted, 5) == (__Usual)1)
+                    if (Item(aMyConnections, nRow, 5) == (__Usual)1)
                     {
-                        RT.__InternalSend(Item(aMyConnections, converted, 4), "Disconnect", new __Usual[0]);
-                        RT.__InternalSend(Item(aMyConnections, converted, 4), "__FreeConnect", new __Usual[0]);
-                        RT.ADel(aMyConnections, converted);
+                        RT.__InternalSend(Item(aMyConnections, nRow, 4), "Disconnect", new __Usual[0]);
+                        RT.__InternalSend(Item(aMyConnections, nRow, 4), "__FreeConnect", new __Usual[0]);
+                        RT.ADel(aMyConnections, nRow);
                         RT.ASize(aMyConnections, RT.ALen(aMyConnections) - 1u);
                     }
                     else
                     {
-                        SetItem(aMyConnections, converted, 5, Item(aMyConnections, converted, 5) - (__Usual)1);
+                        SetItem(aMyConnections, nRow, 5, Item(aMyConnections, nRow, 5) - (__Usual)1);
                     }
                     lSuccess = true;
                 }
@@ -523,20 +523,20 @@ namespace VulcanVOSQLClasses
             SQLConnection oConn;
             __Usual pMyVOHandle = CurrentProcessHandle();
 
-            for (uint converted = 1; converted <= RT.ALen(aMyConnections); converted++)
+            for (uint nRow = 1; nRow <= RT.ALen(aMyConnections); nRow++)
             {
-                if (IsNotNil(aMyConnections, converted) &&
-                    Item(aMyConnections, converted, 1) == cMySourceName &&
-                    Item(aMyConnections, converted, 2) == cMyUserID &&
-                    Item(aMyConnections, converted, 3) == cMyPassword &&
-                    Item(aMyConnections, converted, 6) == pMyVOHandle)
+                if (IsNotNil(aMyConnections, nRow) &&
+                    Item(aMyConnections, nRow, 1) == cMySourceName &&
+                    Item(aMyConnections, nRow, 2) == cMyUserID &&
+                    Item(aMyConnections, nRow, 3) == cMyPassword &&
+                    Item(aMyConnections, nRow, 6) == pMyVOHandle)
                 {
                     // A reused connection gets its use count raised by one, so every successful
                     // call needs a matching SQLDropMyConnection before the connection is closed.
-                    __Usual nCount = Item(aMyConnections, converted, 5);
+                    __Usual nCount = Item(aMyConnections, nRow, 5);
                     nCount++;
-                    SetItem(aMyConnections, converted, 5, nCount);
-                    return Item(aMyConnections, converted, 4);
+                    SetItem(aMyConnections, nRow, 5, nCount);
+                    return Item(aMyConnections, nRow, 4);
                 }
             }
             // With no matching row, a new connection is added with a use count of 1 for the
@@ -550,31 +550,31 @@ namespace VulcanVOSQLClasses
         public static SQLConnection SQLSetConnection(params __Usual[] args)
         {
             __Usual oSQLConnection = Arg(args, 0);
-            SQLConnection conItsElf;
-            conItsElf = __GetConnection();
+            SQLConnection oConn;
+            oConn = __GetConnection();
             // With no argument, the current process connection is reused and reconnected if
             // needed, or a new one is opened through DriverConnect. Either way it is registered
             // again as current.
             if (__Usual.__InexactEquals(oSQLConnection, __Usual._NIL))
             {
-                if (conItsElf == null)
+                if (oConn == null)
                 {
-                    conItsElf = SQLOpenConnection();
+                    oConn = SQLOpenConnection();
                 }
                 else
                 {
-                    if (!(bool)conItsElf.Connected)
+                    if (!(bool)oConn.Connected)
                     {
-                        conItsElf.DriverConnect();
+                        oConn.DriverConnect();
                     }
                 }
-                __AddConnection(ToUsual(conItsElf));
+                __AddConnection(ToUsual(oConn));
             }
             else
             {
-                conItsElf = (SQLConnection)__Usual.ToObject(__AddConnection(oSQLConnection));
+                oConn = (SQLConnection)__Usual.ToObject(__AddConnection(oSQLConnection));
             }
-            return conItsElf;
+            return oConn;
         }
 
         internal static unsafe __Usual __RemoveEnv(__Usual hEnv)
@@ -582,20 +582,20 @@ namespace VulcanVOSQLClasses
             bool lSuccess = false;
             uint nLen = RT.ALen(aEnvironments);
             __Usual pMyVOHandle = CurrentProcessHandle();
-            for (uint converted = 1; converted <= nLen; converted++)
+            for (uint nRow = 1; nRow <= nLen; nRow++)
             {
-                if (IsNotNil(aEnvironments, converted) &&
-                    Item(aEnvironments, converted, 1) == pMyVOHandle &&
-                    __Usual.__InexactEquals(Item(aEnvironments, converted, 3), hEnv))
+                if (IsNotNil(aEnvironments, nRow) &&
+                    Item(aEnvironments, nRow, 1) == pMyVOHandle &&
+                    __Usual.__InexactEquals(Item(aEnvironments, nRow, 3), hEnv))
                 {
                     // Rows in aEnvironments are {process handle, use count, environment handle}.
                     // The row is removed only when SQLFreeEnv returns SQL_SUCCESS; if freeing
                     // fails the row stays with its count of 1 and the result is false.
-                    if (Item(aEnvironments, converted, 2) == (__Usual)1)
+                    if (Item(aEnvironments, nRow, 2) == (__Usual)1)
                     {
                         if (Win32.SQLFreeEnv((void*)hEnv) == SQL_SUCCESS)
                         {
-                            RT.ADel(aEnvironments, converted);
+                            RT.ADel(aEnvironments, nRow);
                             RT.ASize(aEnvironments, RT.ALen(aEnvironments) - 1u);
                             nLen = RT.ALen(aEnvironments);
                             lSuccess = true;
@@ -605,9 +605,9 @@ namespace VulcanVOSQLClasses
                     {
                         // Decrementing a shared environment returns false, because nothing was
                         // freed.
-                        __Usual nCount = Item(aEnvironments, converted, 2);
+                        __Usual nCount = Item(aEnvironments, nRow, 2);
                         nCount--;
-                        SetItem(aEnvironments, converted, 2, nCount);
+                        SetItem(aEnvironments, nRow, 2, nCount);
                     }
                 }
             }
@@ -619,15 +619,15 @@ namespace VulcanVOSQLClasses
         {
             __Usual hDbc = Arg(args, 0);
             bool lSuccess = false;
-            for (uint converted = 1; converted <= RT.ALen(aMyConnections); converted++)
+            for (uint nRow = 1; nRow <= RT.ALen(aMyConnections); nRow++)
             {
-                if (IsNotNil(aMyConnections, converted))
+                if (IsNotNil(aMyConnections, nRow))
                 {
                     // Rows are matched by the connection object's ConnHandle, whatever process or
                     // use count they have.
-                    if (__Usual.__InexactEquals(RT.IVarGet(__Usual.ToObject(Item(aMyConnections, converted, 4)), "ConnHandle"), hDbc))
+                    if (__Usual.__InexactEquals(RT.IVarGet(__Usual.ToObject(Item(aMyConnections, nRow, 4)), "ConnHandle"), hDbc))
                     {
-                        RT.ADel(aMyConnections, converted);
+                        RT.ADel(aMyConnections, nRow);
                         RT.ASize(aMyConnections, RT.ALen(aMyConnections) - 1u);
                         lSuccess = true;
                     }
@@ -641,13 +641,13 @@ namespace VulcanVOSQLClasses
             object oReturn = null;
             __Usual pMyVOHandle = CurrentProcessHandle();
             uint nLen = RT.ALen(aProcessConnections);
-            for (uint converted = 1; converted <= nLen; converted++)
+            for (uint nRow = 1; nRow <= nLen; nRow++)
             {
                 // Rows in aProcessConnections are {process handle, connection}. If several rows
                 // match, the last one wins, and the result is null when none does.
-                if (IsNotNil(aProcessConnections, converted) && Item(aProcessConnections, converted, 1) == pMyVOHandle)
+                if (IsNotNil(aProcessConnections, nRow) && Item(aProcessConnections, nRow, 1) == pMyVOHandle)
                 {
-                    oReturn = __Usual.ToObject(Item(aProcessConnections, converted, 2));
+                    oReturn = __Usual.ToObject(Item(aProcessConnections, nRow, 2));
                 }
             }
             return (SQLConnection)oReturn;
@@ -661,11 +661,11 @@ namespace VulcanVOSQLClasses
 
             // Each row for this process gets the new connection; a row is appended only when none
             // exists, so the returned value is always the oConn passed in.
-            for (uint converted = 1; converted <= nLen; converted++)
+            for (uint nRow = 1; nRow <= nLen; nRow++)
             {
-                if (IsNotNil(aProcessConnections, converted) && Item(aProcessConnections, converted, 1) == pMyVOHandle)
+                if (IsNotNil(aProcessConnections, nRow) && Item(aProcessConnections, nRow, 1) == pMyVOHandle)
                 {
-                    SetItem(aProcessConnections, converted, 2, oConn);
+                    SetItem(aProcessConnections, nRow, 2, oConn);
                     lSuccess = true;
                 }
             }
