@@ -30,7 +30,7 @@ namespace Vulcan.VO
 		// oErrInfo becomes the driver's error record for the method, with its return code.
 		private void __SetDriverError(string cMethod, short nRet, void* hEnvironment, void* hConnection)
 		{
-			oErrInfo = new SQLErrorInfo(new __Usual((object)this), (__Usual)new __Symbol(cMethod), (__Usual)(IntPtr)hEnvironment, (__Usual)(IntPtr)hConnection, (__Usual)IntPtr.Zero);
+			oErrInfo = new SQLErrorInfo(new __Usual(this), (__Usual)new __Symbol(cMethod), (__Usual)(IntPtr)hEnvironment, (__Usual)(IntPtr)hConnection, (__Usual)IntPtr.Zero);
 			oErrInfo.ReturnCode = (__Usual)nRet;
 		}
 

@@ -78,7 +78,7 @@ namespace Vulcan.VO
 			// a separate connection, that connection is then freed through its __Free method; a
 			// statement on this connection leaves the connection open.
 			oDoomedStmt.FreeStmt((Vulcan.__Usual)SQL_DROP);
-			if (oDoomedStmt.Connection != new Vulcan.__Usual((object)this))
+			if (oDoomedStmt.Connection != new Vulcan.__Usual(this))
 			{
 				QuasaTecFuncs.Functions.__InternalSend(oDoomedStmt.Connection, "__Free", new Vulcan.__Usual[0]);
 			}
@@ -100,7 +100,7 @@ namespace Vulcan.VO
 			}
 			else
 			{
-				this.oErrInfo = new SQLErrorInfo(new Vulcan.__Usual((object)this), (Vulcan.__Usual)new Vulcan.__Symbol("TRANSACT"), EnvHandle, ConnHandle, (Vulcan.__Usual)IntPtr.Zero);
+				this.oErrInfo = new SQLErrorInfo(new Vulcan.__Usual(this), (Vulcan.__Usual)new Vulcan.__Symbol("TRANSACT"), EnvHandle, ConnHandle, (Vulcan.__Usual)IntPtr.Zero);
 				oErrInfo.ReturnCode = (Vulcan.__Usual)SQLRetCode;
 			}
 			return lRetValue;
@@ -201,7 +201,7 @@ namespace Vulcan.VO
 			// For example, "SQLCONNECTION:PASSWORD " followed by the error text. Native error and
 			// return code are reset to 0, so the error reads as internal rather than as a driver
 			// error.
-			oErrInfo.ErrorMessage = (Vulcan.__Usual)string.Concat(QuasaTecFuncs.Functions.__CavoStr(__CAVOSTR_SQLCONNECT), QuasaTecFuncs.Functions.Symbol2String((Vulcan.__Symbol)QuasaTecFuncs.Functions.ClassName((object)this)), ":", QuasaTecFuncs.Functions.Symbol2String(symMethod), " ", cErrorString);
+			oErrInfo.ErrorMessage = (Vulcan.__Usual)string.Concat(QuasaTecFuncs.Functions.__CavoStr(__CAVOSTR_SQLCONNECT), QuasaTecFuncs.Functions.Symbol2String((Vulcan.__Symbol)QuasaTecFuncs.Functions.ClassName(this)), ":", QuasaTecFuncs.Functions.Symbol2String(symMethod), " ", cErrorString);
 			oErrInfo.NativeError = (Vulcan.__Usual)0;
 			oErrInfo.SQLState = (Vulcan.__Usual)QuasaTecFuncs.Functions.__CavoStr(__CAVOSTR_INTERNALERROR);
 			oErrInfo.ErrorFlag = (Vulcan.__Usual)true;
@@ -235,7 +235,7 @@ namespace Vulcan.VO
 			{
 				oConnection = this;
 			}
-			oStmt = new SQLStatement((Vulcan.__Usual)cStmtText, new Vulcan.__Usual((object)oConnection));
+			oStmt = new SQLStatement((Vulcan.__Usual)cStmtText, new Vulcan.__Usual(oConnection));
 			return oStmt;
 		}
 
@@ -247,9 +247,9 @@ namespace Vulcan.VO
 				Vulcan.VO.HyperLabel hErrStat = null;
 				if ((bool)oErrInfo.ErrorFlag)
 				{
-					hErrStat = new Vulcan.VO.HyperLabel((Vulcan.__Usual)oErrInfo.FuncSym, oErrInfo.SQLState, (Vulcan.__Usual)(QuasaTecFuncs.Functions.Symbol2String((Vulcan.__Symbol)QuasaTecFuncs.Functions.ClassName((object)oErrInfo.MethodSelf)) + ": ") + oErrInfo.ErrorMessage);
+					hErrStat = new Vulcan.VO.HyperLabel((Vulcan.__Usual)oErrInfo.FuncSym, oErrInfo.SQLState, (Vulcan.__Usual)(QuasaTecFuncs.Functions.Symbol2String((Vulcan.__Symbol)QuasaTecFuncs.Functions.ClassName(oErrInfo.MethodSelf)) + ": ") + oErrInfo.ErrorMessage);
 				}
-				return new Vulcan.__Usual((object)hErrStat);
+				return new Vulcan.__Usual(hErrStat);
 			}
 		}
 
@@ -265,7 +265,7 @@ namespace Vulcan.VO
 			{
 				// NIL slots are skipped. A statement already in the list is not added twice. The
 				// method always returns true.
-				if (Vulcan.__Usual.__InexactNotEquals(aStmts.__GetElement((int)nStmt - 1), Vulcan.__Usual._NIL) && aStmts.__GetElement((int)nStmt - 1) == new Vulcan.__Usual((object)oStmt))
+				if (Vulcan.__Usual.__InexactNotEquals(aStmts.__GetElement((int)nStmt - 1), Vulcan.__Usual._NIL) && aStmts.__GetElement((int)nStmt - 1) == new Vulcan.__Usual(oStmt))
 				{
 					lFound = true;
 					break;
@@ -274,7 +274,7 @@ namespace Vulcan.VO
 			}
 			if (!lFound)
 			{
-				QuasaTecFuncs.Functions.AAdd(aStmts, new Vulcan.__Usual((object)oStmt));
+				QuasaTecFuncs.Functions.AAdd(aStmts, new Vulcan.__Usual(oStmt));
 			}
 			return true;
 		}
@@ -312,7 +312,7 @@ namespace Vulcan.VO
 			nStmt = 1;
 			while (nStmt <= nStmts)
 			{
-				if (Vulcan.__Usual.__InexactNotEquals(aStmts.__GetElement((int)nStmt - 1), Vulcan.__Usual._NIL) && aStmts.__GetElement((int)nStmt - 1) == new Vulcan.__Usual((object)oStmt))
+				if (Vulcan.__Usual.__InexactNotEquals(aStmts.__GetElement((int)nStmt - 1), Vulcan.__Usual._NIL) && aStmts.__GetElement((int)nStmt - 1) == new Vulcan.__Usual(oStmt))
 				{
 					// ADel shifts the later elements down and leaves a NIL at the end. ASize then
 					// drops that slot, so the length matches the number of registered statements.
@@ -455,7 +455,7 @@ namespace Vulcan.VO
 				// lConnFlag false and replaces oErrInfo with the driver diagnostics.
 				if (SQLRetCode != XSQL_SUCCESS && SQLRetCode != XSQL_SUCCESS_INFO)
 				{
-					this.oErrInfo = new SQLErrorInfo(new Vulcan.__Usual((object)this), (Vulcan.__Usual)new Vulcan.__Symbol("CONNECT"), (Vulcan.__Usual)(IntPtr)hEnv, (Vulcan.__Usual)(IntPtr)hDbc, (Vulcan.__Usual)IntPtr.Zero);
+					this.oErrInfo = new SQLErrorInfo(new Vulcan.__Usual(this), (Vulcan.__Usual)new Vulcan.__Symbol("CONNECT"), (Vulcan.__Usual)(IntPtr)hEnv, (Vulcan.__Usual)(IntPtr)hDbc, (Vulcan.__Usual)IntPtr.Zero);
 					oErrInfo.ReturnCode = (Vulcan.__Usual)SQLRetCode;
 					lConnFlag = false;
 					if (VulcanVOSQLClasses.Functions.lConnectErrorMsg)
@@ -535,7 +535,7 @@ namespace Vulcan.VO
 			{
 				if ((bool)oErrInfo.ErrorFlag)
 				{
-					return new Vulcan.__Usual((object)oErrInfo);
+					return new Vulcan.__Usual(oErrInfo);
 				}
 				return Vulcan.__Usual._NIL;
 			}
@@ -554,9 +554,9 @@ namespace Vulcan.VO
 				Vulcan.VO.HyperLabel hlLink = null;
 				if (cSourceName.Length != 0)
 				{
-					hlLink = new Vulcan.VO.HyperLabel((Vulcan.__Usual)cSourceName, (Vulcan.__Usual)cSourceName, (Vulcan.__Usual)(QuasaTecFuncs.Functions.Symbol2String((Vulcan.__Symbol)QuasaTecFuncs.Functions.ClassName((object)this)) + ": " + cSourceName), (Vulcan.__Usual)(QuasaTecFuncs.Functions.Symbol2String((Vulcan.__Symbol)QuasaTecFuncs.Functions.ClassName((object)this)) + "_" + cSourceName));
+					hlLink = new Vulcan.VO.HyperLabel((Vulcan.__Usual)cSourceName, (Vulcan.__Usual)cSourceName, (Vulcan.__Usual)(QuasaTecFuncs.Functions.Symbol2String((Vulcan.__Symbol)QuasaTecFuncs.Functions.ClassName(this)) + ": " + cSourceName), (Vulcan.__Usual)(QuasaTecFuncs.Functions.Symbol2String((Vulcan.__Symbol)QuasaTecFuncs.Functions.ClassName(this)) + "_" + cSourceName));
 				}
-				return new Vulcan.__Usual((object)hlLink);
+				return new Vulcan.__Usual(hlLink);
 			}
 		}
 

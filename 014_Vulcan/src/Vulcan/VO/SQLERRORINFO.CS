@@ -132,7 +132,7 @@ namespace Vulcan.VO
 		{
 			Vulcan.Codeblock cbErrHandler;
 			cbErrHandler = QuasaTecFuncs.Functions.ErrorBlock();
-			return QuasaTecFuncs.Functions.Eval(cbErrHandler, new Vulcan.__Usual((object)this));
+			return QuasaTecFuncs.Functions.Eval(cbErrHandler, new Vulcan.__Usual(this));
 		}
 
 		public virtual Vulcan.__Usual ErrorList
@@ -143,16 +143,16 @@ namespace Vulcan.VO
 				SQLStatement oSelf;
 				SQLErrorInfo oErrInfo;
 				aErrLog = new Vulcan.__Array(new Vulcan.__Usual[0]);
-				if (QuasaTecFuncs.Functions.IsInstanceOf((object)this.MethodSelf, "SQLSTATEMENT"))
+				if (QuasaTecFuncs.Functions.IsInstanceOf(this.MethodSelf, "SQLSTATEMENT"))
 				{
-					oSelf = (SQLStatement)(object)MethodSelf;
+					oSelf = (SQLStatement)MethodSelf;
 					oErrInfo = this;
 					while (oErrInfo != null && ((string)oErrInfo.SQLState != "00000" || oErrInfo.NativeError != (Vulcan.__Usual)0))
 					{
 						QuasaTecFuncs.Functions.AAdd(aErrLog, (Vulcan.__Usual)new Vulcan.__Array(new Vulcan.__Usual[] { oErrInfo.NativeError, oErrInfo.SQLState, oErrInfo.ErrorMessage }));
-						oErrInfo = new SQLErrorInfo(new Vulcan.__Usual((object)oSelf), (Vulcan.__Usual)FuncSym,
-						                            QuasaTecFuncs.Functions.IVarGet((object)Vulcan.__Usual.ToObject(oSelf.Connection), "EnvHandle"),
-						                            QuasaTecFuncs.Functions.IVarGet((object)Vulcan.__Usual.ToObject(oSelf.Connection), "ConnHandle"),
+						oErrInfo = new SQLErrorInfo(new Vulcan.__Usual(oSelf), (Vulcan.__Usual)FuncSym,
+						                            QuasaTecFuncs.Functions.IVarGet(Vulcan.__Usual.ToObject(oSelf.Connection), "EnvHandle"),
+						                            QuasaTecFuncs.Functions.IVarGet(Vulcan.__Usual.ToObject(oSelf.Connection), "ConnHandle"),
 						                            oSelf.StatementHandle);
 
 					}

@@ -48,7 +48,7 @@ namespace Vulcan.VO
 
 		public virtual __Usual Connection
 		{
-			get { return new __Usual((object)oConn); }
+			get { return new __Usual(oConn); }
 		}
 
 		public virtual __Usual StatementHandle
