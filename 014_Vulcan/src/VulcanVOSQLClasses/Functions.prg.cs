@@ -76,8 +76,7 @@ namespace VulcanVOSQLClasses
 
         private static __Usual ToUsual(object value)
         {
-            __Usual result = new __Usual(value);
-            return result;
+            return new __Usual(value);
         }
 
         private static unsafe __Usual CurrentProcessHandle()
@@ -314,8 +313,7 @@ namespace VulcanVOSQLClasses
                 }
             }
 
-            string cReturn = __GetStringFromODBCType(nODBCType);
-            return cReturn;
+            return __GetStringFromODBCType(nODBCType);
         }
 
         [ClipperCallingConvention(new string[] { "dDate", "nSeconds" })]
@@ -436,8 +434,7 @@ namespace VulcanVOSQLClasses
 
         public static short _SLen(string c)
         {
-            short s = (short)c.Length;
-            return s;
+            return (short)c.Length;
         }
 
         [ClipperCallingConvention(new string[] { })]
