@@ -201,7 +201,7 @@ namespace Vulcan.VO
 			// For example, "SQLCONNECTION:PASSWORD " followed by the error text. Native error and
 			// return code are reset to 0, so the error reads as internal rather than as a driver
 			// error.
-			oErrInfo.ErrorMessage = (Vulcan.__Usual)string.Concat(QuasaTecFuncs.Functions.__CavoStr(__CAVOSTR_SQLCONNECT), QuasaTecFuncs.Functions.Symbol2String((Vulcan.__Symbol)QuasaTecFuncs.Functions.ClassName(this)), ":", QuasaTecFuncs.Functions.Symbol2String(symMethod), " ", cErrorString);
+			oErrInfo.ErrorMessage = (Vulcan.__Usual)string.Concat(QuasaTecFuncs.Functions.__CavoStr(__CAVOSTR_SQLCONNECT), QuasaTecFuncs.Functions.Symbol2String(QuasaTecFuncs.Functions.ClassName(this)), ":", QuasaTecFuncs.Functions.Symbol2String(symMethod), " ", cErrorString);
 			oErrInfo.NativeError = (Vulcan.__Usual)0;
 			oErrInfo.SQLState = (Vulcan.__Usual)QuasaTecFuncs.Functions.__CavoStr(__CAVOSTR_INTERNALERROR);
 			oErrInfo.ErrorFlag = (Vulcan.__Usual)true;
@@ -247,7 +247,7 @@ namespace Vulcan.VO
 				Vulcan.VO.HyperLabel hErrStat = null;
 				if ((bool)oErrInfo.ErrorFlag)
 				{
-					hErrStat = new Vulcan.VO.HyperLabel((Vulcan.__Usual)oErrInfo.FuncSym, oErrInfo.SQLState, (Vulcan.__Usual)(QuasaTecFuncs.Functions.Symbol2String((Vulcan.__Symbol)QuasaTecFuncs.Functions.ClassName(oErrInfo.MethodSelf)) + ": ") + oErrInfo.ErrorMessage);
+					hErrStat = new Vulcan.VO.HyperLabel((Vulcan.__Usual)oErrInfo.FuncSym, oErrInfo.SQLState, (Vulcan.__Usual)(QuasaTecFuncs.Functions.Symbol2String(QuasaTecFuncs.Functions.ClassName(oErrInfo.MethodSelf)) + ": ") + oErrInfo.ErrorMessage);
 				}
 				return new Vulcan.__Usual(hErrStat);
 			}
@@ -554,7 +554,7 @@ namespace Vulcan.VO
 				Vulcan.VO.HyperLabel hlLink = null;
 				if (cSourceName.Length != 0)
 				{
-					hlLink = new Vulcan.VO.HyperLabel((Vulcan.__Usual)cSourceName, (Vulcan.__Usual)cSourceName, (Vulcan.__Usual)(QuasaTecFuncs.Functions.Symbol2String((Vulcan.__Symbol)QuasaTecFuncs.Functions.ClassName(this)) + ": " + cSourceName), (Vulcan.__Usual)(QuasaTecFuncs.Functions.Symbol2String((Vulcan.__Symbol)QuasaTecFuncs.Functions.ClassName(this)) + "_" + cSourceName));
+					hlLink = new Vulcan.VO.HyperLabel((Vulcan.__Usual)cSourceName, (Vulcan.__Usual)cSourceName, (Vulcan.__Usual)(QuasaTecFuncs.Functions.Symbol2String(QuasaTecFuncs.Functions.ClassName(this)) + ": " + cSourceName), (Vulcan.__Usual)(QuasaTecFuncs.Functions.Symbol2String(QuasaTecFuncs.Functions.ClassName(this)) + "_" + cSourceName));
 				}
 				return new Vulcan.__Usual(hlLink);
 			}
