@@ -259,7 +259,7 @@ namespace QuasaTecFuncs
 			// before padding. Any other object uses ToString().
 			if (uValue.GetType() == typeof(__VOFloat))
 			{
-				cResult = fc((__VOFloat)uValue, State.Digits).TrimStart(bq);
+				cResult = FloatDefaultStr((__VOFloat)uValue, State.Digits).TrimStart(bq);
 			}
 			else
 			{
@@ -549,7 +549,7 @@ namespace QuasaTecFuncs
 		public static UInt32 IVarGetInfo(System.Object o, System.String cName)
 		{
 			UInt32 retValue;
-			retValue = ed(o, cName, true);
+			retValue = _IVarGetInfo(o, cName, true);
 			return retValue;
 		}
 		public static System.Byte HiByte(System.UInt16 wValue)
@@ -1070,7 +1070,7 @@ namespace QuasaTecFuncs
 		public static __Array MethodList(System.Object o)
 		{
 			__Array aMethodList;
-			aMethodList = ee(o.GetType());
+			aMethodList = _MethodList(o.GetType());
 			return aMethodList;
 		}
 		[CLSCompliant(false)]

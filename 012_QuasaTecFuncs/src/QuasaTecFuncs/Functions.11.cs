@@ -12,7 +12,7 @@ namespace QuasaTecFuncs
         //
 		// Helper method for Descend
 		//
-		internal static string cd(string s)
+		internal static string DescendString(string s)
 		{
 			string result;
 

@@ -13,8 +13,8 @@ namespace QuasaTecFuncs
 
 		public static unsafe bool ShowBitmap(void* hWnd, string cFileName, string cTitle)
 		{
-			// cg receives false as its fourth argument here.
-			bool result = cg(hWnd, cFileName, cTitle, false);
+			// ShowBitmapFile receives false as its fourth argument here.
+			bool result = ShowBitmapFile(hWnd, cFileName, cTitle, false);
 			return result;
 		}
 

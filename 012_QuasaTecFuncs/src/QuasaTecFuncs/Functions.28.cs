@@ -12,13 +12,13 @@ namespace QuasaTecFuncs
 		//
 		// Helper function for GetArea(), GetAreaByAlias(), and GetAreaSym()
 		//
-		internal static RDDBase ce(string cAlias)
+		internal static RDDBase WorkareaByAlias(string cAlias)
 		{
 			RDDBase result;
 
 			// Get Work Area
 			uint nArea = RDDBase.FindAlias(cAlias);
-			// fg returns 0 for an unknown alias, which gives null here.
+			// FindAlias returns 0 for an unknown alias, which gives null here.
 			result = nArea != 0?RDDBase.GetArea(nArea):null;
 			return result;
 		}

@@ -92,8 +92,8 @@ namespace QuasaTecFuncs
 				// Now count lines 
 				retPos = 1;
 
-				// cr returns the length of the next line from pos, or 0 at the end; each nonzero
-				// result adds one line.
+				// MemoLineLength returns the length of the next line from pos, or 0 at the end; each
+				// nonzero result adds one line.
 				while (retPos != 0)
 				{
 					retPos = MemoLineLength( parceString, pos, nLineLen_, nTabSize_, lWrap_); 

@@ -10,8 +10,8 @@ namespace QuasaTecFuncs
 
 		public static Vulcan.__Array OOPTree(object o)
 		{
-			// de is called with the object's runtime type.
-			Vulcan.__Array result = de(o.GetType());
+			// OOPTreeOfType is called with the object's runtime type.
+			Vulcan.__Array result = OOPTreeOfType(o.GetType());
 		    return result;
 		}
 

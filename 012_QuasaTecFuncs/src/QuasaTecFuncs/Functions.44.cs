@@ -406,7 +406,7 @@ namespace QuasaTecFuncs
 		/// <include file="QuasaTecFuncs.xml" path="doc/VODBGoBottom/*" />
 		public static bool VODBGoBottom() {
 			bool r=false;
-			RDDBase rdd= ev("QUASATECFUNCS.FUNCTIONS:VODBGOBOTTOM");
+			RDDBase rdd= CurrentWorkareaOrError("QUASATECFUNCS.FUNCTIONS:VODBGOBOTTOM");
 			
 			if (rdd!=null) {
 				// Locking the RDD serializes operations on the same work area across threads.
@@ -420,7 +420,7 @@ namespace QuasaTecFuncs
 		/// <include file="QuasaTecFuncs.xml" path="doc/VODBBof/*" />
 		public static bool VODBBof() {
 			bool bBof = false;
-			RDDBase rdd= ev("QUASATECFUNCS.FUNCTIONS:VODBBOF");
+			RDDBase rdd= CurrentWorkareaOrError("QUASATECFUNCS.FUNCTIONS:VODBBOF");
 			
 			if (rdd!=null) {
 				rdd.Bof(ref bBof);
@@ -431,7 +431,7 @@ namespace QuasaTecFuncs
 		/// <include file="QuasaTecFuncs.xml" path="doc/VODBPack/*" />
 		public static bool VODBPack() {
 			bool r=false;
-			RDDBase rdd= ev("QUASATECFUNCS.FUNCTIONS:VODBPACK");
+			RDDBase rdd= CurrentWorkareaOrError("QUASATECFUNCS.FUNCTIONS:VODBPACK");
 			
 			if (rdd!=null) {
 				lock(rdd) {
@@ -454,7 +454,7 @@ namespace QuasaTecFuncs
 		/// <include file="QuasaTecFuncs.xml" path="doc/VODBDelete/*" />
 		public static bool VODBDelete() {
 			bool r=false;
-			RDDBase rdd= ev("QUASATECFUNCS.FUNCTIONS:VODBDELETE");
+			RDDBase rdd= CurrentWorkareaOrError("QUASATECFUNCS.FUNCTIONS:VODBDELETE");
 			
 			if (rdd!=null) {
 				lock(rdd) {
@@ -467,7 +467,7 @@ namespace QuasaTecFuncs
 		/// <include file="QuasaTecFuncs.xml" path="doc/VODBLocate/*" />
 		public static bool VODBLocate(__Usual uCobFor, __Usual uCobWhile, int nNext, __Usual uRecId, bool lRest) {
 			bool r=false;
-			RDDBase rdd= ev("QUASATECFUNCS.FUNCTIONS:VODBLOCATE");
+			RDDBase rdd= CurrentWorkareaOrError("QUASATECFUNCS.FUNCTIONS:VODBLOCATE");
 			DBSCOPEINFO sinfo;
 			IntPtr pResults = IntPtr.Zero;
 			

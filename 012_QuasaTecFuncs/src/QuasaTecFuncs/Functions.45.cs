@@ -106,7 +106,7 @@ namespace QuasaTecFuncs
 				throw Error.ArgumentError("QUASATECFUNCS.FUNCTIONS:VODBEVAL", "nNext", 4u, new __Array(new __Usual[] { nNext }));
 			}
 			bool bSupported = false;
-			RDDBase oRdd = ev("QUASATECFUNCS.FUNCTIONS:VODBEVAL");
+			RDDBase oRdd = CurrentWorkareaOrError("QUASATECFUNCS.FUNCTIONS:VODBEVAL");
 			if( (object)oRdd != null ){
 				DBEVALINFO dbEvalInfo = new DBEVALINFO();
 				dbEvalInfo.itmBlock = AsCodeBlock(uBlock);
@@ -221,7 +221,7 @@ namespace QuasaTecFuncs
 		/// <param name="cTitle">Window Title</param>
 		/// <returns>Success</returns>
 		public static unsafe bool StretchBitmap(void* hWnd, string cFileName, string cTitle) {
-			bool retval = cg(hWnd, cFileName, cTitle, true);
+			bool retval = ShowBitmapFile(hWnd, cFileName, cTitle, true);
 			return retval;
 		}
 
@@ -447,7 +447,7 @@ namespace QuasaTecFuncs
 		/// <returns>Returns the result of the RDD's OrderInfo, or False when there is no RDD.</returns>
 		public static bool VODBOrderInfo(uint nOrdinal, string cBagName, __Usual uOrder, ref __Usual retval) {
 			bool bSupported = false;
-			RDDBase oRdd = ev("QUASATECFUNCS.FUNCTIONS:VODBORDERINFO");
+			RDDBase oRdd = CurrentWorkareaOrError("QUASATECFUNCS.FUNCTIONS:VODBORDERINFO");
 			if( (object)oRdd != null ){
 				DBORDERINFO pInfo = new DBORDERINFO();
 				// SET UP DBORDER_INFO STRUCTURE
@@ -746,7 +746,7 @@ namespace QuasaTecFuncs
 				{
 					if (!Used())
 					{
-						object oError = __Usual.ToObject(ea());
+						object oError = __Usual.ToObject(NoTableError());
 						if (!(oError is Exception))
 						{
 							oError = new VulcanWrappedException(oError);
@@ -939,7 +939,7 @@ namespace QuasaTecFuncs
 		/// <param name="o">The object of which you want to retrieve the instance variables.</param>
 		/// <returns>The __Array with the instance variable names.</returns>
 		public static __Array IVarList(object o) {
-			__Array retval = ef(o.GetType());
+			__Array retval = _IVarList(o.GetType());
 			return retval;
 		}
 

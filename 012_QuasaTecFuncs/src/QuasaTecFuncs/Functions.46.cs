@@ -150,7 +150,7 @@ namespace QuasaTecFuncs
 				// 65535 is returned when the block is not recognized or when freeing it throws. 0
 				// is returned on success.
 				ret = ((ushort) 65535);
-				if (dv(p, ref m))
+				if (IsMemAllocBlock(p, ref m))
 				{
 					// The tracked allocation total is reduced before the free, using the size
 					// recorded in the block header.
@@ -749,7 +749,7 @@ namespace QuasaTecFuncs
 			Vulcan.__Array ret;
 			if (t != null)
 			{
-				ret = de(t);
+				ret = OOPTreeOfType(t);
 			}
 			else
 			{
@@ -770,17 +770,17 @@ namespace QuasaTecFuncs
 			{
 				throw Error.NullArgumentError("QUASATECFUNCS.FUNCTIONS:IVARGETSELF", "sInstanceVar", 2);
 			}
-			para1 = dh(oObject, sInstanceVar, true);
+			para1 = _IVarGet(oObject, sInstanceVar, true);
 			return para1;
 		}
 
 		public static Vulcan.__Array ClassTree(object o)
 		{
-			Vulcan.__Array para1 = eb(o.GetType());
+			Vulcan.__Array para1 = _ClassTree(o.GetType());
 			return para1;
 		}
 
-		internal static Vulcan.__Array de(Type t)
+		internal static Vulcan.__Array OOPTreeOfType(Type t)
 		{
 			Vulcan.__Array para1;
 			if ((object) t == null)
@@ -839,7 +839,7 @@ namespace QuasaTecFuncs
 			return para1;
 		}
 
-		internal static bool df(Assembly asm, string funcname, Vulcan.__Array args, ref Vulcan.__Usual funcret)
+		internal static bool CallLibraryFunction(Assembly asm, string funcname, Vulcan.__Array args, ref Vulcan.__Usual funcret)
 		{
 			bool para1 = false;
 			object[] attrs = asm.GetCustomAttributes(typeof(VulcanClassLibraryAttribute), false);
@@ -873,7 +873,7 @@ namespace QuasaTecFuncs
 		public static bool VODBFieldPut(uint nFieldPos, __Usual uValue)
 		{
 			bool para1 = false;
-			var db = ev("QUASATECFUNCS.FUNCTIONS:VODBFIELDPUT");
+			var db = CurrentWorkareaOrError("QUASATECFUNCS.FUNCTIONS:VODBFIELDPUT");
 			if (db != null)
 			{
 				object val = __Usual.ToObject(uValue);
@@ -903,7 +903,7 @@ namespace QuasaTecFuncs
 		public static bool VODBRelation(uint nRelation, ref string sRelation)
 		{
 			bool para1 = false;
-			var db = ev("QUASATECFUNCS.FUNCTIONS:VODBRELATION");
+			var db = CurrentWorkareaOrError("QUASATECFUNCS.FUNCTIONS:VODBRELATION");
 			// Relation numbers are 1-based. A value of 0 is passed through as 0 rather than
 			// wrapping around as an unsigned value.
 			if (nRelation != 0)
@@ -921,7 +921,7 @@ namespace QuasaTecFuncs
 		{
 			bool para1 = false;
 			object ptr = null;
-			var db = ev("QUASATECFUNCS.FUNCTIONS:VODBBLOBINFO");
+			var db = CurrentWorkareaOrError("QUASATECFUNCS.FUNCTIONS:VODBBLOBINFO");
 			if (db != null)
 			{
 				// A position below 1 is reported through the argument-error path with code 1017,
@@ -942,7 +942,7 @@ namespace QuasaTecFuncs
         public static bool VODBOrdListRebuild()
         {
             bool para1 = false;
-            var db = ev("QUASATECFUNCS.FUNCTIONS:VODBORDLISTREBUILD");
+            var db = CurrentWorkareaOrError("QUASATECFUNCS.FUNCTIONS:VODBORDLISTREBUILD");
             if (db != null)
             {
                 lock (db)
@@ -956,7 +956,7 @@ namespace QuasaTecFuncs
 		public static bool VODBGoTo(Vulcan.__Usual uRecID)
 		{
 			bool para1 = false;
-			var db = ev("QUASATECFUNCS.FUNCTIONS:VODBGOTO");
+			var db = CurrentWorkareaOrError("QUASATECFUNCS.FUNCTIONS:VODBGOTO");
 			if (db != null)
 			{
 				// A NIL record id is reported as error 1003. A numeric value is treated as a
@@ -993,7 +993,7 @@ namespace QuasaTecFuncs
 		#region VO 2.6 and WhatPort functions
 		public static Vulcan.__Usual CharOdd(string c)
 		{
-			Vulcan.__Usual para1 = eu(c, false);
+			Vulcan.__Usual para1 = EveryOtherChar(c, false);
 			return para1;
 		}
 

@@ -262,7 +262,7 @@ namespace QuasaTecFuncs {
 				RDD.RDDBase.CloseArea(wCurrentWA);
 			// With no alias given, one is derived from the file name. The alias is then checked
 			// for validity before any driver is created.
-			if (lSuccess && String.IsNullOrEmpty(cAlias) && !(lSuccess = et(cName, ref cAlias)))
+			if (lSuccess && String.IsNullOrEmpty(cAlias) && !(lSuccess = AliasFromFileName(cName, ref cAlias)))
 				_ErrInfo("QUASATECFUNCS.FUNCTIONS:VODBCREATE", 1010u, "cAlias", 5u, new Vulcan.__Array(cAlias));
 			if (lSuccess && !(lSuccess = IsAlias(cAlias)))
 				_ErrInfo("QUASATECFUNCS.FUNCTIONS:VODBCREATE", 1011u, "cAlias", 5u, new Vulcan.__Array(cAlias));
@@ -331,7 +331,7 @@ namespace QuasaTecFuncs {
 			object oValue = null;
 
 			RDD.RDDBase rddx;
-			rddx = ev("QUASATECFUNCS.FUNCTIONS:VODBRECORDINFO");
+			rddx = CurrentWorkareaOrError("QUASATECFUNCS.FUNCTIONS:VODBRECORDINFO");
 			if (rddx != null) {
 				if (IsNil(uRecID)) {
 					rddx.Recno(ref oRecno);
@@ -911,7 +911,7 @@ namespace QuasaTecFuncs {
 			bool deleted = false;
 			
 			RDD.RDDBase rddx;
-			rddx = ev("QUASATECFUNCS.FUNCTIONS:VODBDELETED");
+			rddx = CurrentWorkareaOrError("QUASATECFUNCS.FUNCTIONS:VODBDELETED");
 			if (rddx != null)
 				rddx.Deleted(ref deleted);
 			RetVal = deleted;
@@ -919,7 +919,7 @@ namespace QuasaTecFuncs {
 		}
 
 		public static string CharEven(string c) {
-			string RetVal = eu(c,true);
+			string RetVal = EveryOtherChar(c,true);
 			return RetVal;
 		}
 

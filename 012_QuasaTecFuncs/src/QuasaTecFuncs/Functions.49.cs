@@ -181,9 +181,9 @@ namespace QuasaTecFuncs
 			return retval;
 		}
 
-		internal static bool eq(string cAlias)
+		internal static bool IsAliasFree(string cAlias)
 		{
-			// True only when fg returns 0 for the alias.
+			// True only when FindAlias returns 0 for the alias.
 			bool result = Vulcan.RDD.RDDBase.FindAlias(cAlias) == 0u;
 			return result;
 		}
@@ -219,7 +219,7 @@ namespace QuasaTecFuncs
             return c;
         }
 
-        internal static unsafe __Psz er(string s)
+        internal static unsafe __Psz String2ScratchPsz(string s)
         {
 			__Psz result;
             System.Text.Encoding code = System.Text.Encoding.Default;
@@ -276,7 +276,7 @@ namespace QuasaTecFuncs
 		}
 		public static __Psz AsPsz(__Usual uValue)
 		{
-			__Psz result = er(uValue.ToString());
+			__Psz result = String2ScratchPsz(uValue.ToString());
 			return result;
 		}
         public static void EnforceType(ref __Usual refu, uint wType) {
@@ -503,7 +503,7 @@ namespace QuasaTecFuncs
 			return result;
 		}
 
-		internal static unsafe string es(byte* p, int len)
+		internal static unsafe string Bytes2String(byte* p, int len)
 		{
 			string result;
 			System.Text.StringBuilder sb = new System.Text.StringBuilder(len);
@@ -660,7 +660,7 @@ namespace QuasaTecFuncs
 			return result;
 		}
 
-		internal static bool et(string cFilename, ref string cAlias)
+		internal static bool AliasFromFileName(string cFilename, ref string cAlias)
 		{
 			bool retval;
 
@@ -713,7 +713,7 @@ namespace QuasaTecFuncs
 		}
 		public static string Str1(__VOFloat nNumber)
 		{
-			string result = fc(nNumber, Vulcan.Runtime.State.Digits);
+			string result = FloatDefaultStr(nNumber, Vulcan.Runtime.State.Digits);
 			return result;
 		}
 		public static bool IsPtr(__Usual u)
@@ -754,7 +754,7 @@ namespace QuasaTecFuncs
 			// in bq are trimmed so that padding centres the visible digits.
 			if (uValue.GetType() == typeof(__VOFloat))
 			{
-				cTemp = (fc((__VOFloat)uValue, Vulcan.Runtime.State.Digits)).TrimStart(bq);
+				cTemp = (FloatDefaultStr((__VOFloat)uValue, Vulcan.Runtime.State.Digits)).TrimStart(bq);
 			}
 			else
 			{
@@ -1025,7 +1025,7 @@ namespace QuasaTecFuncs
             result = OrdListClear(cOrdBag, uOrder);
             return result;
         }
-		internal static string eu(string c, bool even)
+		internal static string EveryOtherChar(string c, bool even)
 		{
 			string result;
 			int length = c.Length;
@@ -1325,14 +1325,14 @@ namespace QuasaTecFuncs
             }
             return result;
         }
-        internal static Vulcan.RDD.RDDBase ev(string sFuncName)
+        internal static Vulcan.RDD.RDDBase CurrentWorkareaOrError(string sFuncName)
         {
             Vulcan.RDD.RDDBase result;
             Vulcan.RDD.RDDBase wa = Vulcan.RDD.RDDBase.CurrentWorkarea;
             if (wa == null)
             {
-                // When no work area is open, fn is called with the function name, and the null
-                // work area is still returned if fn returns.
+                // When no work area is open, _DbError is called with the function name, and the
+                // null work area is still returned if _DbError returns.
                 _DbError(sFuncName);
             }
             result = wa;

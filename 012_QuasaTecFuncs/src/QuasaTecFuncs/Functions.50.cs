@@ -136,7 +136,7 @@ namespace QuasaTecFuncs
         public static bool VODBZap(){
             bool RETURN=false;
             RDDBase pRDD ;
-            pRDD = ev("QUASATECFUNCS.FUNCTIONS:VODBZAP") ;
+            pRDD = CurrentWorkareaOrError("QUASATECFUNCS.FUNCTIONS:VODBZAP") ;
             if ((pRDD != null))
             {
                 // Locks the RDD so other threads using the same instance cannot run while records

@@ -14,7 +14,7 @@ namespace QuasaTecFuncs
 			Vulcan.__Usual result;
 
 			if (uValue.IsString)
-				result = cd((string)uValue);
+				result = DescendString((string)uValue);
 			else if (uValue.IsDate)
 			{
 				// A date is subtracted from a fixed constant so that later dates sort first;

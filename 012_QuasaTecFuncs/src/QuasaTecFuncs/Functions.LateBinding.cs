@@ -65,7 +65,7 @@ namespace QuasaTecFuncs
 		}
 
 		/// <summary>Reads an instance variable or access; lSelf also finds non-public ones.</summary>
-		internal static __Usual dh(object oObject, string cName, bool lSelf)
+		internal static __Usual _IVarGet(object oObject, string cName, bool lSelf)
 		{
 			oObject = _Unwrap(oObject);
 			if (oObject == null)
@@ -83,7 +83,7 @@ namespace QuasaTecFuncs
 
 		public static __Usual IVarGet(object oObject, string cName)
 		{
-			return dh(oObject, cName, false);
+			return _IVarGet(oObject, cName, false);
 		}
 
 		public static __Usual IVarPut(object oObject, string cName, __Usual uValue)
@@ -106,7 +106,7 @@ namespace QuasaTecFuncs
 		}
 
 		/// <summary>0 when o has no such variable, 1 for a field, 2 for an access.</summary>
-		internal static uint ed(object o, string cName, bool lSelf)
+		internal static uint _IVarGetInfo(object o, string cName, bool lSelf)
 		{
 			o = _Unwrap(o);
 			if (o == null)
@@ -251,7 +251,7 @@ namespace QuasaTecFuncs
 		}
 
 		/// <summary>The class names from t up to its root, as symbols.</summary>
-		internal static __Array eb(Type t)
+		internal static __Array _ClassTree(Type t)
 		{
 			__Array aResult = new __Array();
 			for (; t != null; t = t.BaseType)
@@ -260,7 +260,7 @@ namespace QuasaTecFuncs
 		}
 
 		/// <summary>The public methods of t, each name once, as symbols.</summary>
-		internal static __Array ee(Type t)
+		internal static __Array _MethodList(Type t)
 		{
 			__Array aResult = new __Array();
 			foreach (MethodInfo m in t.GetMethods(LateBindingFlags))
@@ -270,7 +270,7 @@ namespace QuasaTecFuncs
 		}
 
 		/// <summary>The public fields and properties of t, each name once, as symbols.</summary>
-		internal static __Array ef(Type t)
+		internal static __Array _IVarList(Type t)
 		{
 			__Array aResult = new __Array();
 			foreach (MemberInfo mi in t.GetMembers(LateBindingFlags))

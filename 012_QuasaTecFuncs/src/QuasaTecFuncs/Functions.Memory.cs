@@ -46,7 +46,7 @@ namespace QuasaTecFuncs
 		}
 
 		/// <summary>True when p is a block from MemAlloc; m gets its header.</summary>
-		internal static bool dv(void* p, ref MemBlockStart* m)
+		internal static bool IsMemAllocBlock(void* p, ref MemBlockStart* m)
 		{
 			if (p == null)
 				return false;

@@ -70,7 +70,7 @@ namespace QuasaTecFuncs
 		/// The default Str() of a float: its own length when it has one, else SetDigit positions
 		/// plus its decimals and the point.
 		/// </summary>
-		internal static string fc(__VOFloat f, int nDigits)
+		internal static string FloatDefaultStr(__VOFloat f, int nDigits)
 		{
 			int nDec = f.Decimals < 0 ? (int)State.Decimals : f.Decimals;
 			int nLen = f.Digits > 0 ? f.Digits : nDigits + (nDec > 0 ? nDec + 1 : 0);
@@ -107,7 +107,7 @@ namespace QuasaTecFuncs
 			if (cPicture == null)
 				cPicture = "";
 			if (uValue.IsNumeric)
-				return cc(uValue, cPicture);
+				return TransformNumber(uValue, cPicture);
 			TransformFunc nFunc = 0;
 			string cTemplate = ParsePictureFunc(cPicture, ref nFunc);
 			if (uValue.IsDate)

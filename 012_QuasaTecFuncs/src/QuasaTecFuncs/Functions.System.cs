@@ -82,7 +82,7 @@ namespace QuasaTecFuncs
 		/// Shows a bitmap file in the window hWnd, at its size or stretched to the window, and
 		/// sets the window's title.
 		/// </summary>
-		internal static bool cg(void* hWnd, string cFileName, string cTitle, bool lStretch)
+		internal static bool ShowBitmapFile(void* hWnd, string cFileName, string cTitle, bool lStretch)
 		{
 			System.Windows.Forms.Control oWindow = System.Windows.Forms.Control.FromHandle((IntPtr)hWnd);
 			if (oWindow == null || !System.IO.File.Exists(cFileName))

@@ -213,7 +213,7 @@ namespace QuasaTecFuncs
 
 		public static bool VODBFieldGet(uint nFieldPos, ref __Usual uValue)
 		{
-			RDDBase rdd = ev("QUASATECFUNCS.FUNCTIONS:VODBFIELDGET");
+			RDDBase rdd = CurrentWorkareaOrError("QUASATECFUNCS.FUNCTIONS:VODBFIELDGET");
 			if (rdd == null)
 				return false;
 			object o = null;
@@ -271,7 +271,7 @@ namespace QuasaTecFuncs
 		/// <summary>Reads a memo (BLOB) field into a file.</summary>
 		public static bool VODBFileGet(uint nFieldPos, string cFileName)
 		{
-			RDDBase rdd = ev("QUASATECFUNCS.FUNCTIONS:VODBFILEGET");
+			RDDBase rdd = CurrentWorkareaOrError("QUASATECFUNCS.FUNCTIONS:VODBFILEGET");
 			if (rdd == null)
 				return false;
 			lock (rdd)
@@ -281,7 +281,7 @@ namespace QuasaTecFuncs
 		/// <summary>Stores a file into a memo (BLOB) field.</summary>
 		public static bool VODBFilePut(uint nFieldPos, string cFileName)
 		{
-			RDDBase rdd = ev("QUASATECFUNCS.FUNCTIONS:VODBFILEPUT");
+			RDDBase rdd = CurrentWorkareaOrError("QUASATECFUNCS.FUNCTIONS:VODBFILEPUT");
 			if (rdd == null)
 				return false;
 			lock (rdd)
@@ -350,7 +350,7 @@ namespace QuasaTecFuncs
 
 		public static bool DBAppend()
 		{
-			RDDBase rdd = ev("QUASATECFUNCS.FUNCTIONS:DBAPPEND");
+			RDDBase rdd = CurrentWorkareaOrError("QUASATECFUNCS.FUNCTIONS:DBAPPEND");
 			if (rdd == null)
 				return false;
 			bool lOk;
@@ -387,7 +387,7 @@ namespace QuasaTecFuncs
 
 		public static bool VODBUnlock(__Usual uRecId)
 		{
-			RDDBase rdd = ev("QUASATECFUNCS.FUNCTIONS:VODBUNLOCK");
+			RDDBase rdd = CurrentWorkareaOrError("QUASATECFUNCS.FUNCTIONS:VODBUNLOCK");
 			if (rdd == null)
 				return false;
 			lock (rdd)
@@ -423,7 +423,7 @@ namespace QuasaTecFuncs
 
 		public static __Usual DBInfo(uint nOrdinal, __Usual uNewSetting)
 		{
-			RDDBase rdd = ev("QUASATECFUNCS.FUNCTIONS:DBINFO");
+			RDDBase rdd = CurrentWorkareaOrError("QUASATECFUNCS.FUNCTIONS:DBINFO");
 			if (rdd == null)
 				return __Usual._NIL;
 			object o = __Usual.ToObject(uNewSetting);
@@ -449,7 +449,7 @@ namespace QuasaTecFuncs
 		[ClipperCallingConvention("cBagName", "cOrder", "cExpr", "cbExpr", "lUnique")]
 		public static bool OrdCreate(params __Usual[] a)
 		{
-			RDDBase rdd = ev("QUASATECFUNCS.FUNCTIONS:ORDCREATE");
+			RDDBase rdd = CurrentWorkareaOrError("QUASATECFUNCS.FUNCTIONS:ORDCREATE");
 			if (rdd == null)
 				return false;
 			__Usual cBag = __GetFParam__(1, a), uOrder = __GetFParam__(2, a), cExpr = __GetFParam__(3, a), cbExpr = __GetFParam__(4, a), lUnique = __GetFParam__(5, a);
@@ -470,7 +470,7 @@ namespace QuasaTecFuncs
 		/// <summary>OrdDestroy(uOrder, cBagName): removes an order.</summary>
 		public static bool OrdDestroy(__Usual uOrder, __Usual cBagName)
 		{
-			RDDBase rdd = ev("QUASATECFUNCS.FUNCTIONS:ORDDESTROY");
+			RDDBase rdd = CurrentWorkareaOrError("QUASATECFUNCS.FUNCTIONS:ORDDESTROY");
 			if (rdd == null)
 				return false;
 			DBORDERINFO info = new DBORDERINFO();
@@ -483,7 +483,7 @@ namespace QuasaTecFuncs
 		/// <summary>OrdListClear(cBagName, uOrder): closes orders of the current table.</summary>
 		public static bool OrdListClear(__Usual cBagName, __Usual uOrder)
 		{
-			RDDBase rdd = ev("QUASATECFUNCS.FUNCTIONS:ORDLISTCLEAR");
+			RDDBase rdd = CurrentWorkareaOrError("QUASATECFUNCS.FUNCTIONS:ORDLISTCLEAR");
 			if (rdd == null)
 				return false;
 			DBORDERINFO info = new DBORDERINFO();
@@ -500,7 +500,7 @@ namespace QuasaTecFuncs
 		/// </summary>
 		public static bool DBTrans(uint nTarget, __Array aStruct, __Usual cbFor, __Usual cbWhile, __Usual nNext, __Usual nRecord, __Usual lRest)
 		{
-			RDDBase src = ev("QUASATECFUNCS.FUNCTIONS:DBTRANS");
+			RDDBase src = CurrentWorkareaOrError("QUASATECFUNCS.FUNCTIONS:DBTRANS");
 			RDDBase dst = RDDBase.GetArea(nTarget);
 			if (src == null || dst == null)
 				return false;
@@ -521,7 +521,7 @@ namespace QuasaTecFuncs
 		}
 
 		/// <summary>The error raised when a command needs a table and none is open.</summary>
-		internal static __Usual ea()
+		internal static __Usual NoTableError()
 		{
 			Error e = new Error(35u);
 			e.SubSystem = "DBCMD";

@@ -13,7 +13,7 @@ namespace QuasaTecFuncs
 
 
 		// Helper method for Transform. Calls Str.
-		internal static string cc(__Usual nValue, string cPicture)
+		internal static string TransformNumber(__Usual nValue, string cPicture)
 		{
 			TransformFunc oTrans = 0;
 			int nWhole, nFract;
@@ -45,8 +45,8 @@ namespace QuasaTecFuncs
 
 			decimalSep = (char)Vulcan.Runtime.State.DecimalSep;
 			thousSep = (char)Vulcan.Runtime.State.ThousandSep;
-			// cf parses the picture and sets the function flags in oTrans; format receives the
-			// template part of the picture.
+			// ParsePictureFunc parses the picture and sets the function flags in oTrans; format
+			// receives the template part of the picture.
 			format = ParsePictureFunc(cPicture, ref oTrans);
 			isGer = (oTrans & TransformFunc.British) == TransformFunc.British;
 
