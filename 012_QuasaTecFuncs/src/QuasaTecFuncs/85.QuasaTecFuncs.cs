@@ -259,7 +259,7 @@ namespace QuasaTecFuncs
 			// before padding. Any other object uses ToString().
 			if (uValue.GetType() == typeof(__VOFloat))
 			{
-				cResult = FloatDefaultStr((__VOFloat)uValue, State.Digits).TrimStart(bq);
+				cResult = FloatDefaultStr((__VOFloat)uValue, State.Digits).TrimStart(trimBlanks);
 			}
 			else
 			{
@@ -1016,19 +1016,19 @@ namespace QuasaTecFuncs
 			System.String udRetVal = "";
 			// The en-us format is cached on first use, so the output always uses '.' as the
 			// separator.
-			if (Functions.ca == null)
+			if (Functions.usNumberFormat == null)
 			{
-				Functions.ca = CultureInfo.GetCultureInfo("en-us").NumberFormat;
+				Functions.usNumberFormat = CultureInfo.GetCultureInfo("en-us").NumberFormat;
 			}
 			if (nDec != 0)
 			{
 				var cStr = new System.Text.StringBuilder("0.");
 				cStr.Append('0', (Int32)nDec);
-				udRetVal = xd.ToString(cStr.ToString(), Functions.ca);
+				udRetVal = xd.ToString(cStr.ToString(), Functions.usNumberFormat);
 			}
 			else
 			{
-				udRetVal = xd.ToString("0", Functions.ca);
+				udRetVal = xd.ToString("0", Functions.usNumberFormat);
 			}
 			return (__Usual)udRetVal;
 		}

@@ -12,8 +12,8 @@ namespace QuasaTecFuncs
 		public static double Rand()
 		{
 			// A fixed first seed makes an unseeded sequence repeatable from run to run.
-			if (bk == null) bk = new System.Random(100001);
-			double result = bk.NextDouble();
+			if (randGenerator == null) randGenerator = new System.Random(100001);
+			double result = randGenerator.NextDouble();
 			return result;
 		}
 
@@ -21,8 +21,8 @@ namespace QuasaTecFuncs
 		public static double Rand(int nSeed)
 		{
 			// Zero or a negative seed reseeds from the clock ticks.
-			bk = new System.Random(nSeed > 0?nSeed:(int)System.DateTime.Now.Ticks);
-			double result = bk.NextDouble();
+			randGenerator = new System.Random(nSeed > 0?nSeed:(int)System.DateTime.Now.Ticks);
+			double result = randGenerator.NextDouble();
 			return result;
 		}
 

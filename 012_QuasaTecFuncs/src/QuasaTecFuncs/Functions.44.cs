@@ -333,13 +333,13 @@ namespace QuasaTecFuncs
 		
 		/// <include file="QuasaTecFuncs.xml" path="doc/SetDict/*" />
 		public static bool _SetDict() {
-			return  ay;
+			return  dictSetting;
 		}
 		
 		/// <include file="QuasaTecFuncs.xml" path="doc/SetDict2/*" />
 		public static bool _SetDict(bool lNewValue) {
-			bool result = ay;
-			ay = lNewValue;
+			bool result = dictSetting;
+			dictSetting = lNewValue;
 			return result;
 		}
 		
@@ -787,17 +787,17 @@ namespace QuasaTecFuncs
 			}
 			// This is a one-time static-local init guarded by a state flag: 0 is fresh, 2 is
 			// initializing, 1 is done. Re-entry during init throws.
-			Monitor.Enter(br);
+			Monitor.Enter(lAsDateInitFlag);
 			try {
-				if (br.State == 0) {
-					br.State = 2;
+				if (lAsDateInitFlag.State == 0) {
+					lAsDateInitFlag.State = 2;
 					_StaticLocal_QuasaTecFuncs_Functions_OleDateTimeAsDate_5_12_lAsDate = false;
-				} else if (br.State == 2) {
+				} else if (lAsDateInitFlag.State == 2) {
 					throw new StaticLocalInitException();
 				}
 			} finally {
-				br.State = 1;
-				Monitor.Exit(br);
+				lAsDateInitFlag.State = 1;
+				Monitor.Exit(lAsDateInitFlag);
 			}
 			if (IsLogic(lSet)) {
 				_StaticLocal_QuasaTecFuncs_Functions_OleDateTimeAsDate_5_12_lAsDate = (bool) lSet;
@@ -832,29 +832,29 @@ namespace QuasaTecFuncs
 				}
 			}
 			string cNewStr = "";
-			Monitor.Enter(bx);
+			Monitor.Enter(aLiteralInitFlag);
 			try {
-				if (bx.State == 0) {
-					bx.State = 2;
+				if (aLiteralInitFlag.State == 0) {
+					aLiteralInitFlag.State = 2;
 					_StaticLocal_QuasaTecFuncs_Functions_SetLiteral_1109_9_aLiteral = new __Array(new __Usual[0]);
-				} else if (bx.State == 2) {
+				} else if (aLiteralInitFlag.State == 2) {
 					throw new StaticLocalInitException();
 				}
 			} finally {
-				bx.State = 1;
-				Monitor.Exit(bx);
+				aLiteralInitFlag.State = 1;
+				Monitor.Exit(aLiteralInitFlag);
 			}
-			Monitor.Enter(bz);
+			Monitor.Enter(lInitInitFlag);
 			try {
-				if (bz.State == 0) {
-					bz.State = 2;
+				if (lInitInitFlag.State == 0) {
+					lInitInitFlag.State = 2;
 					_StaticLocal_QuasaTecFuncs_Functions_SetLiteral_1111_9_lInit = false;
-				} else if (bz.State == 2) {
+				} else if (lInitInitFlag.State == 2) {
 					throw new StaticLocalInitException();
 				}
 			} finally {
-				bz.State = 1;
-				Monitor.Exit(bz);
+				lInitInitFlag.State = 1;
+				Monitor.Exit(lInitInitFlag);
 			}
 			// The literal table is built lazily on first use with eight default strings, and the
 			// array has 10 slots.

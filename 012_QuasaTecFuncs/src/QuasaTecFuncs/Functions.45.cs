@@ -68,12 +68,12 @@ namespace QuasaTecFuncs
 		/// <summary>Returns the current error block, creating the default one when none is set.</summary>
 		[Obsolete("'ErrorBlock()' is not supported")]
 		public static Codeblock ErrorBlock() {
-			// The default block is created on the first call and cached in bm.
-			if (bm == null)
+			// The default block is created on the first call and cached in currentErrorBlock.
+			if (currentErrorBlock == null)
 			{
-				bm = new DefErrorBlock();
+				currentErrorBlock = new DefErrorBlock();
 			}
-			Codeblock block = bm;
+			Codeblock block = currentErrorBlock;
 			return block;
 		}
 
@@ -81,7 +81,7 @@ namespace QuasaTecFuncs
 		[Obsolete("'ErrorBlock()' is not supported")]
 		public static Codeblock ErrorBlock(Codeblock cbNew) {
 			Codeblock retval = ErrorBlock();
-			bm = cbNew;
+			currentErrorBlock = cbNew;
 			return retval;
 		}
 
@@ -509,11 +509,11 @@ namespace QuasaTecFuncs
 		}
 
 		internal static Codeblock __ErrorBlockNoWarning() {
-			if (bm == null)
+			if (currentErrorBlock == null)
 			{
-				bm = new DefErrorBlock2();
+				currentErrorBlock = new DefErrorBlock2();
 			}
-			Codeblock block = bm;
+			Codeblock block = currentErrorBlock;
 			return block;
 		}
 
@@ -521,7 +521,7 @@ namespace QuasaTecFuncs
 			// Reads the old block through ErrorBlock(), which creates the default block if none is
 			// set yet.
 			Codeblock retval = ErrorBlock();
-			bm = cbNew;
+			currentErrorBlock = cbNew;
 			return retval;
 		}
 

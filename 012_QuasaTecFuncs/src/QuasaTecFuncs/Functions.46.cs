@@ -154,7 +154,7 @@ namespace QuasaTecFuncs
 				{
 					// The tracked allocation total is reduced before the free, using the size
 					// recorded in the block header.
-					bl -= m->dwSize;
+					memAllocatedBytes -= m->dwSize;
 					Marshal.FreeHGlobal((IntPtr) m);
 					ret = ((ushort) 0);
 				}

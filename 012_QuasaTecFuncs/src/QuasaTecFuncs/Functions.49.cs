@@ -303,7 +303,7 @@ namespace QuasaTecFuncs
 		}
 		public static string MBAllTrim(string cString)
 		{
-			string result = cString.Trim(bq);
+			string result = cString.Trim(trimBlanks);
 			return result;
 		}
 
@@ -708,7 +708,7 @@ namespace QuasaTecFuncs
 
 		public static string MBTrim(string s)
 		{
-			string result = s.TrimEnd(bq);
+			string result = s.TrimEnd(trimBlanks);
 			return result;
 		}
 		public static string Str1(__VOFloat nNumber)
@@ -751,10 +751,10 @@ namespace QuasaTecFuncs
 			string result;
 			string cTemp = "";
 			// Floats are formatted with the runtime's Digits setting, and the leading characters
-			// in bq are trimmed so that padding centres the visible digits.
+			// in trimBlanks are trimmed so that padding centres the visible digits.
 			if (uValue.GetType() == typeof(__VOFloat))
 			{
-				cTemp = (FloatDefaultStr((__VOFloat)uValue, Vulcan.Runtime.State.Digits)).TrimStart(bq);
+				cTemp = (FloatDefaultStr((__VOFloat)uValue, Vulcan.Runtime.State.Digits)).TrimStart(trimBlanks);
 			}
 			else
 			{
@@ -869,8 +869,8 @@ namespace QuasaTecFuncs
         {
             bool lRetVal;
             // Returns the previous setting so that a caller can restore it.
-            lRetVal = bp;
-            bp = lUppercase;
+            lRetVal = implicitSymbolUppercase;
+            implicitSymbolUppercase = lUppercase;
             return lRetVal;
         }
 

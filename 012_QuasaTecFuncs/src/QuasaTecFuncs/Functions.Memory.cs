@@ -41,7 +41,7 @@ namespace QuasaTecFuncs
 			byte* pData = (byte*)(m + 1);
 			for (uint i = 0; i < nSize; i++)
 				pData[i] = 0;
-			bl += nSize;
+			memAllocatedBytes += nSize;
 			return pData;
 		}
 

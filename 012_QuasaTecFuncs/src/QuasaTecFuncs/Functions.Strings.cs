@@ -14,20 +14,20 @@ namespace QuasaTecFuncs
 	public sealed partial class Functions
 	{
 		#region Shared fields
-		internal static Random bk;                      // Rand() generator
-		internal static Codeblock bm;                   // current error block
-		internal static bool ay;                        // _SetDict()
-		internal static bool bp = true;                 // String2Symbol upper-cases
-		internal static char[] bq = new char[] { ' ' }; // blanks trimmed by the Trim family
-		internal static uint bl;                        // bytes allocated by MemAlloc
-		internal static NumberFormatInfo ca;            // en-us number format
+		internal static Random randGenerator;                   // Rand() generator
+		internal static Codeblock currentErrorBlock;            // current error block
+		internal static bool dictSetting;                       // _SetDict()
+		internal static bool implicitSymbolUppercase = true;    // String2Symbol upper-cases
+		internal static char[] trimBlanks = new char[] { ' ' }; // blanks trimmed by the Trim family
+		internal static uint memAllocatedBytes;                 // bytes allocated by MemAlloc
+		internal static NumberFormatInfo usNumberFormat;        // en-us number format
 		internal static uint gDOSErrorCode;
 		internal static uint fileError;
 		internal static uint errorLevel;
 		internal static Regex _ValRegex;
-		internal static Microsoft.VisualBasic.CompilerServices.StaticLocalInitFlag br = new Microsoft.VisualBasic.CompilerServices.StaticLocalInitFlag();
-		internal static Microsoft.VisualBasic.CompilerServices.StaticLocalInitFlag bx = new Microsoft.VisualBasic.CompilerServices.StaticLocalInitFlag();
-		internal static Microsoft.VisualBasic.CompilerServices.StaticLocalInitFlag bz = new Microsoft.VisualBasic.CompilerServices.StaticLocalInitFlag();
+		internal static Microsoft.VisualBasic.CompilerServices.StaticLocalInitFlag lAsDateInitFlag = new Microsoft.VisualBasic.CompilerServices.StaticLocalInitFlag();
+		internal static Microsoft.VisualBasic.CompilerServices.StaticLocalInitFlag aLiteralInitFlag = new Microsoft.VisualBasic.CompilerServices.StaticLocalInitFlag();
+		internal static Microsoft.VisualBasic.CompilerServices.StaticLocalInitFlag lInitInitFlag = new Microsoft.VisualBasic.CompilerServices.StaticLocalInitFlag();
 		internal static bool _StaticLocal_QuasaTecFuncs_Functions_OleDateTimeAsDate_5_12_lAsDate;
 		internal static __Array _StaticLocal_QuasaTecFuncs_Functions_SetLiteral_1109_9_aLiteral;
 		internal static bool _StaticLocal_QuasaTecFuncs_Functions_SetLiteral_1111_9_lInit;
@@ -41,17 +41,17 @@ namespace QuasaTecFuncs
 		#region Trim, case and parts
 		public static string AllTrim(string c)
 		{
-			return c == null ? null : c.Trim(bq);
+			return c == null ? null : c.Trim(trimBlanks);
 		}
 
 		public static string Trim(string c)
 		{
-			return c == null ? null : c.TrimEnd(bq);
+			return c == null ? null : c.TrimEnd(trimBlanks);
 		}
 
 		public static string LTrim(string c)
 		{
-			return c == null ? null : c.TrimStart(bq);
+			return c == null ? null : c.TrimStart(trimBlanks);
 		}
 
 		public static string Upper(string c)
