@@ -177,26 +177,26 @@ namespace QuasaTecFuncs
 		#region  data and time sensitive functions
 		public static string TString(__Usual nSeconds)
 		{
-			string para1;
+			string result;
 			if (nSeconds.IsNil)
 			{
 				// NIL formats as midnight, using the current AM/PM settings.
-				para1 = _TimeString(0, 0, 0, SetAMPM(), GetAMExt(), GetPMExt());
+				result = _TimeString(0, 0, 0, SetAMPM(), GetAMExt(), GetPMExt());
 			}
 			else if (nSeconds.IsFloat)
 			{
-				para1 = TString((__VOFloat) nSeconds);
+				result = TString((__VOFloat) nSeconds);
 			}
 			else if (nSeconds.IsInteger)
 			{
-				para1 = TString((uint) nSeconds);
+				result = TString((uint) nSeconds);
 			}
 			else
 			{
 				// Any other type, such as a string or date, gives an empty string.
-				para1 = "";
+				result = "";
 			}
-			return para1;
+			return result;
 		}
 
 		public static string TString(__VOFloat nSeconds)
@@ -204,30 +204,25 @@ namespace QuasaTecFuncs
 			uint seconds;
 			// Rounds half to even, so 2.5 seconds becomes 2 and 3.5 becomes 4.
 			seconds = (uint) Math.Round((double) nSeconds, MidpointRounding.ToEven);
-			string para1 = TString(seconds);
-			return para1;
+			return TString(seconds);
 		}
 
 		public static string TString(int nSeconds)
 		{
 			// A negative count wraps to a large unsigned value before the day modulo, so -1
 			// becomes 4294967295, which is 23:28:15 after the modulo.
-			string para1 = TString((uint) nSeconds);
-			return para1;
+			return TString((uint) nSeconds);
 		}
 
 		public static string TString(uint seconds)
 		{
-			string para1;
-
 			// Wraps to one day first, so 90061 seconds becomes 3661, which gives 01:01:01.
 			seconds = seconds % 86400;
 			uint hours = seconds / 3600;
 			seconds %= 3600;
 			uint minutes = seconds / 60;
 			seconds = seconds % 60;
-			para1 = _TimeString((int) hours, (int) minutes, (int) seconds, SetAMPM(), GetAMExt(), GetPMExt());
-			return para1;
+			return _TimeString((int) hours, (int) minutes, (int) seconds, SetAMPM(), GetAMExt(), GetPMExt());
 		}		
 
 		public static void InitSettings()
@@ -237,7 +232,6 @@ namespace QuasaTecFuncs
 
 		public static Vulcan.__Usual FieldPutArea(uint wa, Vulcan.__Symbol symField, Vulcan.__Usual uValue)
 		{
-			Vulcan.__Usual para1;
 			uint oldwa = VODBGetSelect();
 			Vulcan.__Usual uResult;
 			try
@@ -257,44 +251,37 @@ namespace QuasaTecFuncs
 				// The caller's work area is always restored, even if FieldPut throws.
 				VODBSetSelect((int) oldwa);
 			}
-			para1 = uResult;
-			return para1;
+			return uResult;
 		}
 
 		public static string GetAMExt()
 		{
-			string para1 = Vulcan.Runtime.State.AMExt;
-			return para1;
+			return Vulcan.Runtime.State.AMExt;
 		}
 
 		public static string GetPMExt()
 		{
-			string para1 = Vulcan.Runtime.State.PMExt;
-			return para1;
+			return Vulcan.Runtime.State.PMExt;
 		}
 
 		public static string SetPMExt(string c)
 		{
-			string para1;
 			string read = Vulcan.Runtime.State.PMExt;
 			if (c == null)
 			{
 				c = "";
 			}
 			Vulcan.Runtime.State.PMExt = c;
-			para1 = read;
-			return para1;
+			return read;
 		}
 
 		public static string GetDateFormat()
 		{
-			string para1 = Vulcan.Runtime.State.DateFormat;
-			return para1;
+			return Vulcan.Runtime.State.DateFormat;
 		}
 
 		public static uint SetEpoch(uint uiEpoch)
 		{
-			uint para1;
 			uint read = Vulcan.Runtime.State.Epoch;
 			Vulcan.Runtime.State.Epoch = uiEpoch;
 			// Below 7800 the epoch is split into a two-digit pivot and the next century: 1950
@@ -304,40 +291,33 @@ namespace QuasaTecFuncs
 				Vulcan.Runtime.State.EpochYear = uiEpoch % 100;
 				Vulcan.Runtime.State.EpochCent = (uiEpoch / 100 + 1) * 100;
 			}
-			para1 = read;
-			return para1;
+			return read;
 		}
 
 		public static uint SetEpoch()
 		{
-			uint para1 = Vulcan.Runtime.State.Epoch;
-			return para1;
+			return Vulcan.Runtime.State.Epoch;
 		}
 
 		public static bool SetAMPM()
 		{
-			bool para1 = Vulcan.Runtime.State.AmPm;
-			return para1;
+			return Vulcan.Runtime.State.AmPm;
 		}
 
 		public static bool SetAMPM(bool l)
 		{
-			bool para1;
 			bool read = Vulcan.Runtime.State.AmPm;
 			Vulcan.Runtime.State.AmPm = l;
-			para1 = read;
-			return para1;
+			return read;
 		}
 
 		public static bool SetCentury()
 		{
-			bool para1 = Vulcan.Runtime.State.Century;
-			return para1;
+			return Vulcan.Runtime.State.Century;
 		}
 
 		public static bool SetCentury(bool lDisplayCentury)
 		{
-			bool para1;
 			bool read;
 			read = Vulcan.Runtime.State.Century;
 			// The date format is rewritten only when the setting actually changes, because
@@ -356,13 +336,12 @@ namespace QuasaTecFuncs
 				}
 				SetDateFormat(s);
 			}
-			para1 = read;
-			return para1;
+			return read;
 		}
 
 		public static bool SetDateFormat(string newFormat)
 		{
-			bool para1 = false;
+			bool result = false;
 			// A null or empty format, or one missing any of MM, DD or YY, is rejected with false
 			// and the current format is kept. The check is for presence only, not for order or
 			// repeats.
@@ -376,26 +355,23 @@ namespace QuasaTecFuncs
 				int yy = newFormat.IndexOf("YY", StringComparison.Ordinal);
 				if (mm > -1 && dd > -1 && yy > -1)
 				{
-					para1 = true;
+					result = true;
 					Vulcan.Runtime.State.DateFormat = newFormat;
 				}
 			}
-			return para1;
+			return result;
 		}
 
 		public static uint SetTimeSep(uint n)
 		{
-			uint para1;
 			uint read = Vulcan.Runtime.State.TimeSep;
 			Vulcan.Runtime.State.TimeSep = n;
-			para1 = read;
-			return para1;
+			return read;
 		}
 
 		public static uint GetTimeSep()
 		{
-			uint para1 = Vulcan.Runtime.State.TimeSep;
-			return para1;
+			return Vulcan.Runtime.State.TimeSep;
 		}
 		#endregion
 
@@ -403,255 +379,207 @@ namespace QuasaTecFuncs
 
 		public static uint SetCPU(uint nNewSetting)
 		{
-			uint para1;
 			uint read = SetCPU();
 			Vulcan.Runtime.State.CPU = nNewSetting;
-			para1 = read;
-			return para1;
+			return read;
 		}
 
 		public static uint LockTries()
 		{
-			uint para1 = Vulcan.Runtime.State.LockRetries;
-			return para1;
+			return Vulcan.Runtime.State.LockRetries;
 		}
 
 		public static uint LockTries(uint value)
 		{
-			uint para1;
 			uint read = Vulcan.Runtime.State.LockRetries;
 			Vulcan.Runtime.State.LockRetries = value;
-			para1 = read;
-			return para1;
+			return read;
 		}
 
 		public static bool SetFixed()
 		{
-			bool para1 = Vulcan.Runtime.State.Fixed;
-			return para1;
+			return Vulcan.Runtime.State.Fixed;
 		}
 
 		public static bool SetFixed(bool l)
 		{
-			bool para1;
 			bool read = Vulcan.Runtime.State.Fixed;
 			Vulcan.Runtime.State.Fixed = l;
-			para1 = read;
-			return para1;
+			return read;
 		}
 
 		public static uint SetDecimal()
 		{
-			uint para1 = Vulcan.Runtime.State.Decimals;
-			return para1;
+			return Vulcan.Runtime.State.Decimals;
 		}
 
 		public static uint SetDecimal(uint n)
 		{
-			uint para1;
 			uint read = Vulcan.Runtime.State.Decimals;
 			Vulcan.Runtime.State.Decimals = n;
-			para1 = read;
-			return para1;
+			return read;
 		}
 
 		public static bool SetDeleted()
 		{
-			bool para1 = Vulcan.Runtime.State.Deleted;
-			return para1;
+			return Vulcan.Runtime.State.Deleted;
 		}
 
 		public static bool SetDeleted(bool d)
 		{
-			bool para1;
 				bool read = Vulcan.Runtime.State.Deleted;
 				Vulcan.Runtime.State.Deleted = d;
-				para1 = read;
-			return para1;
+				return read;
 		}
 
 		public static int SetDigit()
 		{
-			int para1 = Vulcan.Runtime.State.Digits;
-			return para1;
+			return Vulcan.Runtime.State.Digits;
 		}
 
 		public static int SetDigit(int n)
 		{
-			int para1;
 			int read = Vulcan.Runtime.State.Digits;
 			// Digits are capped at 30. Smaller and negative values are stored unchanged.
 			Vulcan.Runtime.State.Digits = Math.Min(n, 30);
-			para1 = read;
-			return para1;
+			return read;
 		}
 
 		public static bool SetDigitFixed()
 		{
-			bool para1 = Vulcan.Runtime.State.DigitFixed;
-			return para1;
+			return Vulcan.Runtime.State.DigitFixed;
 		}
 
 		public static bool SetDigitFixed(bool l)
 		{
-			bool para1;
 			bool read = Vulcan.Runtime.State.DigitFixed;
 			Vulcan.Runtime.State.DigitFixed = l;
-			para1 = read;
-			return para1;
+			return read;
 		}
 
 		public static uint DOSError(uint nNewDosCode)
 		{
-			uint para1;
 			uint read = gDOSErrorCode;
 			gDOSErrorCode = nNewDosCode;
-			para1 = read;
-			return para1;
+			return read;
 		}
 
 		public static uint DOSError()
 		{
-			uint para1 = gDOSErrorCode;
-			return para1;
+			return gDOSErrorCode;
 		}
 
 		public static Vulcan.__VOFloat SetFloatDelta()
 		{
-			Vulcan.__VOFloat para1 = (Vulcan.__VOFloat) Vulcan.Runtime.State.FloatDelta;
-			return para1;
+			return (Vulcan.__VOFloat) Vulcan.Runtime.State.FloatDelta;
 		}
 
 		public static Vulcan.__VOFloat SetFloatDelta(Vulcan.__VOFloat n)
 		{
-			Vulcan.__VOFloat para1;
 			Vulcan.__VOFloat read = (Vulcan.__VOFloat) Vulcan.Runtime.State.FloatDelta;
 			Vulcan.Runtime.State.FloatDelta = (double) n;
-			para1 = read;
-			return para1;
+			return read;
 		}
 
 		public static bool SetExact()
 		{
-			bool para1 = Vulcan.Runtime.State.Exact;
-			return para1;
+			return Vulcan.Runtime.State.Exact;
 		}
 
 		public static bool SetExact(bool l)
 		{
-			bool para1;
 			bool read = Vulcan.Runtime.State.Exact;
 			Vulcan.Runtime.State.Exact = l;
-			para1 = read;
-			return para1;
+			return read;
 		}
 
 		public static bool SetHPLock()
 		{
-			bool para1 = Vulcan.Runtime.State.HPLocking;
-			return para1;
+			return Vulcan.Runtime.State.HPLocking;
 		}
 
 		public static bool SetHPLock(bool value)
 		{
-			bool para1;
 			bool read = Vulcan.Runtime.State.HPLocking;
 			Vulcan.Runtime.State.HPLocking = value;
-			para1 = read;
-			return para1;
+			return read;
 		}
 
 		public static bool SetScience()
 		{
-			bool para1 = Vulcan.Runtime.State.Science;
-			return para1;
+			return Vulcan.Runtime.State.Science;
 		}
 
 		public static bool SetScience(bool l)
 		{
-			bool para1;
 			bool read = Vulcan.Runtime.State.Science;
 			Vulcan.Runtime.State.Science = l;
-			para1 = read;
-			return para1;
+			return read;
 		}
 
 		public static bool SetSoftSeek()
 		{
-			bool para1 = Vulcan.Runtime.State.SoftSeek;
-			return para1;
+			return Vulcan.Runtime.State.SoftSeek;
 		}
 
 		public static bool SetSoftSeek(bool value)
 		{
-			bool para1;
 			__Usual read = Vulcan.Runtime.State.SoftSeek;
 			Vulcan.Runtime.State.SoftSeek = value;
-			para1 = (bool) read;
-			return para1;
+			return (bool) read;
 		}
 
 		public static bool SetUnique()
 		{
-			bool para1 = Vulcan.Runtime.State.Unique;
-			return para1;
+			return Vulcan.Runtime.State.Unique;
 		}
 
 		public static bool SetUnique(bool value)
 		{
-			bool para1;
 			__Usual read = Vulcan.Runtime.State.Unique;
 			Vulcan.Runtime.State.Unique = value;
-			para1 = (bool) read;
-			return para1;
+			return (bool) read;
 		}
 
 		public static uint SetDecimalSep()
 		{
-			uint para1 = Vulcan.Runtime.State.DecimalSep;
-			return para1;
+			return Vulcan.Runtime.State.DecimalSep;
 		}
 
 		public static uint SetDecimalSep(uint sep)
 		{
-			uint para1;
 			uint read = Vulcan.Runtime.State.DecimalSep;
 			Vulcan.Runtime.State.DecimalSep = sep;
 			// Setting this to null makes the cached numeric-parse pattern get built again with the
 			// new separator.
 			_ValRegex = null;
-			para1 = read;
-			return para1;
+			return read;
 		}
 
 		public static uint SetThousandSep()
 		{
-			uint para1 = Vulcan.Runtime.State.ThousandSep;
-			return para1;
+			return Vulcan.Runtime.State.ThousandSep;
 		}
 
 		public static uint SetThousandSep(uint sep)
 		{			
-			uint para1;
 			uint read = Vulcan.Runtime.State.ThousandSep;
 			Vulcan.Runtime.State.ThousandSep = sep;
 			// Same as for the decimal separator: the cached parse pattern depends on this value.
 			_ValRegex = null;	
-			para1 = read;
-			return para1;
+			return read;
 		}
 
 		public static uint SetRddCodePage()
 		{
-			uint para1 = Vulcan.Runtime.State.RddCodePage;
-			return para1;
+			return Vulcan.Runtime.State.RddCodePage;
 		}
 
 		public static uint SetRddCodePage(uint d)
 		{
-			uint para1 = Vulcan.Runtime.State.RddCodePage;
+			uint result = Vulcan.Runtime.State.RddCodePage;
 			Vulcan.Runtime.State.RddCodePage = d;
-			return para1;
+			return result;
 		}
 
 		#endregion
@@ -659,13 +587,11 @@ namespace QuasaTecFuncs
 		#region VFP 7.0 functions
 		public static Vulcan.__Symbol String2Symbol(string s)
 		{
-			Vulcan.__Symbol para1 = new Vulcan.__Symbol(s, true);
-			return para1;
+			return new Vulcan.__Symbol(s, true);
 		}
 
 		public static Vulcan.__Array AReplicate(Vulcan.__Usual u, uint nSize)
 		{
-			Vulcan.__Array para1;
 			Vulcan.__Array ary = new Vulcan.__Array((int) nSize);
 			// The same value is added nSize times, so a reference value is shared by every
 			// element.
@@ -673,8 +599,7 @@ namespace QuasaTecFuncs
 			{
 				ary.Add(u);
 			}
-			para1 = ary;
-			return para1;
+			return ary;
 		}
 		#endregion
 
@@ -697,8 +622,7 @@ namespace QuasaTecFuncs
 
 		public static string GetCurPath()
 		{
-			string para1 = Vulcan.Runtime.State.Path;
-			return para1;
+			return Vulcan.Runtime.State.Path;
 		}
 
 		public static void __pause(string entity, int line)
@@ -712,39 +636,30 @@ namespace QuasaTecFuncs
 
 		public static ushort LoWord(uint dwValue)
 		{
-			ushort para1 = (ushort) (dwValue & 65535);
-			return para1;
+			return (ushort) (dwValue & 65535);
 		}
 
 		public static uint HiDWord(ulong ldwValue)
 		{
-			uint para1 = (uint) (ldwValue >> 32);
-			return para1;
+			return (uint) (ldwValue >> 32);
 		}
 
 		public static string SetInternational()
 		{
-			string para1;
-
-			para1 = Vulcan.Runtime.State.International;
-			return para1;
+			return Vulcan.Runtime.State.International;
 		}
 
 		public static string SetInternational(string c)
 		{
-			string para1;
-
 			string cFormat = Vulcan.Runtime.State.International;
 			Vulcan.Runtime.State.International = c;
-			para1 = cFormat;
-			return para1;
+			return cFormat;
 		}
 		#endregion
 
 		#region /VE OOP functions
         public static Vulcan.__Array OOPTreeClass(string c)
 		{
-			Vulcan.__Array para1;
 			Type t = __FindClass(c);
 			Vulcan.__Array ret;
 			if (t != null)
@@ -755,13 +670,11 @@ namespace QuasaTecFuncs
 			{
 				ret = null;
 			}
-			para1 = ret;
-			return para1;
+			return ret;
 		}
 
 		public static Vulcan.__Usual IVarGetSelf(object oObject, string sInstanceVar)
 		{
-			Vulcan.__Usual para1;
 			if (oObject == null)
 			{
 				throw Error.NullArgumentError("QUASATECFUNCS.FUNCTIONS:IVARGETSELF", "oObject", 1);
@@ -770,23 +683,19 @@ namespace QuasaTecFuncs
 			{
 				throw Error.NullArgumentError("QUASATECFUNCS.FUNCTIONS:IVARGETSELF", "sInstanceVar", 2);
 			}
-			para1 = _IVarGet(oObject, sInstanceVar, true);
-			return para1;
+			return _IVarGet(oObject, sInstanceVar, true);
 		}
 
 		public static Vulcan.__Array ClassTree(object o)
 		{
-			Vulcan.__Array para1 = _ClassTree(o.GetType());
-			return para1;
+			return _ClassTree(o.GetType());
 		}
 
 		internal static Vulcan.__Array OOPTreeOfType(Type t)
 		{
-			Vulcan.__Array para1;
 			if ((object) t == null)
 			{
-				para1 = new Vulcan.__Array();
-				return para1;
+				return new Vulcan.__Array();
 			}
 			Vulcan.__Array ret = new Vulcan.__Array();
 			List<Type> types = new List<Type>();
@@ -835,13 +744,12 @@ namespace QuasaTecFuncs
 					}
 				}
 			}
-			para1 = ret;
-			return para1;
+			return ret;
 		}
 
 		internal static bool CallLibraryFunction(Assembly asm, string funcname, Vulcan.__Array args, ref Vulcan.__Usual funcret)
 		{
-			bool para1 = false;
+			bool result = false;
 			object[] attrs = asm.GetCustomAttributes(typeof(VulcanClassLibraryAttribute), false);
 			// Only assemblies with exactly one class-library attribute are searched. The function
 			// must be public, static, take a single __Usual[] parameter, and is matched ignoring
@@ -853,7 +761,7 @@ namespace QuasaTecFuncs
 				MethodInfo mi = t.GetMethod(funcname, BindingFlags.IgnoreCase | BindingFlags.Static | BindingFlags.Public, null, CallingConventions.Standard, new Type[] { typeof(Vulcan.__Usual[]) }, null);
 				if (mi != null)
 				{
-					para1 = true;
+					result = true;
 					// The __Array is copied into a plain array, because the target uses the params
 					// calling convention.
 					Vulcan.__Usual[] uArgs = new Vulcan.__Usual[args.Count];
@@ -864,7 +772,7 @@ namespace QuasaTecFuncs
 					funcret = new Vulcan.__Usual(mi.Invoke(null, new object[] { uArgs }));
 				}
 			}
-			return para1;
+			return result;
 		}
 
 		#endregion
@@ -872,7 +780,7 @@ namespace QuasaTecFuncs
 		#region /VO 2.0 functions
 		public static bool VODBFieldPut(uint nFieldPos, __Usual uValue)
 		{
-			bool para1 = false;
+			bool result = false;
 			var db = CurrentWorkareaOrError("QUASATECFUNCS.FUNCTIONS:VODBFIELDPUT");
 			if (db != null)
 			{
@@ -883,10 +791,10 @@ namespace QuasaTecFuncs
 				{
 					// Field positions are 1-based for the caller, while PutValue takes a 0-based
 					// index.
-					para1 = db.PutValue(nFieldPos - 1, val);
+					result = db.PutValue(nFieldPos - 1, val);
 				}
 
-				if (!para1)
+				if (!result)
 				{
 					// Only subcode 1122 is raised as a runtime error. Any other failure just
 					// returns false.
@@ -896,13 +804,13 @@ namespace QuasaTecFuncs
 					}
 				}
 			}
-			return para1;
+			return result;
 		}
 	
 
 		public static bool VODBRelation(uint nRelation, ref string sRelation)
 		{
-			bool para1 = false;
+			bool result = false;
 			var db = CurrentWorkareaOrError("QUASATECFUNCS.FUNCTIONS:VODBRELATION");
 			// Relation numbers are 1-based. A value of 0 is passed through as 0 rather than
 			// wrapping around as an unsigned value.
@@ -912,14 +820,14 @@ namespace QuasaTecFuncs
 			}
 			if (db != null)
 			{					
-				para1 = db.RelText(nRelation, ref sRelation);
+				result = db.RelText(nRelation, ref sRelation);
 			}
-			return para1;
+			return result;
 		}
 
 		public static bool VODBBlobInfo(uint nOrdinal, uint nPos, ref __Usual ptrRet)
 		{
-			bool para1 = false;
+			bool result = false;
 			object ptr = null;
 			var db = CurrentWorkareaOrError("QUASATECFUNCS.FUNCTIONS:VODBBLOBINFO");
 			if (db != null)
@@ -932,30 +840,30 @@ namespace QuasaTecFuncs
 				}
 				else
 				{						
-					para1 = db.BlobInfo(nPos, nOrdinal, ref ptr);
+					result = db.BlobInfo(nPos, nOrdinal, ref ptr);
 					ptrRet = new Vulcan.__Usual(ptr);			
 				}
 			}
-			return para1;
+			return result;
 		}
 
         public static bool VODBOrdListRebuild()
         {
-            bool para1 = false;
+            bool result = false;
             var db = CurrentWorkareaOrError("QUASATECFUNCS.FUNCTIONS:VODBORDLISTREBUILD");
             if (db != null)
             {
                 lock (db)
                 {
-                    para1 = db.OrderListRebuild();
+                    result = db.OrderListRebuild();
                 }
             }
-            return para1;
+            return result;
         }
 
 		public static bool VODBGoTo(Vulcan.__Usual uRecID)
 		{
-			bool para1 = false;
+			bool result = false;
 			var db = CurrentWorkareaOrError("QUASATECFUNCS.FUNCTIONS:VODBGOTO");
 			if (db != null)
 			{
@@ -971,59 +879,52 @@ namespace QuasaTecFuncs
 					{
 						if (IsNumeric(uRecID))
 						{
-							para1 = db.GoTo((uint) uRecID);
+							result = db.GoTo((uint) uRecID);
 						}
 						else
 						{
-							para1 = db.GoToId(__Usual.ToObject(uRecID));
+							result = db.GoToId(__Usual.ToObject(uRecID));
 						}
 					}
 				}
 			}
-			return para1;
+			return result;
 		}
 
 		public static bool DBUnlockAll()
 		{
-			bool para1 = VODBUnlockAll();
-			return para1;
+			return VODBUnlockAll();
 		}
 		#endregion
 
 		#region VO 2.6 and WhatPort functions
 		public static Vulcan.__Usual CharOdd(string c)
 		{
-			Vulcan.__Usual para1 = EveryOtherChar(c, false);
-			return para1;
+			return EveryOtherChar(c, false);
 		}
 
 		public static bool SetBeep(bool n)
 		{
-			bool para1;
 			bool read = Vulcan.Runtime.State.Bell;
 			Vulcan.Runtime.State.Bell = n;
-			para1 = read;
-			return para1;
+			return read;
 		}
 
 		public static bool SetBeep()
 		{
-			bool para1 = Vulcan.Runtime.State.Bell;
-			return para1;
+			return Vulcan.Runtime.State.Bell;
 		}
 		#endregion
 
 		#region VO 2.5 functions
 		public static string SetColor()
 		{
-			string para1 = Vulcan.Runtime.State.Color;
-			return para1;
+			return Vulcan.Runtime.State.Color;
 		}
 
 		public static short Col()
 		{
-			short para1 = (short) Console.CursorLeft;
-			return para1;
+			return (short) Console.CursorLeft;
 		}
 
 		public static void QQOut(Vulcan.__Usual o)
@@ -1049,7 +950,6 @@ namespace QuasaTecFuncs
 		#region VO 2.0 functions
 		public static uint QueryRTRegInt(string cSubKey, string cKeyName)
 		{
-			uint para1;
 			string sHive;
 			sHive = @"HKEY_CURRENT_USER\Software\ComputerAssociates\CA-Visual Objects Applications";
 			if ((!string.IsNullOrEmpty(cSubKey)))
@@ -1081,36 +981,30 @@ namespace QuasaTecFuncs
 				}
 			}
 			// Convert.ToUInt32 throws if the stored value is a non-numeric string or is negative.
-			para1 = Convert.ToUInt32(o);
-			return para1;
+			return Convert.ToUInt32(o);
 		}
 
 		[ClipperCallingConvention("xblob")]
 		public static Vulcan.__Usual BLOBRootPut(params Vulcan.__Usual[] a)
 		{
-			Vulcan.__Usual para1;
 			Vulcan.__Usual xblob = __Usual._NIL;
 			if (a != null && a.Length > 0)
 			{
 				xblob = a[0];
 			}
-			para1 = DBInfo(210, xblob);
-			return para1;
+			return DBInfo(210, xblob);
 		}
 
 		public static Vulcan.__Array ArrayProtect(Vulcan.__Array a)
 		{
-			Vulcan.__Array para1;
 			Vulcan.__Array ary = a;
 			ary.Lock(true);
-			para1 = ary;
-			return para1;
+			return ary;
 		}
 
 		[ClipperCallingConvention("aArray", "startIndex", "nCount", "cbOrder")]
         public static Vulcan.__Array ASort(params Vulcan.__Usual[] a)
 		{
-			Vulcan.__Array para1;
             Vulcan.__Usual aArray = __Usual._NIL, o2 = __Usual._NIL, o3 = __Usual._NIL, o4 = __Usual._NIL;
             if (a != null && a.Length > 0)
             {
@@ -1155,22 +1049,18 @@ namespace QuasaTecFuncs
 			{
 				((Vulcan.__Array) aArray).Sort((int) o2, (int) o3, new ArraySortComparer((Vulcan.Codeblock) o4));
 			}
-			para1 = (Vulcan.__Array) aArray;
-			return para1;
+			return (Vulcan.__Array) aArray;
 		}
 
         public static Vulcan.__Array ASize(Vulcan.__Array a, uint nSize)
 		{
-			Vulcan.__Array para1;
 			Vulcan.__Array ary = a;
 			ary.Resize((int) nSize);
-			para1 = ary;
-			return para1;
+			return ary;
 		}
 
 		public static uint SetMath()
 		{
-			uint para1;
 			// A Math value of 0 means unset, so it is derived from the CPU setting: 386, 486 and
 			// 586 map to 387, 487 and 587, and any other CPU value is copied as is. Once derived,
 			// the value stays set.
@@ -1194,34 +1084,28 @@ namespace QuasaTecFuncs
                     Vulcan.Runtime.State.Math = c;
                 }
             }
-			para1 = Vulcan.Runtime.State.Math;
-			return para1;
+			return Vulcan.Runtime.State.Math;
 		}
 
 		public static uint SetMath(uint nNewSetting)
 		{
-			uint para1;
 			// The getter runs first, so the returned old value is the derived one even if Math was
 			// never set.
 			uint read = SetMath();
 			Vulcan.Runtime.State.Math = nNewSetting;
-			para1 = read;
-			return para1;
+			return read;
 		}
 
 		public static string SetCollation(string newCollation)
 		{
-			string para1;
 			string read = Vulcan.Runtime.State.Collation;
 			Vulcan.Runtime.State.Collation = newCollation;
-			para1 = read;
-			return para1;
+			return read;
 		}
 
 		public static string SetCollation()
 		{
-			string para1 = Vulcan.Runtime.State.Collation.ToString();
-			return para1;
+			return Vulcan.Runtime.State.Collation.ToString();
 		}
 
 		#endregion
