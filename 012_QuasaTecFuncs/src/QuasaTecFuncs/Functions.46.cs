@@ -1005,49 +1005,49 @@ namespace QuasaTecFuncs
 		[ClipperCallingConvention("aArray", "startIndex", "nCount", "cbOrder")]
         public static Vulcan.__Array ASort(params Vulcan.__Usual[] a)
 		{
-            Vulcan.__Usual aArray = __Usual._NIL, o2 = __Usual._NIL, o3 = __Usual._NIL, o4 = __Usual._NIL;
+            Vulcan.__Usual aArray = __Usual._NIL, startIndex = __Usual._NIL, nCount = __Usual._NIL, cbOrder = __Usual._NIL;
             if (a != null && a.Length > 0)
             {
                 aArray = a[0];
                 if (a.Length > 1)
                 {
-                    o2 = a[1];
+                    startIndex = a[1];
                     if (a.Length > 2)
                     {
-                        o3 = a[2];
+                        nCount = a[2];
                         if (a.Length > 3)
                         {
-                            o4 = a[3];
+                            cbOrder = a[3];
                         }
                     }
                 }
             }
                 
-            Default(ref o2, 1);
+            Default(ref startIndex, 1);
             // Default count runs from the start index to the end: with 10 elements and start 4 the
             // count is 10 - 4 + 1 = 7. This reads ALen before the IsArray check below, so a
             // non-array first argument fails in the cast rather than with the ASORT argument
             // error.
-            Default(ref o3, (__Usual) ALen((Vulcan.__Array) aArray) - o2 + (__Usual) 1);
+            Default(ref nCount, (__Usual) ALen((Vulcan.__Array) aArray) - startIndex + (__Usual) 1);
             if (!aArray.IsArray)
 			{
 				throw  Error.ArgumentError("QUASATECFUNCS.FUNCTIONS:ASORT", "aArray", 1, new Vulcan.__Array(aArray));
 			}
 			// A custom order must be a codeblock taking exactly two parameters, since the comparer
 			// calls it with a pair of elements.
-			if (o4 != __Usual._NIL && (!o4.IsCodeBlock || ((Vulcan.Codeblock) o4).PCount() != 2))
+			if (cbOrder != __Usual._NIL && (!cbOrder.IsCodeBlock || ((Vulcan.Codeblock) cbOrder).PCount() != 2))
 			{
-				throw  Error.ArgumentError("QUASATECFUNCS.FUNCTIONS:ASORT", "cbOrder", 4, new Vulcan.__Array(o4));
+				throw  Error.ArgumentError("QUASATECFUNCS.FUNCTIONS:ASORT", "cbOrder", 4, new Vulcan.__Array(cbOrder));
 			}
-			EnforceNumeric(ref o2);
-			EnforceNumeric(ref o3);
-			if (o4 == __Usual._NIL)
+			EnforceNumeric(ref startIndex);
+			EnforceNumeric(ref nCount);
+			if (cbOrder == __Usual._NIL)
 			{
-				((Vulcan.__Array) aArray).Sort((int) o2, (int) o3, null);
+				((Vulcan.__Array) aArray).Sort((int) startIndex, (int) nCount, null);
 			}
 			else
 			{
-				((Vulcan.__Array) aArray).Sort((int) o2, (int) o3, new ArraySortComparer((Vulcan.Codeblock) o4));
+				((Vulcan.__Array) aArray).Sort((int) startIndex, (int) nCount, new ArraySortComparer((Vulcan.Codeblock) cbOrder));
 			}
 			return (Vulcan.__Array) aArray;
 		}

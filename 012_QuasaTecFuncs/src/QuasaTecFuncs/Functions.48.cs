@@ -331,18 +331,18 @@ namespace QuasaTecFuncs
 
       // Only the low 32 bits are passed, so offsets of 2 GB or more do not map to the intended
       // position.
-      uint num1 = SetFilePointer((IntPtr)((void*)pHandle), (int)uiOffset, IntPtr.Zero, 0);
-      if (num1 == uint.MaxValue) {
+      uint nPos = SetFilePointer((IntPtr)((void*)pHandle), (int)uiOffset, IntPtr.Zero, 0);
+      if (nPos == uint.MaxValue) {
         __SetFError();
       } else {
         if (SetEndOfFile((IntPtr)((void*)pHandle))) {
           Functions.FError(0);
         } else {
           __SetFError();
-          num1 = uint.MaxValue;
+          nPos = uint.MaxValue;
         }
       }
-      RetVal = num1;
+      RetVal = nPos;
       return RetVal;
     }
 
@@ -458,10 +458,10 @@ namespace QuasaTecFuncs
     /// </summary>
     public static uint FError(uint n) {
       uint RetVal;
-      uint num1 = fileError;
+      uint nOldError = fileError;
       fileError = n;
       Functions.NetErr(n == 32 || n == 33);
-      RetVal = num1;
+      RetVal = nOldError;
       return RetVal;
     }
 
@@ -475,13 +475,13 @@ namespace QuasaTecFuncs
     /// </summary>
     public static unsafe bool FEof(void* pHandle) {
       bool RetVal;
-      int num1 = FTell(pHandle);
-      int num2 = FSeek(pHandle, 0, 2);
-      bool flag1 = num1 == num2;
-      if (!flag1) {
-        FSeek(pHandle, num1, 0);
+      int nPos = FTell(pHandle);
+      int nEnd = FSeek(pHandle, 0, 2);
+      bool lEof = nPos == nEnd;
+      if (!lEof) {
+        FSeek(pHandle, nPos, 0);
       }
-      RetVal = flag1;
+      RetVal = lEof;
       return RetVal;
     }
     public static bool FErase(string cFile) {
@@ -603,13 +603,13 @@ namespace QuasaTecFuncs
 
       // Origin 0, 1 and 2 are the start, current position and end. A return of uint.MaxValue means
       // failure, and the cast makes it -1.
-      uint num1 = SetFilePointer((IntPtr)((void*)pHandle), lOffset, IntPtr.Zero, dwOrigin);
-      if (num1 == uint.MaxValue) {
+      uint nPos = SetFilePointer((IntPtr)((void*)pHandle), lOffset, IntPtr.Zero, dwOrigin);
+      if (nPos == uint.MaxValue) {
         __SetFError();
       } else {
         Functions.FError(0);
       }
-      RetVal = (int)num1;
+      RetVal = (int)nPos;
       return RetVal;
     }
     public static unsafe int FSeek3(void* pHandle, int lOffset, uint dwOrigin) {
@@ -648,10 +648,10 @@ namespace QuasaTecFuncs
 
       // The line of the first match: the lines up to its first character; 0 when there is no
       // match.
-      uint num1 = At(cSearch, cTarget);
-      if (num1 == 0)
+      uint nPos = At(cSearch, cTarget);
+      if (nPos == 0)
         return 0;
-      cTarget = Left(cTarget, num1);
+      cTarget = Left(cTarget, nPos);
       RetVal = MemLines(cTarget);
       return RetVal;
     }
@@ -761,9 +761,9 @@ namespace QuasaTecFuncs
         u_lRest = __Usual._NIL;
       }
 
-      uint num2, num3, num4;
+      uint nSource, nTarget, nDot;
       __Array defStru;
-      bool flag1 = false;
+      bool lSuccess = false;
       __Usual uErrorArray;
       __Usual uCatch;
 		// The caller's SetAnsi state is saved here so it can be reset after the target may have
@@ -771,7 +771,7 @@ namespace QuasaTecFuncs
 		bool lAnsi = SetAnsi();
       uErrorArray = __ErrorBlockNoWarning((Codeblock)new BreakBlock1());
       try {
-        num2 = VODBGetSelect();
+        nSource = VODBGetSelect();
         // The field list is checked against the current structure. An empty result raises an error
         // before any file is created.
         defStru = (__Array)__DBFLEDIT(DBStruct(), (__Array)u_acFields, null);
@@ -781,20 +781,20 @@ namespace QuasaTecFuncs
         if (Empty(u_cFile)) {
           _Break(MakeError(7, 1));
         }
-        num4 = At(".", (string)u_cFile);
-        if (Empty(num4)) {
+        nDot = At(".", (string)u_cFile);
+        if (Empty(nDot)) {
           u_cFile += new __Usual(".TXT");
         }
         // The ANSI flag is read from the source area before DBCreate selects the new one.
         bool usesAnsi = (bool)DBInfo(25);
         DBCreate(u_cFile, (__Array)defStru, "DELIM", true, __UniqueAlias((string)u_cFile), u_cDelim, true);
-        num3 = VODBGetSelect();
+        nTarget = VODBGetSelect();
 		  if (!lAnsi && usesAnsi) {
 			  SetAnsi(true);
 		  }
-        flag1 = DBTrans(num2, (__Array)defStru, u_cbForCondition, u_cbWhileCondition, u_nNext, u_nRecord, u_lRest);
+        lSuccess = DBTrans(nSource, (__Array)defStru, u_cbForCondition, u_cbWhileCondition, u_nNext, u_nRecord, u_lRest);
         DBCloseArea();
-        VODBSetSelect((int)num2);
+        VODBSetSelect((int)nSource);
       } catch (System.Exception cx) {
         // Raw, wrapped and Vulcan-wrapped exceptions are all unwrapped to an Error tagged
         // DBAPPDELIM, then passed to the saved error block.
@@ -812,7 +812,7 @@ namespace QuasaTecFuncs
       // path.
       __ErrorBlockNoWarning((Codeblock)uErrorArray);
 		SetAnsi(lAnsi);
-      RetVal = flag1;
+      RetVal = lSuccess;
       return RetVal;
     }
     public static uint DBGetSelect() {
@@ -967,9 +967,9 @@ namespace QuasaTecFuncs
     }
     public static uint ErrorLevel(uint dwNewSetting) {
       uint RetVal;
-      uint num1 = errorLevel;
+      uint nOld = errorLevel;
       errorLevel = dwNewSetting;
-      RetVal = num1;
+      RetVal = nOld;
       return RetVal;
     }
     public static string GetEnv(string c) {
@@ -1020,14 +1020,14 @@ namespace QuasaTecFuncs
     #endregion
     public static string ExecName(bool lFull) {
       string RetVal;
-      uint num1;
+      uint nPos;
       string cExec = "";
       cExec = Functions._ExecName();
       if (!lFull) {	// we want just the name
         // With no backslash in the path, the full string is returned unchanged.
-        num1 = RAt("\\", cExec);
-        if (num1 != 0) {
-          cExec = SubStr2(cExec, num1 + 1);
+        nPos = RAt("\\", cExec);
+        if (nPos != 0) {
+          cExec = SubStr2(cExec, nPos + 1);
         }
       }
       RetVal = cExec;
@@ -1036,15 +1036,15 @@ namespace QuasaTecFuncs
 
     public static string TruePath(string cFile) {
       string RetVal;
-      uint num1;
+      uint nPos;
       string cFullPath = "";
       // Keeps everything up to and including the last backslash (or slash), so "C:\a\b.txt" gives
       // "C:\a\". A name with no folder is returned as is.
-      num1 = Math.Max(RAt("\\", cFile), RAt("/", cFile));
-      if (num1 == 0) {
+      nPos = Math.Max(RAt("\\", cFile), RAt("/", cFile));
+      if (nPos == 0) {
         cFullPath = cFile;
       } else {
-        cFullPath = SubStr(cFile, 1, num1);
+        cFullPath = SubStr(cFile, 1, nPos);
       }
       RetVal = cFullPath;
       return RetVal;
@@ -1052,13 +1052,13 @@ namespace QuasaTecFuncs
 
     public static string GetMimeType(string sFileName) {
       string RetVal;
-      uint num1;
+      uint nPos;
       string sExtension = "";
       // The extension keeps its dot, as in ".pdf". It is looked up under HKEY_CLASSES_ROOT, and a
       // missing key yields "".
-      num1 = RAt2(".", sFileName);
-      if (num1 != 0) {
-        sExtension = SubStr(sFileName, num1);
+      nPos = RAt2(".", sFileName);
+      if (nPos != 0) {
+        sExtension = SubStr(sFileName, nPos);
       } else {
         sExtension = sFileName;
       }

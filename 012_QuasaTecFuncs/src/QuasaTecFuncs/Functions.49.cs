@@ -329,14 +329,14 @@ namespace QuasaTecFuncs
 			int nS = (int)nStart;
 			if (nLength == __Usual._NIL)
 			{
-				int i2 = ((string)c).Length;
+				int nEnd = ((string)c).Length;
 				// With no length given, a negative start takes as its end position the absolute
 				// value of the start instead of the string length.
 				if (nS < 0)
 				{
-					i2 = (int)Abs((__Usual)nS);
+					nEnd = (int)Abs((__Usual)nS);
 				}
-				result = __SubStr((string)c, nS, i2 - nS + 1);
+				result = __SubStr((string)c, nS, nEnd - nS + 1);
 			}
 			else if (nLength.IsNumeric)
 			{
