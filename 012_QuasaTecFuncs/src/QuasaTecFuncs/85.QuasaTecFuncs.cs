@@ -267,7 +267,7 @@ namespace QuasaTecFuncs
 			}
 			// Longer text is truncated to nLength, and shorter text is padded with only the first
 			// character of cFillStr. For example, "abc" with length 5 and fill "xy" gives "abcxx".
-			sz = ((Int32)(cResult.Length) <= nLength) ? cResult.PadRight(nLength, cFillStr[0]) : cResult.Remove(nLength);
+			sz = (cResult.Length <= nLength) ? cResult.PadRight(nLength, cFillStr[0]) : cResult.Remove(nLength);
 			return sz;
 		}
 		public static System.String PadR(System.Object uValue, UInt32 nLength, System.String cFillStr)
@@ -734,7 +734,7 @@ namespace QuasaTecFuncs
 		{
 			System.Int32 iRetVal;
 			// With wHigh of 0x8000 or above, the result is a negative Int32.
-			iRetVal = (System.Int32)((wHigh << 16) | wLow);
+			iRetVal = (wHigh << 16) | wLow;
 			return iRetVal;
 		}
 		public static System.Boolean IsUpper(System.String c)
@@ -986,13 +986,13 @@ namespace QuasaTecFuncs
 			System.Int32 nRetVal;
 			// The unsigned shift keeps the sign out of the low half. For example, 0x12345678
 			// becomes 0x56781234.
-			nRetVal = (System.Int32)((i << 16) | (System.Int32)((System.UInt32)i >> 16));
+			nRetVal = (i << 16) | (System.Int32)((System.UInt32)i >> 16);
 			return nRetVal;
 		}
 		public static System.UInt32 SwapDWord(System.UInt32 d)
 		{
 			System.UInt32 nRetVal;
-			nRetVal = (System.UInt32)((d << 16) | (d >> 16));
+			nRetVal = (d << 16) | (d >> 16);
 			return nRetVal;
 		}
 		internal static __Usual DBCmdArgError(System.UInt32 dwArgType, System.UInt32 dwArgNum)

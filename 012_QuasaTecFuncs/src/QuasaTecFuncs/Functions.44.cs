@@ -176,7 +176,7 @@ namespace QuasaTecFuncs
 		/// <include file="QuasaTecFuncs.xml" path="doc/MemByte/*" />
 		[CLSCompliant(false)]
 		public static unsafe byte* MemByte(void* ptrBuff, byte b, uint dwCount) {
-			return (byte*)MemChr(ptrBuff, unchecked((byte)b), dwCount);
+			return (byte*)MemChr(ptrBuff, b, dwCount);
 		}
 		
 		/// <include file="QuasaTecFuncs.xml" path="doc/AtLine2/*" />

@@ -331,11 +331,11 @@ namespace QuasaTecFuncs
 
       // Only the low 32 bits are passed, so offsets of 2 GB or more do not map to the intended
       // position.
-      uint nPos = SetFilePointer((IntPtr)((void*)pHandle), (int)uiOffset, IntPtr.Zero, 0);
+      uint nPos = SetFilePointer((IntPtr)pHandle, (int)uiOffset, IntPtr.Zero, 0);
       if (nPos == uint.MaxValue) {
         __SetFError();
       } else {
-        if (SetEndOfFile((IntPtr)((void*)pHandle))) {
+        if (SetEndOfFile((IntPtr)pHandle)) {
           Functions.FError(0);
         } else {
           __SetFError();
@@ -603,7 +603,7 @@ namespace QuasaTecFuncs
 
       // Origin 0, 1 and 2 are the start, current position and end. A return of uint.MaxValue means
       // failure, and the cast makes it -1.
-      uint nPos = SetFilePointer((IntPtr)((void*)pHandle), lOffset, IntPtr.Zero, dwOrigin);
+      uint nPos = SetFilePointer((IntPtr)pHandle, lOffset, IntPtr.Zero, dwOrigin);
       if (nPos == uint.MaxValue) {
         __SetFError();
       } else {
@@ -774,7 +774,7 @@ namespace QuasaTecFuncs
         nSource = VODBGetSelect();
         // The field list is checked against the current structure. An empty result raises an error
         // before any file is created.
-        defStru = (__Array)__DBFLEDIT(DBStruct(), (__Array)u_acFields, null);
+        defStru = __DBFLEDIT(DBStruct(), (__Array)u_acFields, null);
         if (Empty(defStru)) {
           _Break(MakeError(5, 3));
         }
@@ -787,12 +787,12 @@ namespace QuasaTecFuncs
         }
         // The ANSI flag is read from the source area before DBCreate selects the new one.
         bool usesAnsi = (bool)DBInfo(25);
-        DBCreate(u_cFile, (__Array)defStru, "DELIM", true, __UniqueAlias((string)u_cFile), u_cDelim, true);
+        DBCreate(u_cFile, defStru, "DELIM", true, __UniqueAlias((string)u_cFile), u_cDelim, true);
         nTarget = VODBGetSelect();
 		  if (!lAnsi && usesAnsi) {
 			  SetAnsi(true);
 		  }
-        lSuccess = DBTrans(nSource, (__Array)defStru, u_cbForCondition, u_cbWhileCondition, u_nNext, u_nRecord, u_lRest);
+        lSuccess = DBTrans(nSource, defStru, u_cbForCondition, u_cbWhileCondition, u_nNext, u_nRecord, u_lRest);
         DBCloseArea();
         VODBSetSelect((int)nSource);
       } catch (System.Exception cx) {

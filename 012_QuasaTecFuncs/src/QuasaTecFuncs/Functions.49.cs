@@ -1130,7 +1130,7 @@ namespace QuasaTecFuncs
 		{
 			bool result;
 			__Usual nArea = a != null && a.Length > 0 ? a[0] : __Usual._NIL;
-			uint newArea = (uint)SelectWorkArea(nArea);
+			uint newArea = SelectWorkArea(nArea);
 			// Zero from the area lookup means the selection failed. The error info is filled in
 			// before DoError raises the error.
 			if (newArea == 0)

@@ -157,12 +157,12 @@ RETURN = pRDD.Zap() ;
             int i;
             int cnt;
             
-            cnt = (int)aStru.Length ;
+            cnt = aStru.Length ;
             aDbaseField = new DBFFIELD[cnt];
             for (i = 1; i <= cnt; i++)
             {
 
-                aDbaseField[i - 1] = new DBFFIELD( (string)aStru.__GetElement( (int)(i-1), 0 ), (string)aStru.__GetElement( (int)(i-1), 1 ) , (uint)aStru.__GetElement( (int)(i-1), 2 ), (uint)aStru.__GetElement( (int)(i-1), 3 )) ;
+                aDbaseField[i - 1] = new DBFFIELD( (string)aStru.__GetElement( i-1, 0 ), (string)aStru.__GetElement( i-1, 1 ) , (uint)aStru.__GetElement( i-1, 2 ), (uint)aStru.__GetElement( i-1, 3 )) ;
             }
             
             return aDbaseField;
@@ -247,7 +247,7 @@ RETURN = pRDD.Zap() ;
             ei.Args = new object[ALen(args)];
             for (i = 1; i <= ALen(args); i++)
             {
-                ((object[])ei.Args)[(int)(i-1)] = __Usual.ToObject(args.__GetElement((int)(i-1))) ;
+                ei.Args[(int)(i-1)] = __Usual.ToObject(args.__GetElement((int)(i-1))) ;
             }
             
         }

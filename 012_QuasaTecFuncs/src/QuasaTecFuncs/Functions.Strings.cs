@@ -135,7 +135,7 @@ namespace QuasaTecFuncs
 			uint nPos = RAt(cSearch, cTarget);
 			if (nPos == 0)
 				return 0;
-			return (uint)Occurs3("\r\n", cTarget.Substring(0, (int)nPos - 1), 0) + 1;
+			return Occurs3("\r\n", cTarget.Substring(0, (int)nPos - 1), 0) + 1;
 		}
 
 		/// <summary>How often cSearch occurs in cTarget after the first nOffset characters.</summary>

@@ -62,13 +62,13 @@ namespace QuasaTecFuncs
 			// plus one '9' per decimal of a float, e.g. 10 '#' then ".99" for two decimals.
 			if (format.Length == 0)
 			{
-				format = new string((char)'#', nValue < 10000000000L ? 10 : 20);
+				format = new string('#', nValue < 10000000000L ? 10 : 20);
 
 				if (bFloat)
 				{
 					if (((__VOFloat)nValue).Decimals != 0)
 					{
-						format = format + "." + new string((char)'9', ((__VOFloat)nValue).Decimals);
+						format = format + "." + new string('9', ((__VOFloat)nValue).Decimals);
 					}
 				}
 

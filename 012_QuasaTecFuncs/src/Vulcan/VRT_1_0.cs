@@ -28,7 +28,7 @@ namespace Vulcan {
       }
       [DebuggerStepThrough]
       protected static __Usual _BlockArg(__Usual[] args, int index) {
-         return (index >= args.Length ? __Usual._NIL : (__Usual)args[index + 1 - 1]);
+         return (index >= args.Length ? __Usual._NIL : args[index + 1 - 1]);
       }
       internal int NParamCount {
          get {
@@ -516,7 +516,7 @@ namespace Vulcan {
          return p.m_value;
       }
       public static unsafe implicit operator sbyte*(__Psz p) {
-         return (sbyte*)((__Psz)p).m_value;
+         return (sbyte*)p.m_value;
       }
       public static unsafe implicit operator IntPtr(__Psz p) {
          return (IntPtr)p.m_value;

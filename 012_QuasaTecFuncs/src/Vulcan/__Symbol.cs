@@ -168,7 +168,7 @@ namespace Vulcan
 				{
 					string sIntern = String.Intern(s);
 					if (_hashHelper.ContainsKey(sIntern))
-						Found = (int)_hashHelper[sIntern];
+						Found = _hashHelper[sIntern];
 					else
 					{
 						_list.Add(sIntern);

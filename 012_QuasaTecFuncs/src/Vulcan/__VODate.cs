@@ -551,7 +551,7 @@ namespace Vulcan
             // resulting date inside range; anything outside the range gives the null date.
             if (v >= 2415386u && v <= 4606840u)
             {
-                v = (uint)(v - 2415386u);
+                v = v - 2415386u;
                 return new __VODate(new DateTime(1901, 1, 1) + new TimeSpan((int)v, 0, 0, 0));
             }
 

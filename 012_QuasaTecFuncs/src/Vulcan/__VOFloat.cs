@@ -323,7 +323,7 @@ namespace Vulcan
 
         public static __VOFloat operator -(__VOFloat val)
         {
-            __VOFloat retValue = new __VOFloat(-1.0 * (double)val._value, val._digits, val._decimals);
+            __VOFloat retValue = new __VOFloat(-1.0 * val._value, val._digits, val._decimals);
             return retValue;
         }
 

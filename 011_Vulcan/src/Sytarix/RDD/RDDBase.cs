@@ -1245,7 +1245,7 @@ namespace Vulcan.RDD
             // uiRelNum is zero-based. An out-of-range number leaves lpui unchanged and still
             // returns true. RelText below follows the same rule.
             if (uiRelNum < m_lpdbRelations.Count)
-                lpui = ((DBRELINFO)m_lpdbRelations[(Int32)uiRelNum]).lpaChild.m_uiArea;
+                lpui = m_lpdbRelations[(Int32)uiRelNum].lpaChild.m_uiArea;
             return true;
         }
 
@@ -1272,7 +1272,7 @@ namespace Vulcan.RDD
         public virtual Boolean RelText(UInt32 uiRelNum, ref String lplpbExpr)
         {
             if (uiRelNum < m_lpdbRelations.Count)
-                lplpbExpr = ((DBRELINFO)m_lpdbRelations[(Int32)uiRelNum]).abKey;
+                lplpbExpr = m_lpdbRelations[(Int32)uiRelNum].abKey;
             return true;
         }
 
@@ -1911,7 +1911,7 @@ namespace Vulcan.RDD
         /// <summary>SET AUTOSHARE setting of the runtime.</summary>
         public UInt32 RT_AutoShare
         {
-            get { return (UInt32)State.AutoShare; }
+            get { return State.AutoShare; }
         }
 
         /// <summary>SET AUTOORDER setting of the runtime.</summary>
