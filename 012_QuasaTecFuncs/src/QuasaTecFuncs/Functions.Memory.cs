@@ -41,12 +41,12 @@ namespace QuasaTecFuncs
 			byte* pData = (byte*)(m + 1);
 			for (uint i = 0; i < nSize; i++)
 				pData[i] = 0;
-			bl += nSize;
+			memAllocatedBytes += nSize;
 			return pData;
 		}
 
 		/// <summary>True when p is a block from MemAlloc; m gets its header.</summary>
-		internal static bool dv(void* p, ref MemBlockStart* m)
+		internal static bool IsMemAllocBlock(void* p, ref MemBlockStart* m)
 		{
 			if (p == null)
 				return false;

@@ -13,7 +13,7 @@ namespace QuasaTecFuncs
 
 
 		// Helper method for Transform. Calls Str.
-		internal static string cc(__Usual nValue, string cPicture)
+		internal static string TransformNumber(__Usual nValue, string cPicture)
 		{
 			TransformFunc oTrans = 0;
 			int nWhole, nFract;
@@ -45,8 +45,8 @@ namespace QuasaTecFuncs
 
 			decimalSep = (char)Vulcan.Runtime.State.DecimalSep;
 			thousSep = (char)Vulcan.Runtime.State.ThousandSep;
-			// cf parses the picture and sets the function flags in oTrans; format receives the
-			// template part of the picture.
+			// ParsePictureFunc parses the picture and sets the function flags in oTrans; format
+			// receives the template part of the picture.
 			format = ParsePictureFunc(cPicture, ref oTrans);
 			isGer = (oTrans & TransformFunc.British) == TransformFunc.British;
 
@@ -62,13 +62,13 @@ namespace QuasaTecFuncs
 			// plus one '9' per decimal of a float, e.g. 10 '#' then ".99" for two decimals.
 			if (format.Length == 0)
 			{
-				format = new string((char)'#', nValue < 10000000000L ? 10 : 20);
+				format = new string('#', nValue < 10000000000L ? 10 : 20);
 
 				if (bFloat)
 				{
 					if (((__VOFloat)nValue).Decimals != 0)
 					{
-						format = format + "." + new string((char)'9', ((__VOFloat)nValue).Decimals);
+						format = format + "." + new string('9', ((__VOFloat)nValue).Decimals);
 					}
 				}
 

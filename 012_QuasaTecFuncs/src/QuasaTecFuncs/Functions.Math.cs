@@ -259,7 +259,7 @@ namespace QuasaTecFuncs
 			// before padding. Any other object uses ToString().
 			if (uValue.GetType() == typeof(__VOFloat))
 			{
-				cResult = fc((__VOFloat)uValue, State.Digits).TrimStart(bq);
+				cResult = FloatDefaultStr((__VOFloat)uValue, State.Digits).TrimStart(trimBlanks);
 			}
 			else
 			{
@@ -267,7 +267,7 @@ namespace QuasaTecFuncs
 			}
 			// Longer text is truncated to nLength, and shorter text is padded with only the first
 			// character of cFillStr. For example, "abc" with length 5 and fill "xy" gives "abcxx".
-			sz = ((Int32)(cResult.Length) <= nLength) ? cResult.PadRight(nLength, cFillStr[0]) : cResult.Remove(nLength);
+			sz = (cResult.Length <= nLength) ? cResult.PadRight(nLength, cFillStr[0]) : cResult.Remove(nLength);
 			return sz;
 		}
 		public static System.String PadR(System.Object uValue, UInt32 nLength, System.String cFillStr)
@@ -549,7 +549,7 @@ namespace QuasaTecFuncs
 		public static UInt32 IVarGetInfo(System.Object o, System.String cName)
 		{
 			UInt32 retValue;
-			retValue = ed(o, cName, true);
+			retValue = _IVarGetInfo(o, cName, true);
 			return retValue;
 		}
 		public static System.Byte HiByte(System.UInt16 wValue)
@@ -734,7 +734,7 @@ namespace QuasaTecFuncs
 		{
 			System.Int32 iRetVal;
 			// With wHigh of 0x8000 or above, the result is a negative Int32.
-			iRetVal = (System.Int32)((wHigh << 16) | wLow);
+			iRetVal = (wHigh << 16) | wLow;
 			return iRetVal;
 		}
 		public static System.Boolean IsUpper(System.String c)
@@ -986,13 +986,13 @@ namespace QuasaTecFuncs
 			System.Int32 nRetVal;
 			// The unsigned shift keeps the sign out of the low half. For example, 0x12345678
 			// becomes 0x56781234.
-			nRetVal = (System.Int32)((i << 16) | (System.Int32)((System.UInt32)i >> 16));
+			nRetVal = (i << 16) | (System.Int32)((System.UInt32)i >> 16);
 			return nRetVal;
 		}
 		public static System.UInt32 SwapDWord(System.UInt32 d)
 		{
 			System.UInt32 nRetVal;
-			nRetVal = (System.UInt32)((d << 16) | (d >> 16));
+			nRetVal = (d << 16) | (d >> 16);
 			return nRetVal;
 		}
 		internal static __Usual DBCmdArgError(System.UInt32 dwArgType, System.UInt32 dwArgNum)
@@ -1016,19 +1016,19 @@ namespace QuasaTecFuncs
 			System.String udRetVal = "";
 			// The en-us format is cached on first use, so the output always uses '.' as the
 			// separator.
-			if (Functions.ca == null)
+			if (Functions.usNumberFormat == null)
 			{
-				Functions.ca = CultureInfo.GetCultureInfo("en-us").NumberFormat;
+				Functions.usNumberFormat = CultureInfo.GetCultureInfo("en-us").NumberFormat;
 			}
 			if (nDec != 0)
 			{
 				var cStr = new System.Text.StringBuilder("0.");
 				cStr.Append('0', (Int32)nDec);
-				udRetVal = xd.ToString(cStr.ToString(), Functions.ca);
+				udRetVal = xd.ToString(cStr.ToString(), Functions.usNumberFormat);
 			}
 			else
 			{
-				udRetVal = xd.ToString("0", Functions.ca);
+				udRetVal = xd.ToString("0", Functions.usNumberFormat);
 			}
 			return (__Usual)udRetVal;
 		}
@@ -1070,7 +1070,7 @@ namespace QuasaTecFuncs
 		public static __Array MethodList(System.Object o)
 		{
 			__Array aMethodList;
-			aMethodList = ee(o.GetType());
+			aMethodList = _MethodList(o.GetType());
 			return aMethodList;
 		}
 		[CLSCompliant(false)]
