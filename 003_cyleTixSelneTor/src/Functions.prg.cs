@@ -72,10 +72,7 @@ namespace cyleTix.SelneTor
                 cErrMsg=e.Message;
             }
             finally {
-                if (oConn != null) {
-                    oConn.Close();
-                    oConn=null;
-                }
+                this.CloseConnection();
             }
             return cErrMsg;
         }
@@ -135,10 +132,7 @@ namespace cyleTix.SelneTor
                 cErrMsg=e.Message;
             }
             finally {
-                if (oConn != null) {
-                    oConn.Close();
-                    oConn=null;
-                }
+                this.CloseConnection();
             }
             return cErrMsg;
         }
@@ -231,10 +225,7 @@ namespace cyleTix.SelneTor
                 cErrMsg=e.Message;
             }
             finally {
-                if (oConn != null) {
-                    oConn.Close();
-                    oConn=null;
-                }
+                this.CloseConnection();
             }
             return cErrMsg;
         }
@@ -281,10 +272,7 @@ namespace cyleTix.SelneTor
                 cErrMsg=e.Message;
             }
             finally {
-                if (oConn != null) {
-                    oConn.Close();
-                    oConn=null;
-                }
+                this.CloseConnection();
             }
             return cErrMsg;
         }
@@ -453,6 +441,15 @@ namespace cyleTix.SelneTor
                 oConn=null;
             }
             return cErrMsg;
+        }
+        /// <summary>
+        /// Releases the connection OpenConnection opened, if one is held.
+        /// </summary>
+        protected void CloseConnection() {
+            if (oConn != null) {
+                oConn.Close();
+                oConn=null;
+            }
         }
         public string FullName
         {
