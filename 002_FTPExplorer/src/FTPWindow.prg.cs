@@ -1218,7 +1218,7 @@ public partial class FTPWindow : _FTPWindow
 
 		IniFileSpec oIni = new IniFileSpec(_cIni);
 		oDCFTPUser.Value = oIni.GetString(cSection, "USER", "");
-		oDCFTPPassword.Value = oIni.GetString(cSection, "PASSWORD", "");
+		oDCFTPPassword.Value = __UnprotectPassword((string)oIni.GetString(cSection, "PASSWORD", ""));
 		oDCLocalDir.Value = oIni.GetString(cSection, "LOCALDIR", "");
 		oDCCurDir.Value = oIni.GetString(cSection, "DIRECTORY", "");
 		oDCFTPServer.Value = oIni.GetString(cSection, "SERVER", "");
@@ -1539,13 +1539,36 @@ public partial class FTPWindow : _FTPWindow
 		}
 
 		RT.__InternalSend(oIni, "Writestring", new __Usual[] { cSection, "USER", oDCFTPUser.Value });
-		RT.__InternalSend(oIni, "Writestring", new __Usual[] { cSection, "PASSWORD", oDCFTPPassword.Value });
+		RT.__InternalSend(oIni, "Writestring", new __Usual[] { cSection, "PASSWORD", __ProtectPassword((string)oDCFTPPassword.Value) });
 		RT.__InternalSend(oIni, "Writestring", new __Usual[] { cSection, "DIRECTORY", oDCCurDir.Value });
 		RT.__InternalSend(oIni, "Writestring", new __Usual[] { cSection, "LOCALDIR", oDCLocalDir.Value });
 		RT.__InternalSend(oIni, "Writestring", new __Usual[] { cSection, "SERVER", oDCFTPServer.Value });
 		RT.__InternalSend(oIni, "Writestring", new __Usual[] { cSection, "PROXY", oDCFTPProxy.Value });
 		RT.__InternalSend(oIni, "WriteLogic", new __Usual[] { cSection, "USEPASSIVE", oDCUsePassive.Value });
 		return default(__Usual);
+	}
+
+	// The password is kept in the settings file encrypted for the current user, as base64.
+	private static string __ProtectPassword(string cPassword)
+	{
+		return System.Convert.ToBase64String(System.Security.Cryptography.ProtectedData.Protect(System.Text.Encoding.UTF8.GetBytes(cPassword), null, System.Security.Cryptography.DataProtectionScope.CurrentUser));
+	}
+
+	// A stored password that does not decrypt was saved in plain text before, and is taken as it is.
+	private static string __UnprotectPassword(string cStored)
+	{
+		try
+		{
+			return System.Text.Encoding.UTF8.GetString(System.Security.Cryptography.ProtectedData.Unprotect(System.Convert.FromBase64String(cStored), null, System.Security.Cryptography.DataProtectionScope.CurrentUser));
+		}
+		catch (System.FormatException)
+		{
+			return cStored;
+		}
+		catch (System.Security.Cryptography.CryptographicException)
+		{
+			return cStored;
+		}
 	}
 
 	public virtual string __AdjustName(string cName, uint nMaxSize)

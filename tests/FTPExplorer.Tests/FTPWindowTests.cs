@@ -149,6 +149,8 @@ namespace FTPExplorer.Tests
 				Assert.Contains("USER=anna", cIni);
 				Assert.Contains("USEPASSIVE=1", cIni);
 				Assert.Contains("LOCALDIR=" + d.cDir, cIni);
+				// the password is not readable in the file
+				Assert.DoesNotContain("pw-anna", cIni);
 
 				Driver.Form(d.oWin).Close();
 				Directory.SetCurrentDirectory(Path.GetTempPath());
