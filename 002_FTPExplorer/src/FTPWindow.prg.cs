@@ -589,7 +589,7 @@ public partial class FTPWindow : _FTPWindow
 				{
 					if (!RT.FErase(cFile))
 					{
-						RaiseFTPError();
+						FTP_Explorer.Exe.Functions.ErrBox(this, new System.ComponentModel.Win32Exception((int)RT.FError()).Message);
 					}
 				}
 			}
@@ -605,7 +605,7 @@ public partial class FTPWindow : _FTPWindow
 					{
 						if (!RT.FErase(cFile))
 						{
-							RaiseFTPError();
+							FTP_Explorer.Exe.Functions.ErrBox(this, new System.ComponentModel.Win32Exception((int)RT.FError()).Message);
 							// Deleting stops at the first file that cannot be removed.
 							break;
 						}

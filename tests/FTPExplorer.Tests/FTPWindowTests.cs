@@ -52,6 +52,14 @@ namespace FTPExplorer.Tests
 				d.SelectLocal("Beta.md", "[odd].txt");
 				Answer(() => d.oWin.DeleteFile(), Click("Yes"));
 				Assert.Equal(new[] { "[..]", "[alpha]", "[docs]" }, Names(d.Local));
+				// a file gone since it was listed, with no connection made: the local error is shown
+				string cText = null;
+				File.WriteAllText(Path.Combine(d.cDir, "gone.txt"), "g");
+				d.oWin.RefreshLB();
+				File.Delete(Path.Combine(d.cDir, "gone.txt"));
+				d.SelectLocal("gone.txt");
+				Answer(() => d.oWin.DeleteFile(), Click("Yes"), Click("OK", f => cText = Text(f)));
+				Assert.Contains("Cannot find the specified file", cText);
 			}
 		}
 
