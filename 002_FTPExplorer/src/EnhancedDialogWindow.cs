@@ -312,24 +312,26 @@ using GUI = VulcanVOGUIClasses.Functions;
 			if (args != null && args.Length > 0)
 				oPrtDevice = args[0];
 
-			// A printer device is created only when none is passed, and a supplied device is never
-			// printed, so the method then returns false.
+			// A printer device is created only when none is passed; a supplied device is printed
+			// as it is.
+			bool lPrint = true;
 			if (RT.IsNil(oPrtDevice))
 			{
 				oPrtDevice = new PrintingDevice();
 				// Orientation 2 is landscape, and printing runs only if the user confirms the
 				// setup dialog.
 				RT.IVarPut(__Usual.ToObject(oPrtDevice), "Orientation", (__Usual)2);
-				if ((bool)RT.__InternalSend(oPrtDevice, "Setup", new __Usual[0]))
-				{
-					// The pointer is set to mode 5 during printing and mode 6 afterwards, with
-					// ApplicationExec(1) letting pending events run on each side of the print.
-					this.Pointer = new Pointer(new __Usual[] { (__Usual)5 });
-					GUI.ApplicationExec((__Usual)1);
-					result = (bool)base.Print(oPrtDevice);
-					GUI.ApplicationExec((__Usual)1);
-					this.Pointer = new Pointer(new __Usual[] { (__Usual)6 });
-				}
+				lPrint = (bool)RT.__InternalSend(oPrtDevice, "Setup", new __Usual[0]);
+			}
+			if (lPrint)
+			{
+				// The pointer is set to mode 5 during printing and mode 6 afterwards, with
+				// ApplicationExec(1) letting pending events run on each side of the print.
+				this.Pointer = new Pointer(new __Usual[] { (__Usual)5 });
+				GUI.ApplicationExec((__Usual)1);
+				result = (bool)base.Print(oPrtDevice);
+				GUI.ApplicationExec((__Usual)1);
+				this.Pointer = new Pointer(new __Usual[] { (__Usual)6 });
 			}
 
 			return (__Usual)result;

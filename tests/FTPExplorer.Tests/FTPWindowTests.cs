@@ -101,6 +101,10 @@ namespace FTPExplorer.Tests
 				Environment.SetEnvironmentVariable("PRINTINGDEVICE_FILE", cPage);
 				try
 				{
+					// a device handed in is printed as it is
+					Assert.True((bool)d.oWin.Print(new PrintingDevice()));
+					Assert.True(File.Exists(cPage));
+					File.Delete(cPage);
 					Press(d.FormControl("oCCSaveSetup"));
 					System.Diagnostics.Process.Start("xdotool", "key Print").WaitForExit();
 					Assert.True(Pump(() => File.Exists(cPage)));
