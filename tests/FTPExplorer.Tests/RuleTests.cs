@@ -23,6 +23,7 @@ namespace FTPExplorer.Tests
 			string[] aNames = { "alpha.example.org", "beta.example.org", "alpha.test.net", "gamma two.org" };
 			// a plain text (as the upper-case picture gives it) is a part of the name
 			Assert.Equal(new[] { "alpha.example.org", "beta.example.org" }, Fitting("EXAMPLE", aNames));
+			Assert.Equal(new[] { "alpha.example.org", "beta.example.org" }, Fitting("Example", aNames));
 			// words: any one of them; + must be there, - must not
 			Assert.Equal(new[] { "beta.example.org", "alpha.test.net" }, Fitting("beta test", aNames));
 			Assert.Equal(new[] { "alpha.test.net" }, Fitting("alpha +net", aNames));

@@ -114,9 +114,8 @@ namespace FTP_Explorer
 			{
 				for (j = 1; j <= RT.ALen(aCompare); j++)
 				{
-					// Here the candidate is uppercased and tested against the raw filter, so only
-					// uppercase filter text can match.
-					if (RT.InStr(_cFilter, RT.Upper((string)aCompare.__GetElement((int)j - 1))))
+					// Filter and candidate are both uppercased, so matching ignores case.
+					if (RT.InStr(RT.Upper(_cFilter), RT.Upper((string)aCompare.__GetElement((int)j - 1))))
 					{
 						lContains = true;
 
