@@ -43,6 +43,10 @@ namespace Runtime.Tests
         {
             __VODate d1 = new __VODate(2024, 1, 31), d2 = new __VODate(2024, 3, 1);
             Assert.Equal(30, d2 - d1);
+            // a usual on the right: a date gives the days between, a number the date before
+            __Usual uDays = d2 - (__Usual)d1, uDate = d2 - (__Usual)30;
+            Assert.Equal(30, (int)uDays);
+            Assert.Equal(d1, (__VODate)uDate);
             Assert.Equal(new __VODate(2024, 2, 1), d1 + 1);
             Assert.Equal(0, new __VODate(2023, 2, 30).Year);
         }

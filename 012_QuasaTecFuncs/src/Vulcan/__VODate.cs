@@ -386,12 +386,10 @@ namespace Vulcan
             return d.Subtract(ts);
         }
 
-        // date - usual = date
-        public static __VODate operator -(__VODate d, __Usual days)
+        // date - usual = date, or the days between the dates when the usual holds a date
+        public static __Usual operator -(__VODate d, __Usual days)
         {
-            // The cast fails at run time when days holds a date, because Subtract then returns a
-            // boxed int day count.
-            return (__VODate)d.Subtract(days);
+            return d.Subtract(days);
         }
 
         // date - date = days between dates
