@@ -102,6 +102,12 @@ namespace Reports.Tests
 				"WrmSetParameter(" + h + ", 1, \"2024\")", "WrmSetParameter(" + h + ", 3, \"North\")", Writer("FILE.PREVIEW()") }, Calls());
 			Assert.Equal(new[] { "SALES.RET" }, Names());
 			Assert.Equal("Report Editor: FILE.PREVIEW() for SALES.RET", oOwner.aStatus.Last());
+			// a title command during a preview with a title renames the entry
+			oQueue.Preview(__Usual._NIL, "Sales 2024");
+			oQueue.__QorExecute(new DDEMC(false, "SET.TITLE(Totals)"));
+			Pump();
+			Assert.Equal(new[] { Writer("FILE.PREVIEW()"), Writer("SET.TITLE(Totals)") }, Calls());
+			Assert.Equal(new[] { "Totals" }, Names());
 		}
 
 		[Fact]

@@ -257,11 +257,11 @@ namespace Vulcan.VO
 
 						cResult1 = Upper((string)IVarGet(__Usual.ToObject(oDDEMC), "cCmd"));
 						// A SET.TITLE command renames the entry and the preview item. For
-						// "SET.TITLE(Sales)" the text from position 12 is "Sales)", and dropping
+						// "SET.TITLE(Sales)" the text from position 11 is "Sales)", and dropping
 						// the last character leaves "Sales".
 						if (At("SET.TITLE", cResult1) != 0)
 						{
-							cResult1 = SubStr(IVarGet(__Usual.ToObject(oDDEMC), "cCmd"), 12);
+							cResult1 = SubStr(IVarGet(__Usual.ToObject(oDDEMC), "cCmd"), 11);
 							cResult1 = SubStr(cResult1, 1, Len(cResult1) - 1u);
 							aOpenNames.__SetElement(cResult1, nOpenIndex - 1, 0);
 							sPreviewTitle = cResult1;
