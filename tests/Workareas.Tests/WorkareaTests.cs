@@ -266,6 +266,7 @@ namespace Workareas.Tests
 			Assert.Equal(n2, F.Select());
 			Assert.Equal("SECOND", F.Alias0Sym().ToString());
 			Assert.Equal("FIRST", F.VODBAliasSym(n1).ToString());
+			Assert.Equal("SECOND", F.VODBAliasSym(0).ToString());
 			Assert.Equal(n1, F.VODBSymSelect(new __Symbol("FIRST")));
 			Assert.Equal("P1", Name);
 			Assert.Equal(0u, F.VODBSymSelect(new __Symbol("NONE")));
